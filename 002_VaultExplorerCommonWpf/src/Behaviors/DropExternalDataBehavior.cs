@@ -1,0 +1,18 @@
+using System.Windows;
+using VaultExplorer.Common.Wpf.Classes;
+
+namespace VaultExplorer.Common.Wpf.Behaviors
+{
+    /// <summary>
+    /// <see cref="AbstractCommandBasedBehavior{T}"/> Implementation that can update its command during the "drop" and "drag" operations.
+    /// </summary>
+    /// <seealso cref="AbstractCommandBasedBehavior{TView}" />
+    public sealed class DropExternalDataBehavior : DragDropExternalDataBehaviorBase<UIElement, DragCommandParameter>
+    {
+        /// <summary>
+        /// Always builds a drag-over parameter, even when handling the drop.
+        /// </summary>
+        protected override DragCommandParameter CreateParameter(DragEventArgs e)
+            => new DragCommandParameter(e, isDrop: false);
+    }
+}

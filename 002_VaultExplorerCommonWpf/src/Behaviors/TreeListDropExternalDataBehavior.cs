@@ -1,0 +1,17 @@
+using System.Windows;
+using DevExpress.Xpf.Grid;
+using VaultExplorer.Common.Wpf.Classes;
+
+namespace VaultExplorer.Common.Wpf.Behaviors;
+
+/// <summary>
+/// Behavior to provide data from Windows Explorer via drop event
+/// </summary>
+public sealed class TreeListDropExternalDataBehavior : DragDropExternalDataBehaviorBase<TreeListView, TreeListViewDragCommandParameter>
+{
+    protected override TreeListViewDragCommandParameter CreateParameter(DragEventArgs e)
+    {
+        // The false flag is passed as this parameter type's second constructor argument.
+        return new TreeListViewDragCommandParameter(e, false);
+    }
+}

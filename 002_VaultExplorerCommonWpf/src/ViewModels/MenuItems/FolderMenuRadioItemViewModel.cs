@@ -1,0 +1,23 @@
+using System.Windows.Media;
+
+namespace VaultExplorer.Common.Wpf.ViewModels.MenuItems
+{
+    /// <summary>
+    /// Radio-style folder entry with a separate icon for its checked state.
+    /// </summary>
+    public class FolderMenuRadioItemViewModel : FolderMenuItemViewModel
+    {
+        private ImageSource iconChecked;
+
+        public FolderMenuRadioItemViewModel(string id)
+            : base(id)
+        {
+        }
+
+        public ImageSource IconChecked
+        {
+            get => iconChecked;
+            set => Set(ref iconChecked, value);
+        }
+    }
+}

@@ -1,0 +1,28 @@
+namespace VaultExplorer.Common.Wpf.Views
+{
+    using Altium.Controls.Wpf;
+    using ViewModels;
+    using Utils;
+
+    /// <summary>
+    /// Interaction logic for PleaseWaitView.xaml
+    /// </summary>
+    public partial class PleaseWaitView : Window
+    {
+        public PleaseWaitView(PleaseWaitViewModel viewModel)
+        {
+            this.ApplyDialogsTheme();
+            this.DataContext = viewModel;
+            InitializeComponent();
+
+            // Any change notification for ReadyToClose closes the window, whatever its new value.
+            viewModel.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == nameof(PleaseWaitViewModel.ReadyToClose))
+                {
+                    Close();
+                }
+            };
+        }
+    }
+}
