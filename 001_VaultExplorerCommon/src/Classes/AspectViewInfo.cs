@@ -1,6 +1,7 @@
 using Altium.Controls.Wpf;
 using DXP;
 using VaultExplorer.Common.Interfaces;
+using IAspectView = DXP.IAspectView;
 
 namespace VaultExplorer.Common.Classes
 {

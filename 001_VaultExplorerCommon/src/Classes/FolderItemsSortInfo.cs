@@ -2,6 +2,7 @@ namespace VaultExplorer.Common.Classes
 {
     using System.Runtime.InteropServices;
     using System.ComponentModel;
+    using VaultExplorer.Common.Constants;
 
     [ComVisible(false)]
     public struct FolderItemsSortInfo

@@ -7,8 +7,13 @@ namespace VaultExplorer.Common.Enums
     public enum BrowseItemsOption
     {
         Uknown,
-        LoadAllPages,
-        ShowHiddenRevision,
-        ShowOnlyLatest
+        LOAD_ALL_PAGES,
+        SHOW_HIDDEN_REVISIONS,
+        SHOW_ONLY_LATEST,
+        // Added after the saved positions 0-3, which the user's stored options refer to.
+        SubFolders,
+        Items,
+        VIEW,
+        None
     }
 }

@@ -11,5 +11,7 @@ namespace VaultExplorer.Common.Enums
         UserDefinedBrowseItems,
         AcquisitionManager,
         CreateItemForm,
+        LayoutOptions_Folder,
+        LayoutOptions_BrowseItems,
     }
 }

@@ -7,5 +7,6 @@ namespace VaultExplorer.Common.Enums
     {
         MainPresenter,
         ModalPresenter,
+        GridView,
     }
 }

@@ -8,6 +8,11 @@ public enum TaskActionType
     Unknown = 0,
 
     /// <summary>
+    /// No action: the same value as Unknown.
+    /// </summary>
+    None = Unknown,
+
+    /// <summary>
     /// Request new something.
     /// </summary>
     Request = 1,

@@ -146,7 +146,8 @@ namespace VaultExplorer.Common.Managers
 
         public static string GetFolderImagePathByGuid(string guid)
         {
-            var folderType = new ADWideStrings {guid};
+            var folderType = new ADWideStrings();
+            folderType.Add(guid);
             var indexes = GlobalVars.EDesignData.GetImageIndexesForFolderType(folderType);
             // Throws if the host prepares no image for the folder type.
             return Instance.GetImagesByIndexesCore(indexes).First();

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DXP = global::Altium.SDK.Interfaces;
+using DXP;
 using VaultExplorer.Common.Managers;
 using VaultExplorer.Common.Utils;
 using Altium.SDK;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 namespace VaultExplorer.Common.Managers
 {
-    using global::Altium.SDK.Interfaces;
+    using global::DXP;
     public class FolderSearchManager
     {
         private readonly Dictionary<string, string> folderPathCash;

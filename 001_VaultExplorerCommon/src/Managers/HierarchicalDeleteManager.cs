@@ -6,7 +6,7 @@ using Altium.Sdk.DxpAppServer;
 using Altium.Sdk.DxpAppServer.VaultServiceProxy;
 using VaultExplorer.Common.Interfaces.UI;
 using VaultExplorer.Common.Utils;
-using DXP = global::Altium.SDK.Interfaces;
+using DXP;
 using VaultExplorer.Common.Managers;
 
 namespace VaultExplorer.Common.Managers;
@@ -35,7 +35,7 @@ public class HierarchicalDeleteManager
         timer.Interval = TimeSpan.FromSeconds(1);
         timer.Tick += Timer_Tick;
 
-        var clientServer = new VaultClientSM(vault.GetVaultServiceUrl());
+        var clientServer = new VaultClientSM(VaultServiceUrlHelper.GetVaultServiceUrl(vault));
         clientServer.SessionID = vault.GetSessionHandle();
         hierarchicalDeleteManager = new VaultHierarchicalDeleteManager(clientServer);
     }

@@ -2,7 +2,7 @@ using System;
 
 namespace VaultExplorer.Common.Managers;
 
-using DXP = global::Altium.SDK.Interfaces;
+using DXP;
 
 /// <summary>
 /// Every call made before Initialize, or after Initialize fails to produce a logger, is dropped

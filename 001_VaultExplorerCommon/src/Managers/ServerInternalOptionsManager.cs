@@ -1,10 +1,10 @@
 using System.ComponentModel;
-using Altium.SDK.Interfaces;
+using DXP;
 #pragma warning disable CS1591
 
 namespace VaultExplorer.Common.Managers;
 
-using DXP = global::Altium.SDK.Interfaces;
+using DXP;
 
 /// <summary>
 /// The DispId values fix the COM dispatch slots for the host. Changing them breaks callers that

@@ -18,11 +18,11 @@ namespace VaultExplorer.Common.Managers
         /// <summary>
         /// The reader and writer are created on first use and then reused.
         /// </summary>
-        public IOptionsReader OptionsReader => optionsReader ?? (optionsReader = Utils.ServerOptionsReader("EDesignData"));
+        public IOptionsReader OptionsReader => optionsReader ?? (optionsReader = DXP.Utils.ServerOptionsReader("EDesignData"));
 
         private IOptionsWriter optionsWriter;
 
-        public IOptionsWriter OptionsWriter => optionsWriter ?? (optionsWriter = Utils.ServerOptionsWriter("EDesignData"));
+        public IOptionsWriter OptionsWriter => optionsWriter ?? (optionsWriter = DXP.Utils.ServerOptionsWriter("EDesignData"));
 
         /// <summary>
         /// Builds the section name as key name, then "_suffix", then "_vaultGuid", skipping empty

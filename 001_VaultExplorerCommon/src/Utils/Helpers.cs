@@ -296,7 +296,7 @@ namespace VaultExplorer.Common.Utils
             var IIDInterfaceXXX = new Guid(guidString);
 
             // Success requires both S_OK and a non-null pointer.
-            int hr = Marshal.QueryInterface(piunk, in IIDInterfaceXXX, out myInterface);
+            int hr = Marshal.QueryInterface(piunk, ref IIDInterfaceXXX, out myInterface);
             if ((hr == 0) && (myInterface != IntPtr.Zero))
             {
                 // The object supports this interface.
@@ -1229,6 +1229,22 @@ namespace VaultExplorer.Common.Utils
             {
                 DialogService.HideLoadingProgressDialog();
             }
+        }
+
+        /// <summary>
+        /// Returns a new image of the given size, drawn from the whole source with high-quality
+        /// scaling; the source is left as it is.
+        /// </summary>
+        public static System.Drawing.Image ResizeImage(System.Drawing.Image image, System.Drawing.Size size)
+        {
+            var result = new System.Drawing.Bitmap(size.Width, size.Height);
+            using (var graphics = System.Drawing.Graphics.FromImage(result))
+            {
+                graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
+                graphics.DrawImage(image, new System.Drawing.Rectangle(System.Drawing.Point.Empty, size));
+            }
+
+            return result;
         }
     }
 }

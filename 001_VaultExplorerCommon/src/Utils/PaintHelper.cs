@@ -1,4 +1,4 @@
-using Altium.SDK.Interfaces;
+using DXP;
 using Drawing = System.Drawing;
 
 using System;

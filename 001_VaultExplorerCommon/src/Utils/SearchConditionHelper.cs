@@ -1,6 +1,6 @@
 using System;
-using Altium.SDK.Interfaces;
-using DXP = Altium.SDK.Interfaces;
+using DXP;
+using DXP;
 
 namespace VaultExplorer.Common.Utils
 {

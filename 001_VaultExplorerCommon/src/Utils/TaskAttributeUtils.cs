@@ -1,4 +1,4 @@
-using Altium.SDK.Interfaces;
+using DXP;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -1,4 +1,4 @@
-using Altium.SDK.Interfaces;
+using DXP;
 using System.Collections.Generic;
 
 namespace VaultExplorer.Common.Utils

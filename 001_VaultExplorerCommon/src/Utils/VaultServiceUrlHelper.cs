@@ -1,4 +1,4 @@
-using Altium.SDK.Interfaces;
+using DXP;
 
 namespace VaultExplorer.Common.Utils
 {

@@ -47,7 +47,7 @@ namespace VaultExplorer.Common.Wpf.Services
         {
             // The factor is cached for three seconds, so a change in screen DPI can take up to
             // that long to appear.
-            DPIInfo cachedValue = null;
+            DPIInfo? cachedValue = null;
             if (lastFactorCache.Contains(LastFactorCacheKey))
             {
                 cachedValue = (DPIInfo)lastFactorCache[LastFactorCacheKey];
@@ -77,7 +77,7 @@ namespace VaultExplorer.Common.Wpf.Services
             }
             else
             {
-                result = cachedValue;
+                result = cachedValue.Value;
             }
             return result;
         }

@@ -5,7 +5,6 @@ using VaultExplorer.Common.EventArguments;
 using VaultExplorer.Common.Interfaces;
 using VaultExplorer.Common.Interfaces.DynamicButtons;
 using VaultExplorer.Common.Interfaces.UI;
-using VaultExplorer.Common.Logging;
 using VaultExplorer.Common.Managers;
 using VaultExplorer.Common.Utils;
 using System;

@@ -3,7 +3,6 @@ using Altium.Controls.Wpf;
 using Altium.Controls.Wpf.ColumnSettings;
 using DevExpress.Xpf.Grid;
 using DXP;
-using DxpServerSDK;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -23,7 +22,6 @@ using VaultExplorer.Common.Managers;
 using VaultExplorer.Common.Utils;
 using VaultExplorer.Common.Wpf.Classes;
 using VaultExplorer.Common.Wpf.Commands;
-using VaultExplorer.Common.Wpf.Forms;
 using VaultExplorer.Common.Wpf.Interfaces;
 using VaultExplorer.Common.Wpf.Properties;
 

@@ -13,7 +13,7 @@ using Altium.Controls.Wpf;
 
 namespace VaultExplorer.Common.Wpf.ViewModels
 {
-    public class FolderDetailsHeaderViewModel : FolderAspectHeaderViewModel, IFolderDetailsHeaderView
+    public class FolderDetailsHeaderViewModel : FolderAspectHeaderViewModel, IFolderDetailsHeaderView, IFolderSettingsButton
     {
         /// <summary>
         /// Filters out separators and other non-folder items.

@@ -13,6 +13,7 @@ using VaultExplorer.Common.Wpf.Utils;
 using VaultExplorer.Common.Wpf.Views;
 using Helpers = VaultExplorer.Common.Utils.Helpers;
 using IView = VaultExplorer.Common.Interfaces.IView;
+using IFolderAspectView = DXP.IFolderAspectView;
 using VaultExplorer.Common.Interfaces;
 using VaultExplorer.Common.Entities.SDK.FolderEntities;
 using VaultExplorer.Common.EventArguments;

@@ -10,10 +10,10 @@ using VaultExplorer.Common.Classes;
 using VaultExplorer.Common.Entities.SDK.RevisionEntities;
 using VaultExplorer.Common.EventArguments;
 using VaultExplorer.Common.Interfaces;
+using IAspectView = DXP.IAspectView;
 using VaultExplorer.Common.Utils;
 using VaultExplorer.Common.Wpf.Classes.Entities;
 using VaultExplorer.Common.Wpf.Interfaces;
-using VaultExplorer.Common.Views;
 using VaultExplorer.Common.Wpf.Classes;
 
 namespace VaultExplorer.Common.Wpf.ViewModels

@@ -205,7 +205,7 @@ public abstract class RevisionAspectViewModelBase : AspectViewModelBase
         try
         {
             // Errors from resolving the frame are logged and leave the previous frame in place.
-            revisionDetailsFrame = value != null ? value.GetRevisionDetailsFrame() : null;
+            revisionDetailsFrame = value?.Internal_GetRevisionDetailsFrame() as IRevisionDetailsFrame;
         }
         catch (Exception e)
         {

@@ -1,6 +1,7 @@
 using DXP;
 using VaultExplorer.Common.Classes;
 using VaultExplorer.Common.Interfaces;
+using IAspectView = DXP.IAspectView;
 using VaultExplorer.Common.Wpf.Classes;
 using VaultExplorer.Common.Wpf.Interfaces;
 using VaultExplorer.Common.Wpf.ViewModels.MenuItems;

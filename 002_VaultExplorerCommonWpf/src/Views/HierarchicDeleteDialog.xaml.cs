@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Core;
 using System.Windows;
-using VaultExplorer.Common.Wpf.Dialogs.Persistent;
 using VaultExplorer.Common.Wpf.ViewModels;
 
 namespace VaultExplorer.Common.Wpf.Views

@@ -63,7 +63,7 @@ namespace VaultExplorer.Common.Data.AfsDataProvider
             if (itemsResult.GetResult().GetSuccess())
             {
                 return itemsResult.GetItemRevisions()
-                    .ConvertIInterfaceListToList(x => x.GetGUID())
+                    .ConvertIInterfaceListToList<IULB_ItemRevision>(x => x.GetGUID())
                     .Where(r => !vault.IsInInitialState(r.Value))
                     .Select(x => x.Value)
                     .ToList();

@@ -1,4 +1,5 @@
 using VaultExplorer.Common.Classes;
+using VaultExplorer.Common.Constants;
 
 namespace VaultExplorer.Common.Wpf.ViewModels.Columns;
 

@@ -14,6 +14,7 @@ using VaultExplorer.Common.Managers;
 using VaultExplorer.Common.Wpf.Interfaces;
 using VaultExplorer.Common.Wpf.ViewModels;
 using VaultExplorer.Common.Wpf.Views;
+using IView = VaultExplorer.Common.Interfaces.IView;
 
 namespace VaultExplorer.Common.VirtualFolders
 {

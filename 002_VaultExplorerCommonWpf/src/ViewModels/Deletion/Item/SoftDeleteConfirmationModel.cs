@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
-using VaultExplorer.Address;
 using VaultExplorer.Common.Utils;
 using VaultExplorer.Common.Wpf.Services.Deletion;
 

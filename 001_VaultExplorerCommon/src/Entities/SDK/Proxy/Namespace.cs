@@ -1,0 +1,4 @@
+// Classes/BaseItemWrapper.cs imports this namespace; nothing in it is used yet.
+namespace VaultExplorer.Common.Entities.SDK.Proxy
+{
+}

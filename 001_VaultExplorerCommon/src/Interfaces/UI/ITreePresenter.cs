@@ -1,0 +1,9 @@
+namespace VaultExplorer.Common.Interfaces.UI
+{
+    /// <summary>
+    /// The presenter of a vault's folder tree.
+    /// </summary>
+    public interface ITreePresenter
+    {
+    }
+}

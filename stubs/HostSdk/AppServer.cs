@@ -1,0 +1,78 @@
+// Stand-in for the vendor's vault web-service clients (SOAP) and their proxy data types.
+using System;
+using System.Collections.Generic;
+using System.Net;
+using Altium.Sdk.DxpAppServer.VaultServiceProxy;
+
+namespace Altium.Sdk.DxpAppServer
+{
+    /// <summary>Client of a vault's web service at the given URL.</summary>
+    public class VaultClient
+    {
+        public VaultClient(string url) { Url = url; }
+        public string Url { get; }
+        public string SessionID { get; set; }
+
+        public string StartHierarchicalDelete(TStartHierarchicalDeleteRequest request, object state) => throw new NotImplementedException();
+        public TStatusOfHierarchicalDelete StatusOfHierarchicalDelete(string taskId, object state) => throw new NotImplementedException();
+        public void CancelHierarchicalDelete(string taskId, object state) => throw new NotImplementedException();
+    }
+
+    /// <summary>The session-managed vault client.</summary>
+    public class VaultClientSM : VaultClient
+    {
+        public VaultClientSM(string url) : base(url) { }
+        public string Guid => throw new NotImplementedException();
+        public TVaultInfo VaultInfo => throw new NotImplementedException();
+        public ALU_Tag[] GetTags(string parentTagGuid, object state) => throw new NotImplementedException();
+    }
+
+    public static class ClientUtils
+    {
+        /// <summary>The proxy to use for the given address: the system's default proxy.</summary>
+        public static IWebProxy GetClientWebProxy(Uri uri) => WebRequest.DefaultWebProxy;
+    }
+}
+
+namespace Altium.Sdk.DxpAppServer.VaultServiceProxy
+{
+    public class _StringList : List<string> { }
+
+    public class TVaultInfo
+    {
+        public _StringList Parameters { get; set; } = new _StringList();
+    }
+
+    public class ALU_Tag
+    {
+        public string GUID { get; set; }
+        public string HRID { get; set; }
+        public string ParentTagGUID { get; set; }
+    }
+
+    public class THierarchicalDeleteTarget
+    {
+        public string GUID { get; set; }
+    }
+
+    public class _HierarchicalDeleteTargets : List<THierarchicalDeleteTarget> { }
+
+    public class TStartHierarchicalDeleteRequest
+    {
+        public _StringList ContentTypes { get; set; }
+        public _StringList UnusedChildrenContentTypes { get; set; }
+        public _HierarchicalDeleteTargets Targets { get; set; }
+    }
+
+    public enum THierarchicalDeleteStatus
+    {
+        eHierarchicalDeleteRunning,
+        eHierarchicalDeleteCompleted,
+        eHierarchicalDeleteCanceled
+    }
+
+    public class TStatusOfHierarchicalDelete
+    {
+        public THierarchicalDeleteStatus Status { get; set; }
+    }
+}

@@ -1,0 +1,63 @@
+// Stand-in for the host program's SDK: the parts under its other namespaces (EDP's utilities, the
+// schematic editor's SCH, the component library's ComponentLib, and the vault-flag adapter).
+using DXP;
+
+namespace EDP
+{
+    /// <summary>The vault-data module's static entry points. The caller sets the objects behind them.</summary>
+    public static class Utils
+    {
+        public static IEDMS_VaultManager VaultManager { get; set; }
+        public static IEDMS_DXPServerManager DXPServerManager { get; set; }
+        public static IEDMS_VaultFileCache VaultFileCache { get; set; }
+
+        public static IEDMS_VaultManager GetVaultManager() => VaultManager;
+        public static IEDMS_DXPServerManager GetDXPServerManager() => DXPServerManager;
+        public static IEDMS_VaultFileCache GetEDMS_VaultFileCache() => VaultFileCache;
+
+        /// <summary>Licence question: answers no.</summary>
+        public static bool IsFeatureAllowed(string argFeatureName) => false;
+
+        /// <summary>Licence question: answers no.</summary>
+        public static bool IsHarnessDesignAvailable() => false;
+
+        public static IParameterValueConvertorFactory CreateEDMS_ParameterValueConvertorFactory() => throw new System.NotImplementedException();
+        public static IEDM_RawSearchOptions CreateEDMS_RawSearchOptions() => throw new System.NotImplementedException();
+        public static IEDM_RawSearchBaseOptions CreateEDMS_RawSearchBaseOptions() => throw new System.NotImplementedException();
+        public static IEDM_SearchOptions CreateEDMS_SearchOptions() => throw new System.NotImplementedException();
+    }
+}
+
+namespace SCH
+{
+    /// <summary>A server object whose state the host saves and restores as a parameter string.</summary>
+    public interface IServerModel2
+    {
+        string GetState_Parameters();
+        void SetState_Parameters(string argValue);
+    }
+}
+
+namespace ComponentLib
+{
+    public interface IComponentTypeComponentTemplatePair
+    {
+        string GetComponentTypeGUID();
+        string GetComponentTemplateRevisionGUID();
+    }
+
+    /// <summary>The component-library module.</summary>
+    public interface ICmplibManager
+    {
+        IInterfaceList GetComponentTypeComponentTemplatePairList();
+    }
+}
+
+namespace Altium.SDK
+{
+    public static class VaultFlagSetAdapter
+    {
+        /// <summary>Flags for a call that completes before it returns.</summary>
+        public static TEDMS_VaultFlagSet Transactional => new TEDMS_VaultFlagSet(TEDMS_VaultFlag.eEDMVF_Default);
+    }
+}

@@ -1,0 +1,23 @@
+/*
+ * Stand-in for the host's native dialog library (EDesignData.dll) that Utils/Dialogs.cs loads
+ * with LoadLibrary. It shows nothing: ConfirmNoYesWithNoteExt answers as the caller set it in
+ * the environment, HOST_DIALOG_ANSWER ("yes" confirms, anything else declines) and
+ * HOST_DIALOG_NOTE (the note typed into the dialog), read at each call.
+ */
+#include <stdint.h>
+#include <stdlib.h>
+#include <string.h>
+
+typedef uint16_t wchar;
+
+int ConfirmNoYesWithNoteExt(const wchar *caption, const wchar *prompt, wchar **note, int max_length)
+{
+    const char *answer = getenv("HOST_DIALOG_ANSWER");
+    const char *text = getenv("HOST_DIALOG_NOTE");
+    if (note && *note && text) {
+        int n = 0;
+        for (; text[n] && n < max_length - 1; n++) (*note)[n] = (unsigned char)text[n];
+        (*note)[n] = 0;
+    }
+    return answer != NULL && strcmp(answer, "yes") == 0;
+}
