@@ -13,15 +13,6 @@ namespace DevExpress.Utils
 
         /// <summary>The size images are shown at; 16x16 at 96 DPI.</summary>
         public Size ImageSize { get; set; } = new Size(16, 16);
-
-        /// <summary>Scales ImageSize from 96 DPI to the DPI of the control's display.</summary>
-        public void ApplyDpiScaling(Control control)
-        {
-            using (var graphics = control.CreateGraphics())
-            {
-                ImageSize = new Size((int)(ImageSize.Width * graphics.DpiX / 96), (int)(ImageSize.Height * graphics.DpiY / 96));
-            }
-        }
     }
 
     /// <summary>Drawing surface of a custom-draw event.</summary>

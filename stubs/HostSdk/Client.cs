@@ -89,11 +89,7 @@ namespace DXP
         IServerDocument GetDocuments(int argIndex);
     }
 
-    public interface IServerDocument
-    {
-        string GetFileName();
-        string GetKind();
-    }
+    public interface IServerDocument { }
 
     public interface IReleasedItemDocument : IServerDocument { }
 

@@ -12,7 +12,6 @@ namespace DXP
         protected ExternalForm(Form argForm) { Form = argForm; }
         public Form Form { get; }
         public object ParentWindow { get; set; }
-        public void SetParentWindow(object argParentWindow) => ParentWindow = argParentWindow;
         protected override bool SupportsServiceImpl(string argServiceName) => argServiceName == "ExternalForm";
     }
 

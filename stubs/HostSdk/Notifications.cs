@@ -9,10 +9,8 @@ namespace DXP
     public abstract class BaseNotification : SupportService
     {
         private readonly string code;
-        private readonly object sender;
-        protected BaseNotification(string argCode, object argSender) { code = argCode; sender = argSender; }
+        protected BaseNotification(string argCode, object argSender) { code = argCode; }
         public string GetCode() => code;
-        public object GetSender() => sender;
         protected override bool SupportsServiceImpl(string argServiceName) => argServiceName == "Notification";
     }
 
@@ -26,7 +24,6 @@ namespace DXP
 
     public static class IVaultExplorerNotificationHelper
     {
-        public static object GetSender(this IVaultExplorerNotification n) => n.Internal_GetSender();
         public static IEDMS_Vault GetVault(this IVaultExplorerNotification n) => n.Internal_GetVault() as IEDMS_Vault;
         public static IEDM_AsyncContext GetContext(this IVaultExplorerNotification n) => n.Internal_GetContext() as IEDM_AsyncContext;
     }

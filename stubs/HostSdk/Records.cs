@@ -100,7 +100,7 @@ namespace DXP
         void SetRevisionNamingSchemeGUID(string argValue);
     }
 
-    public interface IULB_ItemRevision : IEDM_ShareableRecord
+    public interface IULB_ItemRevision : IEDM_Record
     {
         string GetDescription();
         void SetDescription(string argValue);

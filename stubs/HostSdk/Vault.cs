@@ -149,7 +149,7 @@ namespace DXP
         public static IInterfaceList GetItemRevisionNodes(this IULB_ItemRevisionNodesResult r) => r.GetItemRevisionNodes();
     }
 
-    public interface IEDM_User : IEDM_Record
+    public interface IEDM_User
     {
         bool IsFeatureAllowed(string argFeatureName);
         bool IsSuffixedFeatureAllowed(string argFeatureName);
@@ -170,7 +170,6 @@ namespace DXP
         IULB_Item ItemByGUID(string argGUID);
         IULB_ItemRevision ItemRevisionByGUID(string argGUID);
         IULB_LifeCycleState LifeCycleStateByGUID(string argGUID);
-        bool IsInInitialState(IULB_ItemRevision argRevision);
 
         IInterfaceList CreateInterfaceList();
         IEDM_AsyncContext CreateAsyncContext();

@@ -1,8 +1,6 @@
 using System;
-using System.Threading.Tasks;
 using ComponentLib;
 using DXP;
-using VaultExplorer.Common.Entities.SDK;
 using VaultExplorer.Common.Utils;
 
 namespace VaultExplorer.Common.Managers;
@@ -39,20 +37,15 @@ namespace VaultExplorer.Common.Managers;
                 return null;
             }
 
-            // The tags of the component-type family arrive through the callback.
-            var tagsLoaded = new TaskCompletionSource<DXP.IULB_TagsResult>();
-            var callback = new AsyncCallbackDXP();
-            callback.OnRecieveResult += (s, e) => tagsLoaded.TrySetResult(e.Result as DXP.IULB_TagsResult);
-            vault.GetTagsForTagFamily(Constants.Constants.CTagFamilyCmpTypeGuid, new DXP.TEDMS_VaultFlagSet(DXP.TEDMS_VaultFlag.EDMSVaultFlag_IncludeObsolete), callback, null);
-            if (!tagsLoaded.Task.Wait(BaseTimeout))
+            var tagsResult = vault.GetTagsForTagFamily(Constants.Constants.CTagFamilyCmpTypeGuid, new DXP.TEDMS_VaultFlagSet(DXP.TEDMS_VaultFlag.EDMSVaultFlag_IncludeObsolete), null, null);
+            if (!tagsResult.WaitUntilDone(BaseTimeout))
             {
                 throw new TimeoutException("Failed to load component types for folder " + folder.GetHRID() + Environment.NewLine + " Request Timeout");
             }
 
-            var tagsResult = tagsLoaded.Task.Result;
-            if (tagsResult is null || !tagsResult.GetOutput().GetSuccess())
+            if (!tagsResult.GetOutput().GetSuccess())
             {
-                throw new Exception("Failed to load component types for folder " + folder.GetHRID() + Environment.NewLine + tagsResult?.GetOutput().GetMessage());
+                throw new Exception("Failed to load component types for folder " + folder.GetHRID() + Environment.NewLine + tagsResult.GetOutput().GetMessage());
             }
 
             var tags = tagsResult.GetTags();

@@ -1,6 +1,5 @@
 using System;
 using DXP;
-using DXP;
 
 namespace VaultExplorer.Common.Utils
 {
