@@ -13,18 +13,22 @@ namespace Altium.Sdk.DxpAppServer
         public string Url { get; }
         public string SessionID { get; set; }
 
-        public string StartHierarchicalDelete(TStartHierarchicalDeleteRequest request, object state) => throw new NotImplementedException();
-        public TStatusOfHierarchicalDelete StatusOfHierarchicalDelete(string taskId, object state) => throw new NotImplementedException();
-        public void CancelHierarchicalDelete(string taskId, object state) => throw new NotImplementedException();
+        /// <summary>The in-memory vault this client's URL and session reach.</summary>
+        protected HostStandIn.MemoryVault Vault => HostStandIn.VaultService.Resolve(Url, SessionID);
+
+        public string StartHierarchicalDelete(TStartHierarchicalDeleteRequest request, object state) => HostStandIn.VaultService.StartHierarchicalDelete(Vault, request);
+        public TStatusOfHierarchicalDelete StatusOfHierarchicalDelete(string taskId, object state) => HostStandIn.VaultService.StatusOfHierarchicalDelete(Vault, taskId);
+        public void CancelHierarchicalDelete(string taskId, object state) => HostStandIn.VaultService.CancelHierarchicalDelete(Vault, taskId);
     }
 
     /// <summary>The session-managed vault client.</summary>
-    public class VaultClientSM : VaultClient
+    public partial class VaultClientSM : VaultClient
     {
         public VaultClientSM(string url) : base(url) { }
-        public string Guid => throw new NotImplementedException();
-        public TVaultInfo VaultInfo => throw new NotImplementedException();
-        public ALU_Tag[] GetTags(string parentTagGuid, object state) => throw new NotImplementedException();
+        public string Guid => Vault.GUID;
+        /// <summary>The server's parameters: the features the vault supports.</summary>
+        public TVaultInfo VaultInfo { get { var info = new TVaultInfo(); info.Parameters.AddRange(Vault.Features); return info; } }
+        public ALU_Tag[] GetTags(string parentTagGuid, object state) => HostStandIn.VaultService.GetTags(Vault, parentTagGuid);
     }
 
     public static class ClientUtils
@@ -53,6 +57,7 @@ namespace Altium.Sdk.DxpAppServer.VaultServiceProxy
     public class THierarchicalDeleteTarget
     {
         public string GUID { get; set; }
+        public THierarchicalDeleteTargetType Type { get; set; }
     }
 
     public class _HierarchicalDeleteTargets : List<THierarchicalDeleteTarget> { }

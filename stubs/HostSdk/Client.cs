@@ -25,6 +25,9 @@ namespace DXP
         string GetDocumentCaptionFromDocumentPath(string argPath);
         IServerDocument OpenDocument(string argKind, string argPath);
         void ShowDocument(IServerDocument argDocument);
+        IServerView GetCurrentView();
+        IGUIManager GetGUIManager();
+        IDXPAltiumPortal GetDXPAltiumPortal();
     }
 
     public static class IClientHelper
@@ -89,7 +92,10 @@ namespace DXP
         IServerDocument GetDocuments(int argIndex);
     }
 
-    public interface IServerDocument { }
+    public interface IServerDocument
+    {
+        string GetKind();
+    }
 
     public interface IReleasedItemDocument : IServerDocument { }
 
@@ -119,7 +125,7 @@ namespace DXP
     }
 
     /// <summary>The host's static utilities.</summary>
-    public static class Utils
+    public static partial class Utils
     {
         /// <summary>The host's system folder (with a trailing separator), where its native modules live.</summary>
         public static string AltiumSystemPath { get; set; } = AppDomain.CurrentDomain.BaseDirectory;
@@ -127,13 +133,16 @@ namespace DXP
         public static string GetDownloadsFolderPath() =>
             System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "Downloads");
 
-        public static IOptionsReader ServerOptionsReader(string argServerName) => throw new NotImplementedException();
-        public static IOptionsWriter ServerOptionsWriter(string argServerName) => throw new NotImplementedException();
+        public static IOptionsReader ServerOptionsReader(string argServerName) => HostStandIn.OptionsStore.Shared.GetOptionsReader(argServerName);
+        public static IOptionsWriter ServerOptionsWriter(string argServerName) => HostStandIn.OptionsStore.Shared.GetOptionsWriter(argServerName);
 
         public static TaskDialogResult RunTaskDialogEx(string argTitle, string argText, List<string> argButtons, TaskDialogIcon argIcon,
-            bool argShowVerification, string argVerificationText, ref bool argVerificationChecked) => throw new NotImplementedException();
+            bool argShowVerification, string argVerificationText, ref bool argVerificationChecked) =>
+            HostStandIn.TaskDialogs.Run(argTitle, argText, argButtons, argIcon, argShowVerification, argVerificationText, ref argVerificationChecked);
 
-        public static bool MessageRouterSendCommandToModule(string argModuleCommand, ref string argParameters, object argContext) => throw new NotImplementedException();
-        public static bool MessageRouterPostCommandToModule(string argModuleCommand, ref string argParameters, object argContext) => throw new NotImplementedException();
+        public static bool MessageRouterSendCommandToModule(string argModuleCommand, ref string argParameters, object argContext) =>
+            HostStandIn.CommandRouter.Route(argModuleCommand, ref argParameters, argContext, false);
+        public static bool MessageRouterPostCommandToModule(string argModuleCommand, ref string argParameters, object argContext) =>
+            HostStandIn.CommandRouter.Route(argModuleCommand, ref argParameters, argContext, true);
     }
 }

@@ -12,6 +12,7 @@ namespace DXP
         protected ExternalForm(Form argForm) { Form = argForm; }
         public Form Form { get; }
         public object ParentWindow { get; set; }
+        public void SetParentWindow(object argParentWindow) => ParentWindow = argParentWindow;
         protected override bool SupportsServiceImpl(string argServiceName) => argServiceName == "ExternalForm";
     }
 
@@ -36,6 +37,7 @@ namespace DXP
         string GetNoSummaryString();
         bool IsVisible();
         void ReceiveNotification(object argNotification);
+        void SetParentWindow(object argParentWindow);
     }
 
     /// <summary>A folder aspect shown in the host's folder details pane.</summary>
@@ -176,7 +178,12 @@ namespace DXP
 
     public enum TBrowseItemsOption
     {
-        BIO_Files
+        BIO_Files,
+        ekDialog,
+        ekShowItemsOnly,
+        ekAllowMultiSel,
+        ekHideScheduledRevs,
+        ekReadOnly
     }
 
     public class TBrowseItemsOptionSet : DelphiSet<TBrowseItemsOption>
@@ -264,7 +271,11 @@ namespace DXP
         TaskResultNone,
         TaskResultYes,
         TaskResultNo,
-        TaskResultCancel
+        TaskResultCancel,
+        IDOK,
+        IDCANCEL,
+        IDRETRY,
+        IDCLOSE
     }
 
     public enum TaskDialogIcon
@@ -272,6 +283,7 @@ namespace DXP
         TaskDialogNone,
         TaskDialogInformation,
         TaskDialogWarning,
-        TaskDialogError
+        TaskDialogError,
+        Warning = TaskDialogWarning
     }
 }

@@ -16,6 +16,7 @@ namespace DXP
     public interface IOptionsManager
     {
         IOptionsWriter GetOptionsWriter_ForIniFile(string argFileName);
+        IOptionsWriter GetOptionsWriter(string argServerName);
     }
 
     public static class IOptionsManagerHelper

@@ -21,10 +21,13 @@ namespace EDP
         /// <summary>Licence question: answers no.</summary>
         public static bool IsHarnessDesignAvailable() => false;
 
-        public static IParameterValueConvertorFactory CreateEDMS_ParameterValueConvertorFactory() => throw new System.NotImplementedException();
-        public static IEDM_RawSearchOptions CreateEDMS_RawSearchOptions() => throw new System.NotImplementedException();
-        public static IEDM_RawSearchBaseOptions CreateEDMS_RawSearchBaseOptions() => throw new System.NotImplementedException();
-        public static IEDM_SearchOptions CreateEDMS_SearchOptions() => throw new System.NotImplementedException();
+        /// <summary>The host's formatter of real parameter values; the caller sets it.</summary>
+        public static IParameterValueConvertorFactory ParameterValueConvertorFactory { get; set; }
+
+        public static IParameterValueConvertorFactory CreateEDMS_ParameterValueConvertorFactory() => ParameterValueConvertorFactory;
+        public static IEDM_RawSearchOptions CreateEDMS_RawSearchOptions() => new HostStandIn.RawSearchOptions();
+        public static IEDM_RawSearchBaseOptions CreateEDMS_RawSearchBaseOptions() => new HostStandIn.RawSearchOptions();
+        public static IEDM_SearchOptions CreateEDMS_SearchOptions() => new HostStandIn.SearchOptions();
     }
 }
 

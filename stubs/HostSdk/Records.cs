@@ -128,6 +128,7 @@ namespace DXP
         void SetSourceGUID(string argValue);
         void SetReleaseDate(double argValue);
         void AddParameter(IEDM_Parameter argParameter);
+        string GetParameterByName(string argName);
     }
 
     public interface IULB_LifeCycleState : IEDM_Record

@@ -65,6 +65,11 @@ namespace DXP
         IEDMS_TaskStreamItem GetItem(int argIndex);
     }
 
+    public static class IEDMS_TaskStreamListHelper
+    {
+        public static IEDMS_TaskStreamItem GetStreamItem(this IEDMS_TaskStreamList l, int i) => l.GetItem(i);
+    }
+
     public interface IEDMS_TaskSearchParams
     {
         void SetForCurrentUser(bool argValue);
@@ -95,6 +100,7 @@ namespace DXP
     public interface IEDMS_DiscoveryService
     {
         string LibraryHealthServiceUrl();
+        string ProjectsServiceUrl();
     }
 
     public interface IEDMS_DXPServerManager

@@ -20,7 +20,12 @@ namespace DXP
 
     public enum TEDMS_GetOption
     {
-        eedmsGetOption_GetItems
+        eedmsGetOption_GetItems,
+        ekGetMinimum,
+        ekGetLatest,
+        ekGetNoLatest,
+        ekGetFastOutdated,
+        ekGetExcludeHiddenItems
     }
 
     public class TEDMS_GetOptionSet : DelphiSet<TEDMS_GetOption>
@@ -67,6 +72,11 @@ namespace DXP
     public interface IEDM_AsyncBasicResult : IEDM_AsyncResult
     {
         IEDM_RecordResultList GetResult();
+    }
+
+    public static class IEDM_AsyncBasicResultHelper
+    {
+        public static IEDM_RecordResultList GetResult(this IEDM_AsyncBasicResult r) => r.GetResult();
     }
 
     public interface IEDM_AsyncResultList
@@ -164,6 +174,8 @@ namespace DXP
         string GetSessionHandle();
         string GetServiceURL();
         IEDM_User GetUserDetails();
+        bool GetIsAdminUser();
+        string GetVaultTypeID();
         bool IsFeatureSupported(string argFeatureName);
 
         IULB_Folder FolderByGUID(string argGUID);
@@ -197,6 +209,8 @@ namespace DXP
 
     public static class IEDMS_VaultHelper
     {
+        public static IULB_Item ItemByGUID(this IEDMS_Vault v, string guid) => v.ItemByGUID(guid);
+        public static IULB_FoldersResult GetFoldersByGUID(this IEDMS_Vault v, string guids, bool recursive, TEDMS_VaultFlagSet flags, IEDM_AsyncCallback cb, IEDM_AsyncContext ctx) => v.GetFoldersByGUID(guids, recursive, flags, cb, ctx);
         public static IULB_LifeCycleState LifeCycleStateByGUID(this IEDMS_Vault v, string guid) => v.LifeCycleStateByGUID(guid);
         public static IEDM_AsyncContext CreateAsyncContext(this IEDMS_Vault v) => v.CreateAsyncContext();
         public static IULB_FolderParameter CreateFolderParameter(this IEDMS_Vault v) => v.CreateFolderParameter();

@@ -47,7 +47,7 @@ public class GridUpdateColumnCellStyleBehavior : Behavior<GridControl>
 
             // A key that does not resolve to a Style is ignored and the column keeps the default
             // style.
-            if (AssociatedObject.TryFindResource(subscriber.CellStyleName) is not Style style)
+            if (AssociatedObject.TryFindResource(subscriber.CellStyleName) is not System.Windows.Style style)
             {
                 continue;
             }

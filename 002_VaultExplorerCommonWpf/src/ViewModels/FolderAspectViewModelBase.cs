@@ -149,7 +149,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels
             // TryParse handles "True"/"False" in any case; the second test also accepts whatever
             // ConvertStringToBool treats as true. With a null context the value is null, so
             // TryParse fails and the result depends on ConvertStringToBool for null.
-            return bool.TryParse(value?.ToUpperInvariant(), out var boolValue) && boolValue || value.ConvertStringToBool();
+            return bool.TryParse(value?.ToUpperInvariant(), out var boolValue) && boolValue || Common.Utils.Helpers.ConvertStringToBool(value);
         }
 
         [MethodImpl(MethodImplOptions.AggressiveInlining)]

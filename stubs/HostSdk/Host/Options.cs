@@ -1,0 +1,107 @@
+// Stand-in for the host program's options store: the per-server options (section, name, value)
+// behind DXP.Utils.ServerOptionsReader/ServerOptionsWriter, the internal (advanced) options, and
+// the options manager's writer to an INI file. In memory, one store for the whole process.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using DXP;
+
+namespace HostStandIn
+{
+    public class OptionsStore : IOptionsManager, IInternalOptions
+    {
+        /// <summary>The process-wide store that DXP.Utils and the host client hand out.</summary>
+        public static OptionsStore Shared { get; } = new OptionsStore();
+
+        private readonly object gate = new object();
+        // server name -> section -> value name -> value; names compare without case, as the host's do.
+        private readonly Dictionary<string, Dictionary<string, Dictionary<string, string>>> servers =
+            new Dictionary<string, Dictionary<string, Dictionary<string, string>>>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, bool> internalOptions = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
+
+        public string Read(string serverName, string section, string name, string defaultValue)
+        {
+            lock (gate)
+                return servers.TryGetValue(serverName, out var sections) && sections.TryGetValue(section, out var values) &&
+                       values.TryGetValue(name, out var value) ? value : defaultValue;
+        }
+
+        public void Write(string serverName, string section, string name, string value)
+        {
+            lock (gate)
+            {
+                if (!servers.TryGetValue(serverName, out var sections))
+                    servers[serverName] = sections = new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
+                if (!sections.TryGetValue(section, out var values))
+                    sections[section] = values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+                values[name] = value ?? string.Empty;
+            }
+        }
+
+        public void SetInternalOption(string name, bool value)
+        {
+            lock (gate) internalOptions[name] = value;
+        }
+
+        public void RemoveInternalOption(string name)
+        {
+            lock (gate) internalOptions.Remove(name);
+        }
+
+        /// <summary>Forgets every option, server and internal.</summary>
+        public void Clear()
+        {
+            lock (gate) { servers.Clear(); internalOptions.Clear(); }
+        }
+
+        public IOptionsReader GetOptionsReader(string serverName) => new ServerOptions(this, serverName);
+        public IOptionsWriter GetOptionsWriter(string serverName) => new ServerOptions(this, serverName);
+
+        public bool OptionExists(string argName)
+        {
+            lock (gate) return internalOptions.ContainsKey(argName);
+        }
+
+        /// <summary>An option that is not there reads as false.</summary>
+        public bool ReadBoolean(string argName)
+        {
+            lock (gate) return internalOptions.TryGetValue(argName, out var value) && value;
+        }
+
+        public IOptionsWriter GetOptionsWriter_ForIniFile(string argFileName) => new IniFileWriter(argFileName);
+
+        /// <summary>Reads and writes one server's options; a write is seen by the next read at once.</summary>
+        private sealed class ServerOptions : IOptionsReader, IOptionsWriter
+        {
+            private readonly OptionsStore store;
+            private readonly string serverName;
+            public ServerOptions(OptionsStore store, string serverName) { this.store = store; this.serverName = serverName; }
+            public string ReadString(string argSection, string argName, string argDefault) => store.Read(serverName, argSection, argName, argDefault);
+            public void WriteString(string argSection, string argName, string argValue) => store.Write(serverName, argSection, argName, argValue);
+            public void Flush() { }
+        }
+
+        /// <summary>Collects sections and writes them to the INI file on Flush; with nothing written, no file is made.</summary>
+        private sealed class IniFileWriter : IOptionsWriter
+        {
+            private readonly string fileName;
+            private readonly OptionsStore content = new OptionsStore();
+            public IniFileWriter(string fileName) { this.fileName = fileName; }
+            public void WriteString(string argSection, string argName, string argValue) => content.Write("", argSection, argName, argValue);
+
+            public void Flush()
+            {
+                if (!content.servers.TryGetValue("", out var sections)) return;
+                var text = new StringBuilder();
+                foreach (var section in sections)
+                {
+                    text.Append('[').Append(section.Key).Append("]\r\n");
+                    foreach (var value in section.Value)
+                        text.Append(value.Key).Append('=').Append(value.Value).Append("\r\n");
+                }
+                File.WriteAllText(fileName, text.ToString());
+            }
+        }
+    }
+}
