@@ -72,6 +72,9 @@ namespace Altium.Sdk.DxpAppServer.VaultServiceProxy
     public enum THierarchicalDeleteStatus
     {
         eHierarchicalDeleteRunning,
+        eHierarchicalDeleteFindingAffectedObjects,
+        eHierarchicalDeleteDeletingItems,
+        eHierarchicalDeleteDeletingUnusedChildren,
         eHierarchicalDeleteCompleted,
         eHierarchicalDeleteCanceled
     }

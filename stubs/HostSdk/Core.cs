@@ -183,6 +183,8 @@ namespace DXP
             return mask;
         }
 
+        public static HashSet<T> GetEnumSet(ITransportSet set, int size) => GetEnumSet(set.GetMask(), size);
+
         public static HashSet<T> GetEnumSet(int mask, int size)
         {
             var set = new HashSet<T>();

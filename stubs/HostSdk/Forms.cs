@@ -72,7 +72,7 @@ namespace DXP
         IWideStrings FolderTypes();
     }
 
-    public interface IFolderDetailsFrame
+    public interface IFolderDetailsFrame : INotificationTransmiter
     {
         void SetCurrentVault(object argValue);
         object Internal_GetCurrentVault();
@@ -97,7 +97,7 @@ namespace DXP
         object Internal_GetFolderDetailsFrame();
     }
 
-    public interface IRevisionDetailsFrame
+    public interface IRevisionDetailsFrame : INotificationTransmiter
     {
         void SetState(object argVault, object argItem, object argRevision, object argSavedState);
         void ShowAspect(string argAspectName);

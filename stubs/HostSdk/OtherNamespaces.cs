@@ -5,7 +5,7 @@ using DXP;
 namespace EDP
 {
     /// <summary>The vault-data module's static entry points. The caller sets the objects behind them.</summary>
-    public static class Utils
+    public static partial class Utils
     {
         public static IEDMS_VaultManager VaultManager { get; set; }
         public static IEDMS_DXPServerManager DXPServerManager { get; set; }

@@ -48,7 +48,7 @@ namespace DXP
 
     public interface IEDM_AsyncContext
     {
-        string GetParameter(string argName, string argDefault);
+        string GetParameter(string argName, string argDefault = "");
         void SetParameter(string argName, string argValue);
         int GetParameterCount();
         string GetParameterNameAtIndex(int argIndex);

@@ -1,13 +1,20 @@
 // Stand-in for the host program's SDK: the host's views (the window a plug-in form fills, the
 // current view and its document), the external-form holder, the item popup of the vault-data
 // module, drag and drop, and the vault-action codes.
+using System;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace DXP
 {
-    /// <summary>A window the host lays out: bounds, caption, handle, visibility and focus.</summary>
-    public interface IView
+    /// <summary>A plug-in form that the host embeds in one of its windows (the holder) and lays out:
+    /// bounds, caption, handle, visibility and focus. (No separate view interface: the project's
+    /// files name their own IView next to this namespace without qualifying it.)</summary>
+    public interface IExternalForm
     {
+        void SetParentWindow(object argParentWindow);
+        void ParentWindowCreated();
+        void ParentWindowDestroyed();
         void GetBounds(ref int argLeft, ref int argTop, ref int argWidth, ref int argHeight);
         string GetCaption();
         uint GetHandle();
@@ -16,14 +23,6 @@ namespace DXP
         void SetFocus();
         void Show();
         void FocusFirstTabStop();
-    }
-
-    /// <summary>A plug-in form that the host embeds in one of its windows (the holder).</summary>
-    public interface IExternalForm : IView
-    {
-        void SetParentWindow(object argParentWindow);
-        void ParentWindowCreated();
-        void ParentWindowDestroyed();
     }
 
     /// <summary>The host window that holds an external form.</summary>
@@ -57,6 +56,13 @@ namespace DXP
     public interface IDXPAltiumPortal
     {
         string PortalSessionHandle();
+    }
+
+    /// <summary>The host's Windows API declarations.</summary>
+    public static class WindowsAPI
+    {
+        [DllImport("user32.dll", SetLastError = true)]
+        public static extern IntPtr SetParent(IntPtr hWndChild, IntPtr hWndNewParent);
     }
 
     /// <summary>A host form with a help button.</summary>

@@ -14,10 +14,14 @@ int ConfirmNoYesWithNoteExt(const wchar *caption, const wchar *prompt, wchar **n
 {
     const char *answer = getenv("HOST_DIALOG_ANSWER");
     const char *text = getenv("HOST_DIALOG_NOTE");
-    if (note && *note && text) {
-        int n = 0;
-        for (; text[n] && n < max_length - 1; n++) (*note)[n] = (unsigned char)text[n];
-        (*note)[n] = 0;
+    if (note && text) {
+        /* A new buffer: the marshaller reads the note back from it and frees it. */
+        int n = (int)strlen(text);
+        if (n > max_length - 1) n = max_length - 1;
+        wchar *buffer = malloc(sizeof(wchar) * (size_t)(n + 1));
+        for (int i = 0; i < n; i++) buffer[i] = (unsigned char)text[i];
+        buffer[n] = 0;
+        *note = buffer;
     }
     return answer != NULL && strcmp(answer, "yes") == 0;
 }

@@ -43,6 +43,13 @@ namespace HostStandIn
         public bool AnalyticsEnabled { get; set; } = true;
         /// <summary>Tracked features as "Kind feature[=value]".</summary>
         public List<string> Tracked { get; } = new List<string>();
+        /// <summary>The view shown now, the GUI manager and the portal connection; the caller sets them.</summary>
+        public IServerView CurrentView { get; set; }
+        public IGUIManager GUIManager { get; set; }
+        public IDXPAltiumPortal Portal { get; set; }
+        public IServerView GetCurrentView() => CurrentView;
+        public IGUIManager GetGUIManager() => GUIManager;
+        public IDXPAltiumPortal GetDXPAltiumPortal() => Portal;
 
         public MemoryVault AddVault(string name, string guid = null)
         {
@@ -194,6 +201,7 @@ namespace HostStandIn
         public bool Shown { get; set; }
         public void SetReadOnly(bool argValue) => ReadOnly = argValue;
         public void SetHRID(string argValue) => HRID = argValue;
+        public string GetKind() => Kind;
     }
 
     /// <summary>A released-item view open in the "EDesignData" module.</summary>

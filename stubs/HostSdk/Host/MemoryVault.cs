@@ -206,6 +206,10 @@ namespace HostStandIn
         public string GetSessionHandle() => SessionHandle;
         public string GetServiceURL() => ServiceUrl;
         public IEDM_User GetUserDetails() => User;
+        public bool IsAdminUser { get; set; }
+        public string VaultTypeID { get; set; } = string.Empty;
+        public bool GetIsAdminUser() => IsAdminUser;
+        public string GetVaultTypeID() => VaultTypeID;
         public bool IsFeatureSupported(string argFeatureName) => Features.Contains(argFeatureName ?? string.Empty);
 
         public IULB_Folder FolderByGUID(string argGUID) => Folder(argGUID);

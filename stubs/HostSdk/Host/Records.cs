@@ -194,6 +194,7 @@ namespace HostStandIn
         public void SetSourceVaultGUID(string argValue) => SourceVaultGUID = argValue;
         public void SetSourceGUID(string argValue) => SourceGUID = argValue;
         public void SetReleaseDate(double argValue) => ReleaseDate = argValue;
+        public string GetParameterByName(string argName) => Parameters.FirstOrDefault(p => Same(p.Name, argName))?.Value;
         public void AddParameter(IEDM_Parameter argParameter)
         {
             Parameters.RemoveAll(p => Same(p.Name, argParameter.GetParameterName()));
