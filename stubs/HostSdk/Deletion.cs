@@ -10,10 +10,10 @@ namespace Altium.Sdk.DxpAppServer
 {
     public partial class VaultClientSM
     {
-        public Task<SoftDeleteRelationsAndUsage> GetALU_SoftDeleteRelationsAsync(List<string> itemGuids) => throw new NotImplementedException();
-        public ALU_EditResultList SoftDeleteFolders2(List<string> folderGuids, SoftDeleteMode mode, object state) => throw new NotImplementedException();
-        public ALU_EditResultList SoftDeleteItems2(List<string> itemGuids, SoftDeleteMode mode, object state) => throw new NotImplementedException();
-        public ALU_ItemRevision[] GetItemRevisionsByItemIds(List<string> itemGuids, VaultRequestOptions options) => throw new NotImplementedException();
+        public Task<SoftDeleteRelationsAndUsage> GetALU_SoftDeleteRelationsAsync(List<string> itemGuids) => Task.FromResult(HostStandIn.SoftDelete.RelationsAndUsage(Vault, itemGuids));
+        public ALU_EditResultList SoftDeleteFolders2(List<string> folderGuids, SoftDeleteMode mode, object state) => HostStandIn.SoftDelete.Folders(Vault, folderGuids);
+        public ALU_EditResultList SoftDeleteItems2(List<string> itemGuids, SoftDeleteMode mode, object state) => HostStandIn.SoftDelete.Items(Vault, itemGuids);
+        public ALU_ItemRevision[] GetItemRevisionsByItemIds(List<string> itemGuids, VaultRequestOptions options) => HostStandIn.SoftDelete.RevisionsByItemIds(Vault, itemGuids, options);
     }
 
     public enum VaultRequestOption

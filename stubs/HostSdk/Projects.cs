@@ -1,5 +1,6 @@
 // Stand-in for the vendor's projects web-service client (SOAP): what a managed project holds
-// (releases, manufacturing packages) and its soft deletion, with the proxy data types.
+// (releases, manufacturing packages) and its soft deletion, with the proxy data types; answered
+// from the in-memory vault of the caller's session (Host/SoftDelete.cs).
 using System;
 using System.Collections.Generic;
 
@@ -27,8 +28,11 @@ namespace Altium.Sdk.DxpAppServer.ProjectsProxy
         public string Url { get; }
         public Func<string> SessionHandle { get; }
 
-        public ProjectReleasesAndPackagesSummary GetProjectReleasesAndPackagesSummary(string projectGuid) => throw new NotImplementedException();
-        public SoftDeleteProjectResult[] SoftDeleteProjects(ArrayOfString projectGuids) => throw new NotImplementedException();
-        public void SoftDeleteManufacturingPackage(string portalTicket, string packageGuid) => throw new NotImplementedException();
+        /// <summary>The vault of the caller's session; the service must have an address.</summary>
+        private HostStandIn.MemoryVault Vault => string.IsNullOrEmpty(Url) ? throw new InvalidOperationException("No projects service address.") : HostStandIn.SoftDelete.BySession(SessionHandle());
+
+        public ProjectReleasesAndPackagesSummary GetProjectReleasesAndPackagesSummary(string projectGuid) => HostStandIn.SoftDelete.Summary(Vault, projectGuid);
+        public SoftDeleteProjectResult[] SoftDeleteProjects(ArrayOfString projectGuids) => HostStandIn.SoftDelete.Projects(Vault, projectGuids);
+        public void SoftDeleteManufacturingPackage(string portalTicket, string packageGuid) => HostStandIn.SoftDelete.ManufacturingPackage(Vault, portalTicket, packageGuid);
     }
 }

@@ -14,8 +14,10 @@ int ConfirmNoYesWithNoteExt(const wchar *caption, const wchar *prompt, wchar **n
 {
     const char *answer = getenv("HOST_DIALOG_ANSWER");
     const char *text = getenv("HOST_DIALOG_NOTE");
-    if (note && text) {
-        /* A new buffer: the marshaller reads the note back from it and frees it. */
+    if (!text) text = "";
+    if (note) {
+        /* Always a new buffer: the marshaller reads the note back from it and frees it (it
+         * would free the one it passed in as well, which Mono does not own). */
         int n = (int)strlen(text);
         if (n > max_length - 1) n = max_length - 1;
         wchar *buffer = malloc(sizeof(wchar) * (size_t)(n + 1));

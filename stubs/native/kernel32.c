@@ -32,6 +32,8 @@ typedef int BOOL;
 #define ERROR_DIR_NOT_EMPTY 145
 #define ERROR_ALREADY_EXISTS 183
 #define ERROR_FILENAME_EXCED_RANGE 206
+#define ERROR_MORE_DATA 234
+#define MAX_PATH 260
 #define INVALID_HANDLE ((void *)(intptr_t)-1)
 #define FILE_ATTRIBUTE_READONLY 0x1
 #define FILE_ATTRIBUTE_DIRECTORY 0x10
@@ -213,11 +215,11 @@ BOOL GetVolumePathNameW(const wchar *path, wchar *volume, uint32_t length)
     return 1;
 }
 
-/* PathAppend: joins more to path with one separator; an absolute more replaces path. */
+/* PathAppend: joins more to path with one separator; an absolute more replaces path. As the
+ * real one, it fails and leaves path alone when the result would not fit in MAX_PATH. */
 BOOL PathAppendW(wchar *path, const wchar *more)
 {
-    char *p = to_utf8(path), *m = to_utf8(more);
-    for (char *c = m; *c; c++) if (*c == '\\') *c = '/';
+    char *p = to_utf8(path), *m = posix_path(more);
     size_t n = strlen(p);
     char *joined = malloc(n + strlen(m) + 2);
     if (m[0] == '/') strcpy(joined, m);
@@ -226,11 +228,13 @@ BOOL PathAppendW(wchar *path, const wchar *more)
         if (n && p[n - 1] != '/' && p[n - 1] != '\\') strcat(joined, "/");
         strcat(joined, m);
     }
-    to_utf16(joined, path, 32767);
+    wchar out[32768];
+    size_t len = to_utf16(joined, out, 32768);
+    if (len < MAX_PATH) memcpy(path, out, (len + 1) * sizeof(wchar));
     free(p);
     free(m);
     free(joined);
-    return 1;
+    return len < MAX_PATH ? 1 : fail(ERROR_FILENAME_EXCED_RANGE);
 }
 
 /* FindFirstFile / FindNextFile over a directory, matching the pattern's last part. */
@@ -309,10 +313,16 @@ static int collect_link(const char *path, const struct stat *st, int flag, struc
     return 0;
 }
 
+/* The callers' buffers hold MAX_PATH characters whatever length they claim, so a longer name
+ * is not written: ERROR_MORE_DATA, as for a buffer too small. */
 static BOOL copy_link_name(link_handle *h, uint32_t *length, wchar *name)
 {
     if (h->next >= h->count) return fail(ERROR_NO_MORE_FILES);
-    *length = (uint32_t)to_utf16(h->names[h->next++], name, *length > 32767 ? 32767 : *length);
+    wchar out[32768];
+    size_t len = to_utf16(h->names[h->next++], out, 32768);
+    if (len >= MAX_PATH || len >= *length) { *length = (uint32_t)len + 1; return fail(ERROR_MORE_DATA); }
+    memcpy(name, out, (len + 1) * sizeof(wchar));
+    *length = (uint32_t)len;
     return 1;
 }
 

@@ -25,7 +25,7 @@ namespace VaultExplorer.Common.Managers
         /// Resolves the host module once and keeps it in the static field; a failed cast leaves it
         /// null and the lookup runs again on the next read.
         /// </summary>
-        private static IEDesignDataInterface EDesignData { get; } = designData ?? (designData = GlobalVars.Client.GetServerModuleByName("EDesignData") as IEDesignDataInterface);
+        private static IEDesignDataInterface EDesignData => designData ?? (designData = GlobalVars.Client.GetServerModuleByName("EDesignData") as IEDesignDataInterface);
 
 #region Static Methods
 

@@ -15,7 +15,7 @@ namespace VaultExplorer.Common.Managers;
 
         private const int SearchChunkSize = 2500;
         private const int ItemTagChunkSize = 500;
-        private const int BaseTimeout = 120000; // 120 seconds
+        private const int BaseTimeout = 120; // seconds, the unit WaitUntilDone takes
 
         private const string NonEmptyFieldValue = "?";
         private const string NoResultsErrorMsg = "No results found";
@@ -293,7 +293,7 @@ namespace VaultExplorer.Common.Managers;
             }
 
             // The timeout grows with the number of requests. For example, 1200 components make 3
-            // chunks, giving 3 × 120000 = 360000 ms.
+            // chunks, giving 3 × 120 = 360 seconds.
             if (!assignmentResultList.WaitUntilDone(BaseTimeout * assignmentResultList.GetResultCount()))
             {
                 throw new TimeoutException("Failed to apply component type from folder " + folder.GetHRID()

@@ -257,7 +257,7 @@ namespace VaultExplorer.Common.Managers
         {
             if (!ImagesTree.Any())
             {
-                RefreshImagesInTree(node.TreeList, CurrentVault);
+                RefreshImagesInTree(node.TreeList, CurrentVault, new List<string> { folderTypeId });
             }
             var imageExists = ImagesTree.FirstOrDefault(t => t.FolderTypeGuid == folderTypeId);
             // if no image of the wanted type exists, use the default image

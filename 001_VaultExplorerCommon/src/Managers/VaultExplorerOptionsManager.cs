@@ -54,14 +54,15 @@ namespace VaultExplorer.Common.Managers
 
         /// <summary>
         /// Matches by prefix, so any section whose name starts with a layout key name counts,
-        /// including the per-vault and suffixed ones built by GetVaultIniSection.
+        /// including the per-vault and suffixed ones built by GetVaultIniSection. Case is ignored, as
+        /// in registry key names (Mono's registry gives them in lower case).
         /// </summary>
         private bool IsSupportedSection(string sectionName)
         {
             var isValidType = false;
             foreach (var enumName in Enum.GetNames(typeof(Common.Enums.CLayoutOptionsKey)))
             {
-                if (sectionName.StartsWith(enumName))
+                if (sectionName.StartsWith(enumName, StringComparison.OrdinalIgnoreCase))
                 {
                     isValidType = true;
                     break;

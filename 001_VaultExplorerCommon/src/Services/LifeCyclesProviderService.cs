@@ -73,9 +73,10 @@ namespace VaultExplorer.Common.Services
                 return await tcs.Task;
             }
 
-            // If no vault matches the GUID, the pending entry is completed with an empty result,
-            // and it stays in the dictionary.
+            // If no vault matches the GUID, the pending entry is removed and completed with an
+            // empty result, so a later call looks for the vault again.
             Logger.DebugIf(DeepDiagnosticsEnabled, $"[{Environment.CurrentManagedThreadId}] AllLifeCycles: Return finished empty task for invalid vault: {vaultId}!");
+            taskCompletionSources.TryRemove(vaultId, out _);
             tcs.SetResult(Enumerable.Empty<IULB_LifeCycleState>());
 
             return await tcs.Task;
@@ -85,8 +86,10 @@ namespace VaultExplorer.Common.Services
         private readonly List<string> vaultIds = new List<string>();
         private readonly List<IULB_LifeCycleState> lastFetchedLifeCycles = new List<IULB_LifeCycleState>();
 
+        // Keyed without regard to case: the fetch is stored under the caller's vaultId and found
+        // again under the GUID the vault's result gives.
         private readonly ConcurrentDictionary<string, TaskCompletionSource<IEnumerable<IULB_LifeCycleState>>>
-            taskCompletionSources = new ConcurrentDictionary<string, TaskCompletionSource<IEnumerable<IULB_LifeCycleState>>>();
+            taskCompletionSources = new ConcurrentDictionary<string, TaskCompletionSource<IEnumerable<IULB_LifeCycleState>>>(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>
         /// Stores all the life cycles for a vault to return to clients.

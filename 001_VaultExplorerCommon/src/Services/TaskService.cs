@@ -81,7 +81,7 @@ namespace VaultExplorer.Common.Services
 
                         default:
                             // Unknown actions report an error text and return false.
-                            errorMsg = Resources.Text_TaskActionNotSupported + taskActionType;
+                            errorMsg = string.Format(Resources.Text_TaskActionNotSupported, taskActionType);
                             break;
                     }
                 }

@@ -433,15 +433,14 @@ namespace VaultExplorer.Common.Utils
             }
 
             var destinationNetFileName = AddLongPathPrefix(destFileName);
-            // An old destination is deleted first only when overwrite is set. The copy itself
-            // passes false (do not fail if the target exists), so without overwrite an existing
-            // target is still replaced by CopyFile.
+            // An old destination is deleted first only when overwrite is set; without overwrite
+            // an existing target is kept and the copy fails.
             if (FileExists(destinationNetFileName) && overwrite && !DeleteFile(destinationNetFileName))
             {
                 Logger.DebugIf(true, "CopyFile: failed to delete old file " + destinationNetFileName + " : " + Helper.FormatLastErrorCodeInHex());
             }
 
-            bool copied = Kernel32.CopyFile(sourceNetFileName, destinationNetFileName, false);
+            bool copied = Kernel32.CopyFile(sourceNetFileName, destinationNetFileName, !overwrite);
             Logger.DebugIf(!copied, "CopyFile: failed to copy to file: " + Helper.FormatLastErrorCodeInHex());
 
             return copied;

@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.IO;
 using System.Resources;
-using System.Windows.Media.Imaging;
 using VaultExplorer.Common.Properties;
 
 namespace VaultExplorer.Common.Utils
@@ -20,7 +19,6 @@ namespace VaultExplorer.Common.Utils
 
         private static readonly ResourceManager resourceManager = new ResourceManager(typeof(Resources));
         private static readonly Dictionary<string, Image> folderSmallIconCache = new Dictionary<string, Image>();
-        private static readonly Dictionary<string, BitmapImage> folderSmallBitmapImageCache = new Dictionary<string, BitmapImage>();
         private static readonly Dictionary<string, Image> contentTypeIcon16x16Cache = new Dictionary<string, Image>();
 
         #endregion Fields & Cache

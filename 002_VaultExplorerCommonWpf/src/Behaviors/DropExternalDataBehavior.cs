@@ -13,6 +13,6 @@ namespace VaultExplorer.Common.Wpf.Behaviors
         /// Always builds a drag-over parameter, even when handling the drop.
         /// </summary>
         protected override DragCommandParameter CreateParameter(DragEventArgs e)
-            => new DragCommandParameter(e, isDrop: false);
+            => new DragCommandParameter(e, isDrop: e.RoutedEvent == UIElement.DropEvent);
     }
 }

@@ -24,6 +24,14 @@ public class ShortCutKeyBehavior : Behavior<TextBox>
     private readonly ModifierKeysConverter modifiersConverter;
     private readonly KeyConverter keysConverter;
 
+    public ShortCutKeyBehavior()
+    {
+        // A modifier pressed alone is not a shortcut yet.
+        ignoringKeys = [Key.LeftCtrl, Key.RightCtrl, Key.LeftShift, Key.RightShift, Key.LeftAlt, Key.RightAlt, Key.LWin, Key.RWin];
+        modifiersConverter = new ModifierKeysConverter();
+        keysConverter = new KeyConverter();
+    }
+
     public static readonly DependencyProperty CanAcceptModifierOnlyKeysProperty =
         DependencyProperty.Register(
             nameof(CanAcceptModifierOnlyKeys),

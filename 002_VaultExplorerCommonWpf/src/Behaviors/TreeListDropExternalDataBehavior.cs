@@ -12,6 +12,6 @@ public sealed class TreeListDropExternalDataBehavior : DragDropExternalDataBehav
     protected override TreeListViewDragCommandParameter CreateParameter(DragEventArgs e)
     {
         // The false flag is passed as this parameter type's second constructor argument.
-        return new TreeListViewDragCommandParameter(e, false);
+        return new TreeListViewDragCommandParameter(e, e.RoutedEvent == UIElement.DropEvent);
     }
 }

@@ -239,11 +239,10 @@ public abstract class AbstractAggregatorPluginViewModel : NotifyPropertyChangedB
     /// </summary>
     protected string ConvertToAggregatedPluginId(string id)
     {
-        // Ids that already end with the aggregator's ID are left as they are, so converting twice
-        // gives the same result. With ID "Agg", "GridView" becomes "Agg_GridView", and
-        // "Agg_GridView" stays unchanged. A null id passes through. ID must be set before any
-        // lookup with a non-null id, because EndsWith throws on a null argument.
-        if (id != null && !id.EndsWith(aggregatorId, StringComparison.Ordinal))
+        // Ids that already start with the aggregator's ID and "_" are left as they are, so
+        // converting twice gives the same result. With ID "Agg", "GridView" becomes
+        // "Agg_GridView", and "Agg_GridView" stays unchanged. A null id passes through.
+        if (id != null && !id.StartsWith(aggregatorId + "_", StringComparison.Ordinal))
         {
             id = aggregatorId + "_" + id;
         }

@@ -39,9 +39,8 @@ namespace VaultExplorer.Common.Wpf.ViewModels
                 // Path APIs rejected the path as too long, so the parent and name are split by
                 // hand at the last separator of either kind.
                 var idx = documentsVersionFolder.LastIndexOfAny(new [] { System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar});
-                // A separator only at index 0 leaves no usable parent; with none at all, idx is -1
-                // and Substring(0, -1) throws.
-                if (idx == 0) throw;
+                // A separator only at index 0, or none at all, leaves no usable parent.
+                if (idx <= 0) throw;
 
                 this.exploreFolder = documentsVersionFolder.Substring(0, idx);
                 this.downloadedDocumentsLabel = string.Format(msgFormat, documentsVersionFolder.Substring(idx + 1));

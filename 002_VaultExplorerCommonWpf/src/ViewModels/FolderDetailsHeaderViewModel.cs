@@ -83,7 +83,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels
 
             // With no plugins or just one, there is nothing to choose, so the View submenu and its
             // separator are removed.
-            if (folderPlugins == null || folderPlugins.Count() == 1)
+            if (folderPlugins == null || folderPlugins.Count() <= 1)
             {
                 RemoveMenuItemView();
                 return;
@@ -106,7 +106,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels
             foreach (var fp in folderPlugins.Where(fp =>
                          !GetItems(viewMenuItem.SubItems).Any(mi => AreAspectNamesEqual(fp, mi))))
             {
-                var newItem = AddNewViewItem(fp.FolderAspectView.GetAspectName());
+                var newItem = AddNewViewItem(fp.FolderAspectView.GetAspectName(), BrowseItemsOption.VIEW);
                 newItem.Header = fp.PluginDescriptor.DisplayName;
             }
 
@@ -153,6 +153,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels
             {
                 var newViewItem = AddNewViewItem(item.Key);
                 newViewItem.Header = item.Value;
+                newViewItem.Tag = item.Key;
             }
 
             SelectMenuItem(selectedName);
@@ -342,9 +343,9 @@ namespace VaultExplorer.Common.Wpf.ViewModels
             }
         }
 
-        private FolderMenuRadioItemViewModel AddNewViewItem(string id)
+        private FolderMenuRadioItemViewModel AddNewViewItem(string id, BrowseItemsOption option = BrowseItemsOption.None)
         {
-            var newViewItem = new FolderMenuRadioItemViewModel(id);
+            var newViewItem = new FolderMenuRadioItemViewModel(id, option);
             newViewItem.Command = ChangeViewCommand;
             newViewItem.CommandParameter = newViewItem;
 

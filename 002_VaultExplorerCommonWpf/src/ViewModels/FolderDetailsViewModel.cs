@@ -104,7 +104,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels
 
         public void ShowEmptyMessage(bool show = true)
         {
-            ViewMode = FolderDetailsViewMode.NoData;
+            ViewMode = show ? FolderDetailsViewMode.NoData : FolderDetailsViewMode.FolderDetails;
         }
 
         public IFolderDetailsHeaderView HeaderView => HeaderModel;
@@ -225,9 +225,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels
                                 _ => "A8CF94B0-AA50-4CD1-8154-B39D6CB410F0",
                             };
 
-                            // The options are read from the vault ini section here, but
-                            // SetFolderAspectGuidByType writes through the client options writer
-                            // under "EDesignData"/"UserDefinedBrowseItems".
+                            // SetFolderAspectGuidByType writes this same section and key.
                             var optionsManager = VaultManager.Instance.OptionsManager;
                             var section = optionsManager.GetVaultIniSection(CLayoutOptionsKey.LayoutOptions_Folder, string.Empty);
                             var versionedSetting = optionsManager.ReadString(section, $"DefinedViewMenuItemsOption_{folderTypeGuid}", defaultPlugin);
@@ -266,7 +264,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels
 
             var areaParam = $"DefinedViewMenuItemsOption_{folderTypeGuid}";
             var versionedSettingValue = CreateVersionedSettingValue(folderAspectGuid);
-            writer.WriteString("UserDefinedBrowseItems", areaParam, versionedSettingValue);
+            writer.WriteString(nameof(CLayoutOptionsKey.LayoutOptions_Folder), areaParam, versionedSettingValue);
         }
 
         /// <summary>
@@ -465,7 +463,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels
             }
 
             var section = VaultExplorer.Common.Managers.VaultManager.Instance.OptionsManager.GetVaultIniSection(
-                CLayoutOptionsKey.LayoutOptions_BrowseItems, CurrentFolder.GetGUID());
+                CLayoutOptionsKey.Vault, CurrentFolder.GetGUID());
             var previouslySaved =
                 VaultExplorer.Common.Managers.VaultManager.Instance.OptionsManager.ReadString(section,
                     KeyColumnsSettings, string.Empty);
@@ -574,15 +572,13 @@ namespace VaultExplorer.Common.Wpf.ViewModels
 
                 currentFolderAspects = pluginsManager
                     .GetFolderAspectsDelphi(folderType, Id).ToList();
-                // After this line lastFolderType holds the aspect GUID mapped to the type, not the
-                // folder type GUID, so the comparison above with folderType normally fails and the
-                // list is rebuilt.
-                lastFolderType = GetFolderAspectGuidByType(folderType);
+                lastFolderType = folderType;
+                var aspectGuid = GetFolderAspectGuidByType(folderType);
 
                 if (settingsOptions == null || !settingsOptions.Any())
                 {
                     var name = currentFolderAspects
-                        .FirstOrDefault(t => string.Equals(t.PluginDescriptor.GUID, lastFolderType,
+                        .FirstOrDefault(t => string.Equals(t.PluginDescriptor.GUID, aspectGuid,
                             StringComparison.OrdinalIgnoreCase))
                         ?.FolderAspectView.GetAspectName() ?? string.Empty;
                     HeaderView.Settings.UpdateSettingMenu(currentFolderAspects, vault, name);

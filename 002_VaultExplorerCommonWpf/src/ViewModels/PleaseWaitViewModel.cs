@@ -142,9 +142,7 @@ public class PleaseWaitViewModel : NotifyPropertyChangedBase
     /// <param name="propertyName">Name of the property that was changed.</param>
     protected override void OnPropertyChanged(string propertyName)
     {
-        // Reads the field, not UiDispatcher, so a property set before DoStart or an explicit
-        // UiDispatcher assignment finds it null and throws.
-        if (uiDispatcher.CheckAccess())
+        if (UiDispatcher.CheckAccess())
         {
             base.OnPropertyChanged(propertyName);
         }
@@ -152,7 +150,7 @@ public class PleaseWaitViewModel : NotifyPropertyChangedBase
         {
             // Invoke blocks the worker thread until the UI thread has raised the event, so
             // bindings see each value in order.
-            uiDispatcher.Invoke(DispatcherPriority.Normal, () => base.OnPropertyChanged(propertyName));
+            UiDispatcher.Invoke(DispatcherPriority.Normal, () => base.OnPropertyChanged(propertyName));
         }
     }
 

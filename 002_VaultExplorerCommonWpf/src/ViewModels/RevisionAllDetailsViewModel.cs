@@ -266,7 +266,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels
                     {
                         AspectInfo = aspectInfo,
                     };
-                    aspectItem.Header = aspectInfo.PluginDescriptor.DisplayName;
+                    aspectItem.Header = aspectItem.DisplayName = aspectInfo.PluginDescriptor.DisplayName;
                     aspectItem.Command = SelectAspectItemCommand;
                     aspectItem.CommandParameter = aspectItem;
                     aspectItem.ImageResourceName = GetResourceNameForAspectImage(aspectInfo.PluginDescriptor.ImageFullPath);
@@ -303,7 +303,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels
         {
             string icon = System.IO.Path.GetFileNameWithoutExtension(aspectImageFullPath);
             // According WPF rules, resource name cannot start with digit
-            if (icon.Length > 1 && Char.IsDigit(icon[0]))
+            if (icon.Length > 0 && Char.IsDigit(icon[0]))
                 return ResourceDigitalNamePrefix + icon;
             return icon;
         }

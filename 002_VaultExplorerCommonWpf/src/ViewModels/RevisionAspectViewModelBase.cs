@@ -131,8 +131,8 @@ public abstract class RevisionAspectViewModelBase : AspectViewModelBase
             _ = stringBuilder.AppendFormat("{0} {1} ", keyValuePair.Value, ConvertContentTypeGUIDToFriendlyName(keyValuePair.Key));
         }
 
-        // For empty input this returns an empty string; defaultSummary is not used.
-        return stringBuilder.ToString();
+        // For empty input this returns defaultSummary, or an empty string when there is none.
+        return stringBuilder.Length == 0 ? defaultSummary ?? string.Empty : stringBuilder.ToString();
     }
 
     protected virtual bool TryGetContentType<TItem>(TItem node, out string contentType)
@@ -163,9 +163,7 @@ public abstract class RevisionAspectViewModelBase : AspectViewModelBase
             }
 
             var itemGUID = selectedItemRevision.GetItemGUID();
-            // Looks the item up in the Vault property, while the folder query below uses
-            // selectedItemVault.
-            var itemByGUID = IEDMS_VaultHelper.ItemByGUID(Vault, itemGUID);
+            var itemByGUID = IEDMS_VaultHelper.ItemByGUID(selectedItemVault, itemGUID);
             var folderGUID = itemByGUID.GetFolderGUID();
             // When the first selected item has this content type, the shared-folder check is
             // skipped; selectedItems must hold at least one item, as Get(0) is read unguarded.

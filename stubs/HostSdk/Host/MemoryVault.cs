@@ -41,6 +41,8 @@ namespace HostStandIn
         public List<LifeCycleStateChange> StateChanges { get; } = new List<LifeCycleStateChange>();
         public List<Tag> Tags { get; } = new List<Tag>();
         public List<RevisionLink> RevisionLinks { get; } = new List<RevisionLink>();
+        /// <summary>What was moved to the trash (soft deletion): folders, items and their revisions.</summary>
+        public List<Record> Trash { get; } = new List<Record>();
 
         #region Filling
 

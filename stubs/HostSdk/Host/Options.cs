@@ -1,11 +1,14 @@
 // Stand-in for the host program's options store: the per-server options (section, name, value)
-// behind DXP.Utils.ServerOptionsReader/ServerOptionsWriter, the internal (advanced) options, and
-// the options manager's writer to an INI file. In memory, one store for the whole process.
+// behind DXP.Utils.ServerOptionsReader/ServerOptionsWriter, kept where the host keeps them, in the
+// registry under <SoftwareKey>\Preferences\<server>\<section> (the preference export and import
+// read and write that key); the internal (advanced) options, in memory for the whole process; and
+// the options manager's writer to an INI file.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using DXP;
+using Microsoft.Win32;
 
 namespace HostStandIn
 {
@@ -15,19 +18,12 @@ namespace HostStandIn
         public static OptionsStore Shared { get; } = new OptionsStore();
 
         private readonly object gate = new object();
-        // server name -> section -> value name -> value; names compare without case, as the host's do.
+        // What an INI file writer collects: "" -> section -> value name -> value; names compare without case, as the host's do.
         private readonly Dictionary<string, Dictionary<string, Dictionary<string, string>>> servers =
             new Dictionary<string, Dictionary<string, Dictionary<string, string>>>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<string, bool> internalOptions = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
 
-        public string Read(string serverName, string section, string name, string defaultValue)
-        {
-            lock (gate)
-                return servers.TryGetValue(serverName, out var sections) && sections.TryGetValue(section, out var values) &&
-                       values.TryGetValue(name, out var value) ? value : defaultValue;
-        }
-
-        public void Write(string serverName, string section, string name, string value)
+        private void Write(string serverName, string section, string name, string value)
         {
             lock (gate)
             {
@@ -49,14 +45,14 @@ namespace HostStandIn
             lock (gate) internalOptions.Remove(name);
         }
 
-        /// <summary>Forgets every option, server and internal.</summary>
+        /// <summary>Forgets the internal options.</summary>
         public void Clear()
         {
             lock (gate) { servers.Clear(); internalOptions.Clear(); }
         }
 
-        public IOptionsReader GetOptionsReader(string serverName) => new ServerOptions(this, serverName);
-        public IOptionsWriter GetOptionsWriter(string serverName) => new ServerOptions(this, serverName);
+        public IOptionsReader GetOptionsReader(string serverName) => new ServerOptions(serverName);
+        public IOptionsWriter GetOptionsWriter(string serverName) => new ServerOptions(serverName);
 
         public bool OptionExists(string argName)
         {
@@ -71,14 +67,26 @@ namespace HostStandIn
 
         public IOptionsWriter GetOptionsWriter_ForIniFile(string argFileName) => new IniFileWriter(argFileName);
 
-        /// <summary>Reads and writes one server's options; a write is seen by the next read at once.</summary>
+        /// <summary>Reads and writes one server's options in the registry key of the host installed now; a write
+        /// is seen by the next read at once.</summary>
         private sealed class ServerOptions : IOptionsReader, IOptionsWriter
         {
-            private readonly OptionsStore store;
             private readonly string serverName;
-            public ServerOptions(OptionsStore store, string serverName) { this.store = store; this.serverName = serverName; }
-            public string ReadString(string argSection, string argName, string argDefault) => store.Read(serverName, argSection, argName, argDefault);
-            public void WriteString(string argSection, string argName, string argValue) => store.Write(serverName, argSection, argName, argValue);
+            public ServerOptions(string serverName) { this.serverName = serverName; }
+            private string Key(string section) => GlobalVars.Client.GetClientAPI().SpecialKey_SoftwareAltiumAppDXP() + "\\Preferences\\" + serverName + "\\" + section;
+
+            public string ReadString(string argSection, string argName, string argDefault)
+            {
+                using (var key = Registry.CurrentUser.OpenSubKey(Key(argSection)))
+                    return key?.GetValue(argName)?.ToString() ?? argDefault;
+            }
+
+            public void WriteString(string argSection, string argName, string argValue)
+            {
+                using (var key = Registry.CurrentUser.CreateSubKey(Key(argSection)))
+                    key.SetValue(argName, argValue ?? string.Empty);
+            }
+
             public void Flush() { }
         }
 

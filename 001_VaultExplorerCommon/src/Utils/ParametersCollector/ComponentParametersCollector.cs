@@ -221,9 +221,8 @@ namespace VaultExplorer.Common.Utils.ParametersCollector
         {
             if (targetFolders != null && targetFolders.Any())
             {
-                // Enumerating targetFolders while ExpandTargetFolder adds to it throws once any
-                // new GUID is appended.
-                foreach (string targetFolderGuid in targetFolders)
+                // A snapshot is enumerated, because ExpandTargetFolder adds to targetFolders.
+                foreach (string targetFolderGuid in targetFolders.ToList())
                 {
                     IULB_Folder targetFolder = FindFolderInList(AllFolders, targetFolderGuid);
                     if (targetFolder != null)

@@ -34,19 +34,18 @@ namespace VaultExplorer.Common.Utils.ParametersCollector
 
             if (vault == null || folder == null) return rParams;
 
-            // startFolder only gates the result. Parameters are still read from the folder that
-            // was passed in, not from the folder that was found.
+            // Parameters are read from the folder that was found, which may be an ancestor.
             IULB_Folder startFolder = FindFolderWithVisibilityParameters(vault, folder);
 
             if (startFolder != null)
             {
-                for (Int32 i = 0; i < folder.GetParameterCount(); i++)
+                for (Int32 i = 0; i < startFolder.GetParameterCount(); i++)
                 {
-                    string name = IULB_FolderHelper.GetParameter(folder, i).GetHRID();
+                    string name = IULB_FolderHelper.GetParameter(startFolder, i).GetHRID();
                     Boolean value;
 
                     // Only values that parse as true count; anything unparsable counts as hidden.
-                    if (IsVisibilityParameter(name) && Boolean.TryParse(IULB_FolderHelper.GetParameter(folder, i).GetDefaultValue(), out value) && value)
+                    if (IsVisibilityParameter(name) && Boolean.TryParse(IULB_FolderHelper.GetParameter(startFolder, i).GetDefaultValue(), out value) && value)
                     {
                         rParams.Add(DecodeVisibilityParameterName(name));
                     }
@@ -178,8 +177,8 @@ namespace VaultExplorer.Common.Utils.ParametersCollector
         /// <param name="folder">Folder from where you need to delete all visibility parameters</param>
         public static void RemoveAllVisibilityParamters(IEDMS_Vault vault, IULB_Folder folder)
         {
-            // Removing while indexing forward can skip the parameter that follows a removed one.
-            for (int i = 0; i < folder.GetParameterCount(); i++)
+            // Indexing backward, so a removal does not skip the parameter that follows it.
+            for (int i = folder.GetParameterCount() - 1; i >= 0; i--)
             {
                 IULB_FolderParameter param = IULB_FolderHelper.GetParameter(folder, i);
                 if (IsVisibilityParameter(param.GetHRID()))

@@ -26,7 +26,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels.Deletion
         public static Uri GetTrashUrl(IEDMS_Vault vault)
         {
             var vaultUri = new Uri(vault.GetServiceURL());
-            var vaultUriBuilder = new UriBuilder(vaultUri.Scheme, vaultUri.Host);
+            var vaultUriBuilder = new UriBuilder(vaultUri.Scheme, vaultUri.Host, vaultUri.Port);
             var trash = new Uri(vaultUriBuilder.Uri, "Trash");
             return trash;
         }

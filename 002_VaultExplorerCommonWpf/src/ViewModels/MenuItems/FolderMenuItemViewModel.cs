@@ -21,7 +21,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels.MenuItems
         {
         }
 
-        private FolderMenuItemViewModel(string id, BrowseItemsOption option)
+        protected FolderMenuItemViewModel(string id, BrowseItemsOption option)
         {
             Id = id;
             Option = option;

@@ -1,4 +1,5 @@
 using System.Windows.Media;
+using VaultExplorer.Common.Enums;
 
 namespace VaultExplorer.Common.Wpf.ViewModels.MenuItems
 {
@@ -9,8 +10,8 @@ namespace VaultExplorer.Common.Wpf.ViewModels.MenuItems
     {
         private ImageSource iconChecked;
 
-        public FolderMenuRadioItemViewModel(string id)
-            : base(id)
+        public FolderMenuRadioItemViewModel(string id, BrowseItemsOption option = BrowseItemsOption.None)
+            : base(id, option)
         {
         }
 

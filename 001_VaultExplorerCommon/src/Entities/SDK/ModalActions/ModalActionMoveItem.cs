@@ -117,11 +117,11 @@ public class ModalActionMoveItem : FolderModalAction, IModalActionMoveItem
                         {
                             // Each failure adds an HRID line when one is available, then the
                             // message and a blank line as a separator.
-                            errors.Add($"{failedItem.GetHRID()}:");
+                            errors.Add($"{failedItem.GetHRID()}:{Environment.NewLine}");
                         }
 
-                        errors.Add($"{result.GetMessage()}");
-                        errors.Add("");
+                        errors.Add($"{result.GetMessage()}{Environment.NewLine}");
+                        errors.Add(Environment.NewLine);
                     }
                 }
 

@@ -22,8 +22,8 @@ namespace VaultExplorer.Common.Entities.SDK.Notifications
 
 		[DispId(3727)]
 		public bool AddFoldersToList(object foldersList){
-			var resultList = foldersList as ADWideStrings;
-			// Returns false and adds nothing when the target is not ADWideStrings or there are no
+			var resultList = foldersList as IWideStrings;
+			// Returns false and adds nothing when the target is not a string list or there are no
 			// GUIDs.
 			if (resultList == null || this.folderGuidsToForceRefresh == null || this.folderGuidsToForceRefresh.Length == 0)
 				return false;

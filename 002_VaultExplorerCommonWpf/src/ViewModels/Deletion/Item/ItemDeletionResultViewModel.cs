@@ -19,10 +19,10 @@ namespace VaultExplorer.Common.Wpf.ViewModels.Deletion.Item
 
         public ItemDeletionResultViewModel(IULB_ItemRevision revision, ALU_EditResult status)
         {
-            Hrid = revision.GetItemHRID();
-            Name = revision.GetComment();
+            Hrid = revision?.GetItemHRID();
+            Name = revision?.GetComment();
             StatusMessage = status.Message;
-            ContentTypeGuid = revision.GetContentTypeGUID();
+            ContentTypeGuid = revision?.GetContentTypeGUID();
         }
 
         public string Hrid { get; }

@@ -20,9 +20,8 @@ public class SummaryDeletionResultViewModel
         var guidsAndRelatedItemsRevisions = itemRelations.SelectMany(x => x.RelatedItems.SelectMany(y => y.Revisions)).GroupBy(x => x.ItemGUID).ToDictionary(x => x.Key, x => x);
 
         var successfulStatuses = deletionStatuses.Where(x => x.Success).ToList();
-        // With exactly one success the first item's HRID is shown, even if that item is not the
-        // one that succeeded.
-        MessageText = successfulStatuses.Count == 1 ? $"{items.First().GetHRID()} was successfully deleted." : $"{successfulStatuses.Count} items were successfully deleted.";
+        // With exactly one success the HRID of the item that succeeded is shown.
+        MessageText = successfulStatuses.Count == 1 ? $"{(guidsAndItems.TryGetValue(successfulStatuses[0].GUID, out var done) ? done : items.First()).GetHRID()} was successfully deleted." : $"{successfulStatuses.Count} items were successfully deleted.";
 
         // "unsuccessful" could be soft deleted items and related ones
         var unsuccessfulStatuses = deletionStatuses.Where(x => !x.Success).ToList();

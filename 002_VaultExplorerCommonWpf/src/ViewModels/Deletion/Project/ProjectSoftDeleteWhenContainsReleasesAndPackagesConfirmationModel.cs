@@ -56,7 +56,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels.Deletion.Project
                         string command = "WorkspaceManager:ShowInWebUI";
 
                         string parameters=$"VaultGUID={vault.GetVaultGUID()}" +
-                                           $"|ManagedProjectGUID ={projectGuid}" +
+                                           $"|ManagedProjectGUID={projectGuid}" +
                                            $"|ManagedProjectWebUIPage=manufacture";
                         DXP.Utils.MessageRouterSendCommandToModule(command, parameters, GlobalVars.Client?.GetCurrentView());
                     }));

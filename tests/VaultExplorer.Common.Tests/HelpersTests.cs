@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DXP;
+using HostStandIn;
+using VaultExplorer.Common.Enums;
+using VaultExplorer.Common.EventArguments;
+using VaultExplorer.Common.Utils;
+using Xunit;
+using C = VaultExplorer.Common.Constants.Constants;
+
+namespace VaultExplorer.Common.Tests
+{
+    public class HelpersTests
+    {
+        [Fact]
+        public void NavigationToARevisionFocusesItsFolderAndItemAndForcesARefresh()
+        {
+            var host = new TestHost();
+            var arg = new VaultStateEventArg { VaultGUID = host.Vault.GUID, RevisionGUID = host.ResistorRevision.GUID, PageSize = 50 };
+
+            var context = Helpers.GetNavigationParameters(arg, host.Vault.CreateAsyncContext());
+
+            Assert.Equal(new[] { host.Resistors.GUID, host.Resistor.GUID, "50" },
+                new[] { "Nav_FocusFolderGUID", "Nav_FocusItemGUID", "Nav_PageSize" }.Select(n => context.GetParameter(n, "")));
+            Assert.True(Helpers.ContainsForceRefresh(context));
+            var flags = Helpers.GetVaultFlagsFromContext(context, new TEDMS_VaultFlagSet { TEDMS_VaultFlag.eEDMVF_Default });
+            Assert.Equal(new[] { TEDMS_VaultFlag.eEDMVF_ForceRefresh }, flags.ToArray());
+        }
+
+        [Fact]
+        public void DxpCommandsCarryTheFolderPathAndArgumentsOnce()
+        {
+            var command = Helpers.GetDxpCommandByFolderPath("V1", @"Components\Resistors");
+            command = Helpers.AppendArgument(Helpers.AppendArgument(command, "Page", "2"), "Page", "3");
+
+            Assert.Equal(@"Components\Resistors", Helpers.GetFolderPathFromDxpCommand(command));
+            Assert.Equal(new Dictionary<string, string> { ["VaultGUID"] = "V1", ["Plugin"] = "Folders", ["FolderPath"] = @"Components\Resistors", ["Page"] = "2" },
+                Helpers.ParseQueryString(command));
+            Assert.Equal(string.Format(C.NavigateRevisionIdDxpCommandFormat, "V1", "R1"), Helpers.GetDxpCommandByRevisionGuid("V1", "R1"));
+            Assert.Equal("&A=1", Helpers.AppendArgument("", "A", "1"));
+            Assert.Equal("B", ParseParametersHelper.GetFirstValue("XA=A|A=B", "A"));
+            Assert.Equal(new[] { "1", "2" }, ParseParametersHelper.GetValues("x=0|a=1,,2", "A"));
+            Assert.Null(ParseParametersHelper.GetFirstValue("A=1", "B"));
+        }
+
+        [Fact]
+        public void FolderPathsAndLookupsWalkTheVaultTree()
+        {
+            var host = new TestHost();
+            var all = host.Vault.GetAllFolders(new TEDMS_VaultFlagSet(), null, null).GetFolders();
+
+            Assert.Equal(@"Components\Resistors", Helpers.FolderVaultPath(host.Resistors.GUID.ToLowerInvariant(), all));
+            Assert.Equal(string.Empty, Helpers.FolderVaultPath("NO-SUCH-FOLDER", all));
+            Assert.Same(host.Resistors, Helpers.GetFolderByGUID(host.Vault, host.Resistors.GUID));
+            Assert.Null(Helpers.GetFolderByGUID(host.Vault, "NO-SUCH-FOLDER"));
+        }
+
+        [Fact]
+        public void RevisionIdsIncrementAndPadByTheirSequence()
+        {
+            Assert.Equal(new[] { "BA", "AAA", "J", "AA", "010", "1" }, new[]
+            {
+                Helpers.IncrementRevId(RevisionSequence.AlphaUpper, 1, "AZ"),
+                Helpers.IncrementRevId(RevisionSequence.AlphaUpper, 1, "ZZ"),
+                Helpers.IncrementRevId(RevisionSequence.AsmeY1435M, 1, "H"),
+                Helpers.IncrementRevId(RevisionSequence.AsmeY1435M, 1, "Y"),
+                Helpers.IncrementRevId(RevisionSequence.NumericZero, 3, "009"),
+                Helpers.IncrementRevId(RevisionSequence.NumericOne, 1, "x"),
+            });
+            Assert.Equal(new[] { "AAB", "01", "a" }, new[]
+            {
+                Helpers.PadRevisionId(RevisionSequence.AlphaUpper, 3, "B"),
+                Helpers.GetInitialRevId(RevisionSequence.NumericOne, 2),
+                Helpers.GetInitialRevId(Helpers.ULB_RevisionSequenceFromString("AlphaLower"), 1),
+            });
+            Assert.True(NamingSchemeHelper.IsEmpty("[NO ITEM NAMING SCHEME]"));
+            Assert.False(NamingSchemeHelper.IsEmpty("CMP-{00000}"));
+        }
+
+        [Fact]
+        public void ConstantsLookUpFriendlyNamesAndIconKeys()
+        {
+            Assert.Equal("Component", C.GetFriendlyNameFromContentTypeGUID(TestHost.ComponentContentType));
+            Assert.Equal(C.CContentTypeFriendlyNameUnknownType, C.GetFriendlyNameFromContentTypeGUID(TestHost.ComponentContentType.ToLowerInvariant()));
+            Assert.Equal(TestHost.ComponentContentType, C.GetContentTypeGUIDFromDFriendlyName("Component"));
+            Assert.Equal(C.FolderTypeGUIDGenericFolder, C.GetGenericOrUnknownIconKey(C.FolderTypeGUIDComponentLibrary));
+            Assert.Equal(C.UnknownItemType, C.GetGenericOrUnknownIconKey(TestHost.ComponentContentType));
+        }
+
+        [Fact]
+        public void HiddenIndexesSortLast()
+        {
+            var indexes = new List<int> { 3, -1, 0, -1, 1 };
+            indexes.Sort(VisibleIndexComparisonHelper.Default);
+            Assert.Equal(new[] { 0, 1, 3, -1, -1 }, indexes);
+        }
+    }
+}
