@@ -38,6 +38,7 @@ namespace VaultExplorer.Common.Tests
             NotificationManager.Instance.SendNotification(sent);
 
             Assert.Same(sent, Assert.Single(received));
+            GC.KeepAlive(observer); // the manager holds observers weakly
         }
 
         [Fact]
@@ -76,6 +77,7 @@ namespace VaultExplorer.Common.Tests
                 broadcaster.BroadcastNotification(new AddFolderListToForceRefreshNotification(host.Resistors.GUID, host.Components.GUID) { Vault = host.Vault });
             }
 
+            GC.KeepAlive(observer); // the manager holds observers weakly
             var refresh = Assert.IsType<NotificationAddFolderListToForceRefresh>(Assert.Single(received));
             // The observer asks again with a list of its own (the host's list type, not the library's).
             var folders = new WideStrings();
@@ -119,6 +121,7 @@ namespace VaultExplorer.Common.Tests
                 revisionPane.TransmitToManager(refresh);
             }
 
+            GC.KeepAlive(observer); // the manager holds observers weakly
             Assert.Equal(new object[] { "page 2: 25 of 60", host.Resistor, "empty", host.ResistorRevision, refresh }, events);
             Assert.Equal(new object[] { selection, action, empty, place, refresh }, toFolderPane);
             Assert.Equal(new object[] { action, empty, place, refresh }, toRevisionPane);
