@@ -10,15 +10,8 @@ namespace DevExpress.XtraTreeList
 {
     public class TreeList : Control
     {
-        private int updateCount;
-
-        public TreeList()
-        {
-            Nodes = new TreeListNodes(null);
-        }
-
         /// <summary>The top-level nodes.</summary>
-        public TreeListNodes Nodes { get; }
+        public TreeListNodes Nodes { get; } = new TreeListNodes(null);
 
         /// <summary>The images that nodes' ImageIndex and SelectImageIndex point into.</summary>
         public object SelectImageList { get; set; }
@@ -43,16 +36,10 @@ namespace DevExpress.XtraTreeList
 
         public void ClearNodes() => Nodes.Clear();
 
-        public void BeginUpdate() => updateCount++;
+        /// <summary>The stand-in draws nothing, so an update block has no repaint to hold back.</summary>
+        public void BeginUpdate() { }
 
-        /// <summary>Repaints once the outermost update ends.</summary>
-        public void EndUpdate()
-        {
-            if (updateCount > 0 && --updateCount == 0)
-            {
-                Invalidate();
-            }
-        }
+        public void EndUpdate() { }
 
         /// <summary>The stand-in keeps nodes in the order they were added (it has no sort columns),
         /// so a sort block has nothing to re-sort.</summary>

@@ -27,14 +27,14 @@ namespace DevExpress.Data.Filtering
     /// <summary>A column reference; prints as "[Name]".</summary>
     public class OperandProperty : CriteriaOperator
     {
+        private readonly string propertyName;
+
         public OperandProperty(string propertyName)
         {
-            PropertyName = propertyName;
+            this.propertyName = propertyName;
         }
 
-        public string PropertyName { get; }
-
-        public override string ToString() => "[" + PropertyName + "]";
+        public override string ToString() => "[" + propertyName + "]";
     }
 
     public class OperandValue : CriteriaOperator

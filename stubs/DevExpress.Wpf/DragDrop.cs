@@ -67,29 +67,27 @@ namespace DevExpress.Xpf.Grid.DragDrop
         public bool CanDrag { get; set; } = true;
     }
 
-    public class TreeListDragOverEventArgs : EventArgs
+    /// <summary>Nodes dragged over, or dropped on, a target of a tree list.</summary>
+    public abstract class TreeListDragEventArgsBase : EventArgs
     {
-        public bool ShowDragInfo { get; set; } = true;
-
         /// <summary>The nodes being dragged.</summary>
         public IList DraggedRows { get; set; }
 
+        public TreeListNode TargetNode { get; set; }
+
         public DropTargetType DropTargetType { get; set; }
+    }
+
+    public class TreeListDragOverEventArgs : TreeListDragEventArgsBase
+    {
+        public bool ShowDragInfo { get; set; } = true;
 
         /// <summary>The control the drag started in.</summary>
         public FrameworkElement SourceControl { get; set; }
-
-        public TreeListNode TargetNode { get; set; }
     }
 
-    public class TreeListDropEventArgs : EventArgs
+    public class TreeListDropEventArgs : TreeListDragEventArgsBase
     {
-        public IList DraggedRows { get; set; }
-
-        public TreeListNode TargetNode { get; set; }
-
-        public DropTargetType DropTargetType { get; set; }
-
         public GridControl DataControl { get; set; }
 
         public bool Handled { get; set; }

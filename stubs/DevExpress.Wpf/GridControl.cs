@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Collections.Specialized;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -113,50 +112,23 @@ namespace DevExpress.Xpf.Grid
         public object NewItemsSource { get; }
     }
 
-    /// <summary>How the grid is sorted: one entry per sorted column.</summary>
-    public class GridSortInfo
+    /// <summary>One sorted column.</summary>
+    public class GridSortInfo { }
+
+    /// <summary>How the grid is sorted. The stand-in sorts no rows, so an update block has nothing to hold back.</summary>
+    public class GridSortInfoCollection : Collection<GridSortInfo>
     {
-        public string FieldName { get; set; }
+        public void BeginUpdate() { }
 
-        public ColumnSortOrder SortOrder { get; set; }
-    }
-
-    /// <summary>Changes made between BeginUpdate and EndUpdate are announced once, as a reset.</summary>
-    public class GridSortInfoCollection : ObservableCollection<GridSortInfo>
-    {
-        private int updateCount;
-        private bool changed;
-
-        public void BeginUpdate() => updateCount++;
-
-        public void EndUpdate()
-        {
-            if (updateCount > 0 && --updateCount == 0 && changed)
-            {
-                changed = false;
-                base.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
-            }
-        }
+        public void EndUpdate() { }
 
         public void ClearAndAddRange(params GridSortInfo[] sortInfos)
         {
-            BeginUpdate();
             Clear();
             foreach (var sortInfo in sortInfos)
             {
                 Add(sortInfo);
             }
-            EndUpdate();
-        }
-
-        protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
-        {
-            if (updateCount > 0)
-            {
-                changed = true;
-                return;
-            }
-            base.OnCollectionChanged(e);
         }
     }
 
@@ -203,29 +175,15 @@ namespace DevExpress.Xpf.Grid
         public bool Handled { get; set; }
     }
 
-    public class CustomColumnDisplayTextEventArgs : EventArgs
+    /// <summary>An event about one column.</summary>
+    public abstract class ColumnEventArgs : EventArgs
     {
-        public string DisplayText { get; set; }
-
-        public object Row { get; set; }
-
         public ColumnBase Column { get; set; }
-
-        public int ListSourceIndex { get; set; }
-
-        public object Value { get; set; }
     }
 
-    public class CustomColumnSortEventArgs : EventArgs
+    /// <summary>Compares two rows on a column; a handler that decides sets Result and Handled.</summary>
+    public abstract class ColumnSortEventArgsBase : ColumnEventArgs
     {
-        public GridControl Source { get; set; }
-
-        public ColumnBase Column { get; set; }
-
-        public int ListSourceRowIndex1 { get; set; }
-
-        public int ListSourceRowIndex2 { get; set; }
-
         public ColumnSortOrder SortOrder { get; set; }
 
         public int Result { get; set; }
@@ -233,11 +191,29 @@ namespace DevExpress.Xpf.Grid
         public bool Handled { get; set; }
     }
 
-    public class GridColumnDataEventArgs : EventArgs
+    public class CustomColumnDisplayTextEventArgs : ColumnEventArgs
+    {
+        public string DisplayText { get; set; }
+
+        public object Row { get; set; }
+
+        public int ListSourceIndex { get; set; }
+
+        public object Value { get; set; }
+    }
+
+    public class CustomColumnSortEventArgs : ColumnSortEventArgsBase
     {
         public GridControl Source { get; set; }
 
-        public ColumnBase Column { get; set; }
+        public int ListSourceRowIndex1 { get; set; }
+
+        public int ListSourceRowIndex2 { get; set; }
+    }
+
+    public class GridColumnDataEventArgs : ColumnEventArgs
+    {
+        public GridControl Source { get; set; }
 
         public int ListSourceRowIndex { get; set; }
 

@@ -10,7 +10,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
-using DevExpress.Data;
 using DevExpress.Data.TreeList;
 using DevExpress.Xpf.Grid.Native;
 using DevExpress.Xpf.Grid.TreeList;
@@ -92,7 +91,7 @@ namespace DevExpress.Xpf.Grid
             Nodes = new TreeListNodeCollection(null, this);
         }
 
-        public object Content { get; set; }
+        public object Content { get; }
 
         public TreeListNode ParentNode { get; private set; }
 
@@ -181,19 +180,11 @@ namespace DevExpress.Xpf.Grid.TreeList
         public bool InNodeExpandButton { get; set; }
     }
 
-    public class TreeListCustomColumnSortEventArgs : EventArgs
+    public class TreeListCustomColumnSortEventArgs : ColumnSortEventArgsBase
     {
         public TreeListNode Node1 { get; set; }
 
         public TreeListNode Node2 { get; set; }
-
-        public ColumnBase Column { get; set; }
-
-        public ColumnSortOrder SortOrder { get; set; }
-
-        public int Result { get; set; }
-
-        public bool Handled { get; set; }
     }
 
     public class TreeListNodeChangedEventArgs : EventArgs

@@ -53,8 +53,11 @@ namespace DevExpress.Xpf.Grid
         /// <summary>The element the rows scroll in.</summary>
         public ScrollContentPresenter ScrollContentPresenter { get; } = new ScrollContentPresenter();
 
-        public TableViewHitInfo CalcHitInfo(Point point) =>
-            new TableViewHitInfo { HitTest = new Rect(RenderSize).Contains(point) ? TableViewHitTest.DataArea : TableViewHitTest.None };
+        public TableViewHitInfo CalcHitInfo(Point point)
+        {
+            var inView = new Rect(RenderSize).Contains(point);
+            return new TableViewHitInfo { HitTest = inView ? TableViewHitTest.DataArea : TableViewHitTest.None, IsDataArea = inView };
+        }
     }
 
     public class GridColumnHeaderBase : Control { }
@@ -93,17 +96,7 @@ namespace DevExpress.Xpf.Grid
 
     public class TableViewHitInfo : GridViewHitInfoBase
     {
-        private TableViewHitTest hitTest;
-
-        public TableViewHitTest HitTest
-        {
-            get => hitTest;
-            set
-            {
-                hitTest = value;
-                IsDataArea = value == TableViewHitTest.DataArea;
-            }
-        }
+        public TableViewHitTest HitTest { get; set; }
     }
 
     public class RowDoubleClickEventArgs : EventArgs
@@ -111,10 +104,8 @@ namespace DevExpress.Xpf.Grid
         public GridViewHitInfoBase HitInfo { get; set; }
     }
 
-    public class FilterPopupEventArgs : EventArgs
+    public class FilterPopupEventArgs : ColumnEventArgs
     {
-        public ColumnBase Column { get; set; }
-
         /// <summary>The drop-down that lists the filter values.</summary>
         public ComboBox ComboBoxEdit { get; set; }
     }

@@ -10,7 +10,7 @@ namespace Altium.Sdk.DxpAppServer
     public class VaultClient
     {
         public VaultClient(string url) { Url = url; }
-        public string Url { get; }
+        private string Url { get; }
         public string SessionID { get; set; }
 
         /// <summary>The in-memory vault this client's URL and session reach.</summary>

@@ -125,7 +125,7 @@ namespace DXP
     }
 
     /// <summary>The host's static utilities.</summary>
-    public static partial class Utils
+    public static class Utils
     {
         /// <summary>The host's system folder (with a trailing separator), where its native modules live.</summary>
         public static string AltiumSystemPath { get; set; } = AppDomain.CurrentDomain.BaseDirectory;
@@ -144,5 +144,39 @@ namespace DXP
             HostStandIn.CommandRouter.Route(argModuleCommand, ref argParameters, argContext, false);
         public static bool MessageRouterPostCommandToModule(string argModuleCommand, ref string argParameters, object argContext) =>
             HostStandIn.CommandRouter.Route(argModuleCommand, ref argParameters, argContext, true);
+
+        public static TaskDialogResult RunTaskDialog(string argTitle, string argText, List<string> argButtons, TaskDialogIcon argIcon, bool argShowVerification)
+        {
+            bool verificationChecked = false;
+            return RunTaskDialogEx(argTitle, argText, argButtons, argIcon, argShowVerification, string.Empty, ref verificationChecked);
+        }
+
+        /// <summary>A window handle passed over COM (a number or an IntPtr) as an IntPtr; anything else is zero.</summary>
+        public static IntPtr ToIntPtr(object argValue)
+        {
+            switch (argValue)
+            {
+                case IntPtr p: return p;
+                case uint u: return new IntPtr(u);
+                case int i: return new IntPtr(i);
+                case long l: return new IntPtr(l);
+                case ulong ul: return new IntPtr((long)ul);
+                default: return IntPtr.Zero;
+            }
+        }
+
+        /// <summary>A hash of the string that does not change between runs (FNV-1a over its characters).</summary>
+        public static int GetFxHashCode(string argValue)
+        {
+            unchecked
+            {
+                uint hash = 2166136261;
+                foreach (char c in argValue ?? string.Empty) hash = (hash ^ c) * 16777619;
+                return (int)hash;
+            }
+        }
+
+        public static bool MessageRouterSendCommandToModule(string argModuleCommand, string argParameters, object argContext) =>
+            MessageRouterSendCommandToModule(argModuleCommand, ref argParameters, argContext);
     }
 }

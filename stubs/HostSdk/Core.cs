@@ -58,7 +58,6 @@ namespace DXP
         public int Remove(object argItem) { int i = items.IndexOf(argItem); if (i >= 0) items.RemoveAt(i); return i; }
         public void Lock() { }
         public void Unlock() { }
-        protected override bool SupportsServiceImpl(string argServiceName) => argServiceName == "InterfaceList";
     }
 
     public interface IWideStrings
@@ -183,14 +182,13 @@ namespace DXP
             return mask;
         }
 
-        public static HashSet<T> GetEnumSet(ITransportSet set, int size) => GetEnumSet(set.GetMask(), size);
-
-        public static HashSet<T> GetEnumSet(int mask, int size)
+        public static HashSet<T> GetEnumSet(ITransportSet set, int size)
         {
-            var set = new HashSet<T>();
+            int mask = set.GetMask();
+            var result = new HashSet<T>();
             for (int bit = 0; bit < size && bit < 32; bit++)
-                if ((mask & (1 << bit)) != 0) set.Add((T)Enum.ToObject(typeof(T), bit));
-            return set;
+                if ((mask & (1 << bit)) != 0) result.Add((T)Enum.ToObject(typeof(T), bit));
+            return result;
         }
     }
 }

@@ -9,19 +9,15 @@ namespace DXP
     /// <summary>Wraps a WinForms form so the host can show it; the host sets the parent window.</summary>
     public abstract class ExternalForm : SupportService
     {
-        protected ExternalForm(Form argForm) { Form = argForm; }
-        public Form Form { get; }
+        protected ExternalForm(Form argForm) { }
         public object ParentWindow { get; set; }
         public void SetParentWindow(object argParentWindow) => ParentWindow = argParentWindow;
-        protected override bool SupportsServiceImpl(string argServiceName) => argServiceName == "ExternalForm";
     }
 
     /// <summary>Wraps a WinForms control so the host can embed it.</summary>
     public abstract class ExternalFormComponent : SupportService
     {
-        protected ExternalFormComponent(Control argControl) { Control = argControl; }
-        public Control Control { get; }
-        protected override bool SupportsServiceImpl(string argServiceName) => argServiceName == "ExternalFormComponent";
+        protected ExternalFormComponent(Control argControl) { }
     }
 
     /// <summary>A revision aspect shown in the host's revision details pane.</summary>
@@ -280,10 +276,7 @@ namespace DXP
 
     public enum TaskDialogIcon
     {
-        TaskDialogNone,
-        TaskDialogInformation,
         TaskDialogWarning,
-        TaskDialogError,
         Warning = TaskDialogWarning
     }
 }

@@ -8,10 +8,7 @@ namespace DXP
     /// <summary>Base of the host's coded notifications.</summary>
     public abstract class BaseNotification : SupportService
     {
-        private readonly string code;
-        protected BaseNotification(string argCode, object argSender) { code = argCode; }
-        public string GetCode() => code;
-        protected override bool SupportsServiceImpl(string argServiceName) => argServiceName == "Notification";
+        protected BaseNotification(string argCode, object argSender) { }
     }
 
     public interface IVaultExplorerNotification

@@ -1,11 +1,12 @@
 // Stand-in for the host program's SDK: the parts under its other namespaces (EDP's utilities, the
 // schematic editor's SCH, the component library's ComponentLib, and the vault-flag adapter).
+using System;
 using DXP;
 
 namespace EDP
 {
     /// <summary>The vault-data module's static entry points. The caller sets the objects behind them.</summary>
-    public static partial class Utils
+    public static class Utils
     {
         public static IEDMS_VaultManager VaultManager { get; set; }
         public static IEDMS_DXPServerManager DXPServerManager { get; set; }
@@ -28,6 +29,17 @@ namespace EDP
         public static IEDM_RawSearchOptions CreateEDMS_RawSearchOptions() => new HostStandIn.RawSearchOptions();
         public static IEDM_RawSearchBaseOptions CreateEDMS_RawSearchBaseOptions() => new HostStandIn.RawSearchOptions();
         public static IEDM_SearchOptions CreateEDMS_SearchOptions() => new HostStandIn.SearchOptions();
+
+        /// <summary>Makes the module's item popup; the caller (the host, a test) sets it. Null when unset.</summary>
+        public static Func<IEDesignData_VaultAspectItemsPopup> VaultAspectItemsPopupFactory { get; set; }
+
+        public static IEDesignData_VaultAspectItemsPopup CreateEDesignData_VaultAspectItemsPopup() => VaultAspectItemsPopupFactory?.Invoke();
+
+        /// <summary>Licence question (harness design editable): answers view-only.</summary>
+        public static bool IsHarnessDesignViewOnly() => true;
+
+        /// <summary>Licence question (system-level design editable): answers view-only.</summary>
+        public static bool IsSystemLevelDesignViewOnly() => true;
     }
 }
 

@@ -25,8 +25,8 @@ namespace Altium.Sdk.DxpAppServer.ProjectsProxy
     public class ProjectsClient
     {
         public ProjectsClient(string url, Func<string> sessionHandle) { Url = url; SessionHandle = sessionHandle; }
-        public string Url { get; }
-        public Func<string> SessionHandle { get; }
+        private string Url { get; }
+        private Func<string> SessionHandle { get; }
 
         /// <summary>The vault of the caller's session; the service must have an address.</summary>
         private HostStandIn.MemoryVault Vault => string.IsNullOrEmpty(Url) ? throw new InvalidOperationException("No projects service address.") : HostStandIn.SoftDelete.BySession(SessionHandle());

@@ -92,7 +92,6 @@ namespace DXP
     {
         string GetContentTypeGUID();
         void SetContentTypeGUID(string argValue);
-        string GetDescription();
         void SetDescription(string argValue);
         string GetFolderGUID();
         void SetFolderGUID(string argValue);

@@ -4,8 +4,7 @@ namespace DXP
 {
     public enum TTaskType
     {
-        TTaskType_EDMS_TASK_LIFECYCLE,
-        TTaskType_EDMS_TASK_PARTREQUEST
+        TTaskType_EDMS_TASK_LIFECYCLE
     }
 
     public enum TTaskStateType

@@ -28,10 +28,7 @@ namespace DXP
         ekGetExcludeHiddenItems
     }
 
-    public class TEDMS_GetOptionSet : DelphiSet<TEDMS_GetOption>
-    {
-        public TEDMS_GetOptionSet(params TEDMS_GetOption[] values) : base(values) { }
-    }
+    public class TEDMS_GetOptionSet : DelphiSet<TEDMS_GetOption> { }
 
     public enum TEDM_ObjectClass
     {
@@ -41,10 +38,7 @@ namespace DXP
         EDM_OBJ_INSTANCE_DATA
     }
 
-    public class TEDM_ObjectClassSet : DelphiSet<TEDM_ObjectClass>
-    {
-        public TEDM_ObjectClassSet(params TEDM_ObjectClass[] values) : base(values) { }
-    }
+    public class TEDM_ObjectClassSet : DelphiSet<TEDM_ObjectClass> { }
 
     public interface IEDM_AsyncContext
     {

@@ -5,7 +5,7 @@ using System;
 namespace Altium.Controls.Wpf.ColumnSettings
 {
     /// <summary>Ordered by VisibleIndex.</summary>
-    public class ColumnVisibilityViewModel : NotifyPropertyChangedBase, IComparable<ColumnVisibilityViewModel>, IComparable
+    public class ColumnVisibilityViewModel : NotifyPropertyChangedBase, IComparable<ColumnVisibilityViewModel>
     {
         private string header;
         private string fieldName;
@@ -34,9 +34,5 @@ namespace Altium.Controls.Wpf.ColumnSettings
         };
 
         public int CompareTo(ColumnVisibilityViewModel other) => other == null ? 1 : VisibleIndex.CompareTo(other.VisibleIndex);
-
-        int IComparable.CompareTo(object obj) => CompareTo(obj as ColumnVisibilityViewModel);
-
-        public override string ToString() => $"{FieldName}, Visible:{Visible}, Index:{VisibleIndex}, Group:{GroupIndex}";
     }
 }

@@ -1,5 +1,6 @@
-// Stand-in for the vendor's WPF controls library: delegate commands. No WPF type here; only
-// CommandRequery (Controls.cs), which WPF controls reach when they listen for CanExecuteChanged.
+// Stand-in for the vendor's WPF controls library: delegate commands. Only the CanExecuteChanged
+// accessors name a WPF type (CommandManager), and only WPF controls call them, so the commands
+// also work under Mono.
 using System;
 using System.Windows.Input;
 
@@ -18,8 +19,8 @@ namespace Altium.Controls.Wpf
 
         public event EventHandler CanExecuteChanged
         {
-            add => CommandRequery.Add(value);
-            remove => CommandRequery.Remove(value);
+            add => CommandManager.RequerySuggested += value;
+            remove => CommandManager.RequerySuggested -= value;
         }
 
         public bool CanExecute(object parameter) => canExecute == null || canExecute(Convert(parameter));
@@ -42,8 +43,8 @@ namespace Altium.Controls.Wpf
 
         public event EventHandler CanExecuteChanged
         {
-            add => CommandRequery.Add(value);
-            remove => CommandRequery.Remove(value);
+            add => CommandManager.RequerySuggested += value;
+            remove => CommandManager.RequerySuggested -= value;
         }
 
         public bool CanExecute(object parameter) => canExecute == null || canExecute();

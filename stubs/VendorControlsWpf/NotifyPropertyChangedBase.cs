@@ -1,6 +1,6 @@
 // Stand-in for the vendor's WPF controls library: the property-change base of view models.
-// No WPF type here (nor in Commands.cs, ObservableCollectionEx.cs, ColumnSettings.cs): classes of
-// the part that runs under Mono derive from these.
+// No WPF type here (nor in ObservableCollectionEx.cs, ColumnSettings.cs): classes of the part
+// that runs under Mono derive from these.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -186,32 +186,34 @@ done:
     return ok;
 }
 
-/* The mount point that holds path, with a trailing slash. */
+/* The mount point that holds a real path, with a trailing slash, in a new buffer: the last
+ * folder up from it that is still on its device. */
+static char *mount_point(const char *real)
+{
+    struct stat st, up;
+    char *dir = malloc(strlen(real) + 2), *parent = strdup(real);
+    strcpy(dir, real);
+    stat(real, &st);
+    for (char *slash; (slash = strrchr(parent, '/')) != NULL; ) {
+        slash[slash == parent] = 0; /* the parent folder; the root stays "/" */
+        if (stat(parent, &up) != 0 || up.st_dev != st.st_dev) break;
+        strcpy(dir, parent);
+        if (slash == parent) break;
+    }
+    free(parent);
+    if (dir[strlen(dir) - 1] != '/') strcat(dir, "/");
+    return dir;
+}
+
 BOOL GetVolumePathNameW(const wchar *path, wchar *volume, uint32_t length)
 {
-    char *p = posix_path(path), *dir = realpath(p, NULL);
+    char *p = posix_path(path), *real = realpath(p, NULL);
     free(p);
-    if (!dir) return fail_errno();
-    struct stat st, up;
-    stat(dir, &st);
-    dev_t dev = st.st_dev;
-    for (;;) {
-        char *slash = strrchr(dir, '/');
-        if (slash == dir) { if (dir[1] == 0) break; }
-        char keep = slash == dir ? dir[1] : *slash;
-        if (slash == dir) dir[1] = 0; else *slash = 0;
-        if (stat(dir, &up) != 0 || up.st_dev != dev) {
-            if (slash == dir) dir[1] = keep; else *slash = keep;
-            break;
-        }
-    }
-    size_t n = strlen(dir);
-    char *withslash = malloc(n + 2);
-    strcpy(withslash, dir);
-    if (n == 0 || dir[n - 1] != '/') strcat(withslash, "/");
-    to_utf16(withslash, volume, length > 32767 ? 32767 : length);
-    free(withslash);
+    if (!real) return fail_errno();
+    char *dir = mount_point(real);
+    to_utf16(dir, volume, length > 32767 ? 32767 : length);
     free(dir);
+    free(real);
     return 1;
 }
 
@@ -278,7 +280,6 @@ void *FindFirstFileW(const wchar *pattern, WIN32_FIND_DATAW *data)
     h->kind = DIRECTORY_SEARCH;
     h->folder = strdup(slash ? (slash == p ? "/" : (*slash = 0, p)) : ".");
     h->pattern = strdup(slash ? slash + 1 : p);
-    if (strcmp(h->pattern, "*.*") == 0) h->pattern[1] = 0;
     free(p);
     if ((h->dir = opendir(h->folder)) != NULL && next_match(h, data)) return h;
     int err = h->dir ? ERROR_FILE_NOT_FOUND : (errno == ENOENT ? ERROR_PATH_NOT_FOUND : win32_error(errno));
@@ -332,13 +333,9 @@ void *FindFirstFileNameW(const wchar *file_name, uint32_t flags, uint32_t *lengt
     free(p);
     struct stat st;
     if (!real || stat(real, &st) != 0) { int err = win32_error(errno); free(real); errno = err; return INVALID_HANDLE; }
-    wchar volume_w[4096];
-    uint16_t real_w[4096];
-    to_utf16(real, real_w, 4096);
-    GetVolumePathNameW(real_w, volume_w, 4096);
     link_handle *h = calloc(1, sizeof *h);
     h->kind = LINK_SEARCH;
-    h->volume = to_utf8(volume_w);
+    h->volume = mount_point(real);
     if (st.st_nlink <= 1) {
         h->names = malloc(sizeof(char *));
         h->names[h->count++] = strdup(real + strlen(h->volume));
@@ -360,7 +357,6 @@ BOOL FindNextFileNameW(link_handle *h, uint32_t *length, wchar *link_name)
 /* Closes either kind of search handle. */
 BOOL FindClose(void *handle)
 {
-    if (handle == NULL || handle == INVALID_HANDLE) return fail(6); /* ERROR_INVALID_HANDLE */
     if (*(int *)handle == DIRECTORY_SEARCH) {
         find_handle *h = handle;
         closedir(h->dir);
@@ -382,20 +378,10 @@ BOOL Wow64RevertWow64FsRedirection(void *old_value) { return 1; }
 /* LoadLibrary, GetProcAddress and FreeLibrary over dlopen, dlsym and dlclose. */
 void *LoadLibrary(const char *file_name)
 {
-    char *p = strdup(file_name);
-    for (char *c = p; *c; c++) if (*c == '\\') *c = '/';
-    void *module = dlopen(p, RTLD_NOW | RTLD_LOCAL);
-    free(p);
+    void *module = dlopen(file_name, RTLD_NOW | RTLD_LOCAL);
     if (!module) errno = 126; /* ERROR_MOD_NOT_FOUND */
     return module;
 }
 
 void *GetProcAddress(void *module, const char *name) { return dlsym(module, name); }
 BOOL FreeLibrary(void *module) { return dlclose(module) == 0; }
-
-/* The same functions under the names without the W suffix. */
-#define ALIAS(name) __typeof__(name##W) name __attribute__((alias(#name "W")));
-ALIAS(GetFileAttributes) ALIAS(SetFileAttributes) ALIAS(DeleteFile) ALIAS(RemoveDirectory)
-ALIAS(CreateDirectory) ALIAS(CreateHardLink) ALIAS(CopyFile) ALIAS(GetVolumePathName)
-ALIAS(PathAppend) ALIAS(FindFirstFile) ALIAS(FindNextFile) ALIAS(FindFirstFileName)
-ALIAS(FindNextFileName)

@@ -12,6 +12,5 @@ namespace VaultExplorer.Common.Enums
         AcquisitionManager,
         CreateItemForm,
         LayoutOptions_Folder,
-        LayoutOptions_BrowseItems,
     }
 }

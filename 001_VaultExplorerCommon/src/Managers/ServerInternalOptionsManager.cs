@@ -4,8 +4,6 @@ using DXP;
 
 namespace VaultExplorer.Common.Managers;
 
-using DXP;
-
 /// <summary>
 /// The DispId values fix the COM dispatch slots for the host. Changing them breaks callers that
 /// bind by id.

@@ -11,14 +11,7 @@ namespace VaultExplorer.Common.Utils
         /// </summary>
         public static bool TryParseDelphiLocalDateTime(string text, out DateTime localDateTime)
         {
-            if (DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out var utc))
-            {
-                localDateTime = utc.ToLocalTime();
-                return true;
-            }
-
-            localDateTime = default;
-            return false;
+            return DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out localDateTime);
         }
     }
 }

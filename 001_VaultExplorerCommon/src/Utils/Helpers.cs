@@ -1232,19 +1232,12 @@ namespace VaultExplorer.Common.Utils
         }
 
         /// <summary>
-        /// Returns a new image of the given size, drawn from the whole source with high-quality
-        /// scaling; the source is left as it is.
+        /// Returns a new image of the given size, scaled from the whole source; the source is left
+        /// as it is.
         /// </summary>
         public static System.Drawing.Image ResizeImage(System.Drawing.Image image, System.Drawing.Size size)
         {
-            var result = new System.Drawing.Bitmap(size.Width, size.Height);
-            using (var graphics = System.Drawing.Graphics.FromImage(result))
-            {
-                graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
-                graphics.DrawImage(image, new System.Drawing.Rectangle(System.Drawing.Point.Empty, size));
-            }
-
-            return result;
+            return new System.Drawing.Bitmap(image, size);
         }
     }
 }

@@ -14,7 +14,7 @@ namespace VaultExplorer.Common.Utils
         {
             try
             {
-                return Process.Start(new ProcessStartInfo(fileName, arguments ?? string.Empty) { UseShellExecute = true });
+                return Process.Start(fileName, arguments);
             }
             catch (Exception ex)
             {

@@ -10,7 +10,7 @@ namespace VaultExplorer.Common.Wpf.Behaviors
     public sealed class DropExternalDataBehavior : DragDropExternalDataBehaviorBase<UIElement, DragCommandParameter>
     {
         /// <summary>
-        /// Always builds a drag-over parameter, even when handling the drop.
+        /// The parameter tells a drop from a drag-over.
         /// </summary>
         protected override DragCommandParameter CreateParameter(DragEventArgs e)
             => new DragCommandParameter(e, isDrop: e.RoutedEvent == UIElement.DropEvent);

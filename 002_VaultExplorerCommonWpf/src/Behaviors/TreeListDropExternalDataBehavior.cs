@@ -11,7 +11,7 @@ public sealed class TreeListDropExternalDataBehavior : DragDropExternalDataBehav
 {
     protected override TreeListViewDragCommandParameter CreateParameter(DragEventArgs e)
     {
-        // The false flag is passed as this parameter type's second constructor argument.
+        // The second constructor argument tells a drop from a drag-over.
         return new TreeListViewDragCommandParameter(e, e.RoutedEvent == UIElement.DropEvent);
     }
 }

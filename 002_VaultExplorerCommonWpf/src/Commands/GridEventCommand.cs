@@ -1,6 +1,6 @@
 using System;
 using System.Windows;
-using System.Windows.Input;
+using Altium.Controls.Wpf;
 using DevExpress.Xpf.Grid;
 using VaultExplorer.Common.Wpf.Classes;
 
@@ -10,26 +10,11 @@ namespace VaultExplorer.Common.Wpf.Commands
     /// Command bound to a grid event: it turns the event arguments into the command parameter of
     /// the view the event came from (tree list or table) and passes that to the action.
     /// </summary>
-    public class GridEventCommand : ICommand
+    public class GridEventCommand : RelayCommand<object>
     {
-        private readonly Action<GridCommandParameterBase> execute;
-
         public GridEventCommand(Action<GridCommandParameterBase> execute)
+            : base(parameter => execute(parameter as GridCommandParameterBase ?? CreateParameter(parameter as RoutedEventArgs)))
         {
-            this.execute = execute ?? throw new ArgumentNullException(nameof(execute));
-        }
-
-        public event EventHandler CanExecuteChanged
-        {
-            add => CommandManager.RequerySuggested += value;
-            remove => CommandManager.RequerySuggested -= value;
-        }
-
-        public bool CanExecute(object parameter) => true;
-
-        public void Execute(object parameter)
-        {
-            execute(parameter as GridCommandParameterBase ?? CreateParameter(parameter as RoutedEventArgs));
         }
 
         private static GridCommandParameterBase CreateParameter(RoutedEventArgs args)

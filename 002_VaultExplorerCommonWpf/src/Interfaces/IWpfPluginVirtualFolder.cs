@@ -10,7 +10,5 @@ namespace VaultExplorer.Common.Wpf.Interfaces
     public interface IWpfPluginVirtualFolder : IPluginVirtualFolder, IView, INotificationTransmiter
     {
         new UserControl ViewContent { get; }
-
-        IView HeaderView { get; }
     }
 }

@@ -17,7 +17,6 @@ namespace HostStandIn
         public Host(string rootFolder = null)
         {
             RootFolder = rootFolder ?? Path.Combine(Path.GetTempPath(), "HostStandIn-" + Guid.NewGuid().ToString("N").Substring(0, 8));
-            Modules["EDesignData"] = DesignData;
         }
 
         /// <summary>Where the host's special folders and file cache live.</summary>
@@ -28,14 +27,11 @@ namespace HostStandIn
         /// <summary>Document kinds by file extension (".SchLib" -> "SCHLIB").</summary>
         public Dictionary<string, string> DocumentKinds { get; } = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         public List<Document> Documents { get; } = new List<Document>();
-        public Dictionary<string, IServerModule> Modules { get; } = new Dictionary<string, IServerModule>(StringComparer.OrdinalIgnoreCase);
         public DesignData DesignData { get; } = new DesignData();
         public CmplibManager Cmplib { get; } = new CmplibManager();
         /// <summary>Unit symbols by parameter type GUID, for formatting real parameter values ("Ohm" type -> "Ω").</summary>
-        public Dictionary<string, string> ParameterUnits => ParameterValueFormatter.Units;
-        public ParameterValueFormatter ParameterValueFormatter { get; } = new ParameterValueFormatter();
-        public IOptionsManager OptionsManager { get; set; } = OptionsStore.Shared;
-        public IInternalOptions InternalOptions { get; set; } = OptionsStore.Shared;
+        public Dictionary<string, string> ParameterUnits => parameterValueFormatter.Units;
+        private readonly ParameterValueFormatter parameterValueFormatter = new ParameterValueFormatter();
         /// <summary>The host's registry key for its settings.</summary>
         public string SoftwareKey { get; set; } = "Software\\HostStandIn\\App";
         /// <summary>Log lines as "Level logger: text".</summary>
@@ -66,7 +62,7 @@ namespace HostStandIn
             GlobalVars.CmplibManager = Cmplib;
             EDP.Utils.VaultManager = this;
             EDP.Utils.VaultFileCache = this;
-            EDP.Utils.ParameterValueConvertorFactory = ParameterValueFormatter;
+            EDP.Utils.ParameterValueConvertorFactory = parameterValueFormatter;
             return this;
         }
 
@@ -74,7 +70,7 @@ namespace HostStandIn
         public MemoryVault VaultByServiceUrl(string url)
         {
             string Clean(string u) => (u ?? "").Replace("?cls=soap", "").TrimEnd('/');
-            return Vaults.FirstOrDefault(v => string.Equals(Clean(v.ServiceUrl), Clean(url), StringComparison.OrdinalIgnoreCase));
+            return Vaults.FirstOrDefault(v => Record.Same(Clean(v.ServiceUrl), Clean(url)));
         }
 
         internal static string FileTypeFolder(TULB_ReleasedFileType type) =>
@@ -91,9 +87,9 @@ namespace HostStandIn
         #region IClient
 
         public IClientAPI GetClientAPI() => this;
-        public IServerModule GetServerModuleByName(string argModuleName) => Modules.TryGetValue(argModuleName ?? "", out var m) ? m : null;
-        public IOptionsManager GetOptionsManager() => OptionsManager;
-        public IInternalOptions GetInternalOptions() => InternalOptions;
+        public IServerModule GetServerModuleByName(string argModuleName) => Record.Same(argModuleName, "EDesignData") ? DesignData : null;
+        public IOptionsManager GetOptionsManager() => OptionsStore.Shared;
+        public IInternalOptions GetInternalOptions() => OptionsStore.Shared;
         public string GetDocumentKindFromDocumentPath(string argPath) => DocumentKinds.TryGetValue(Path.GetExtension(argPath ?? "") ?? "", out var k) ? k : string.Empty;
         public string GetDocumentKindFromDocumentFileName(string argFileName, bool argIgnoreCase) =>
             DocumentKinds.Where(p => string.Equals(p.Key, Path.GetExtension(argFileName ?? ""), argIgnoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal))
@@ -204,9 +200,6 @@ namespace HostStandIn
         public string GetKind() => Kind;
     }
 
-    /// <summary>A released-item view open in the "EDesignData" module.</summary>
-    public class ReleasedItemDocument : Document, IReleasedItemDocument { }
-
     /// <summary>An image the host has for a document kind, folder type or content type.</summary>
     public class HostImage
     {
@@ -272,21 +265,17 @@ namespace HostStandIn
             ReleasedItemForms.TryGetValue(argFormType, out var make) ? make(argVault) : null;
     }
 
-    public class Integers : List<int>, IIntegers
+    /// <summary>A list as the SDK reads it, by count and index; Add and Remove give the item's index (-1: not there).</summary>
+    public class IndexedList<T> : List<T>
     {
         public int GetCount() => Count;
-        public int GetItem(int argIndex) => this[argIndex];
-        int IIntegers.Add(int argItem) { Add(argItem); return Count - 1; }
-        int IIntegers.Remove(int argItem) { int i = IndexOf(argItem); if (i >= 0) RemoveAt(i); return i; }
+        public T GetItem(int argIndex) => this[argIndex];
+        public new int Add(T argItem) { base.Add(argItem); return Count - 1; }
+        public new int Remove(T argItem) { int i = IndexOf(argItem); if (i >= 0) RemoveAt(i); return i; }
     }
 
-    public class WideStrings : List<string>, IWideStrings
-    {
-        public int GetCount() => Count;
-        public string GetItem(int argIndex) => this[argIndex];
-        int IWideStrings.Add(string argItem) { Add(argItem); return Count - 1; }
-        int IWideStrings.Remove(string argItem) { int i = IndexOf(argItem); if (i >= 0) RemoveAt(i); return i; }
-    }
+    public class Integers : IndexedList<int>, IIntegers { }
+    public class WideStrings : IndexedList<string>, IWideStrings { }
 
     /// <summary>A component type paired with its component template's revision.</summary>
     public class ComponentTypeTemplatePair : ComponentLib.IComponentTypeComponentTemplatePair

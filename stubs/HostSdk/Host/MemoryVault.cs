@@ -90,7 +90,7 @@ namespace HostStandIn
         public LifeCycleStateChange ChangeState(Revision revision, LifeCycleState state, string note = "")
         {
             revision.LifeCycleStateGUID = state.GUID;
-            var c = new LifeCycleStateChange { HRID = state.HRID, RevisionGUID = revision.GUID, StateGUID = state.GUID, Note = note ?? string.Empty, CreatedByName = User.HRID };
+            var c = new LifeCycleStateChange { HRID = state.HRID, RevisionGUID = revision.GUID, Note = note ?? string.Empty, CreatedByName = User.HRID };
             StateChanges.Add(c);
             return c;
         }
@@ -171,30 +171,6 @@ namespace HostStandIn
                 result.DataFolders.Add(top);
             }
             return result;
-        }
-
-        /// <summary>The usage tree below a revision: a node per child revision, with the links that use it.</summary>
-        public RevisionNodesResult GetRevisionNodes(string revisionGuid)
-        {
-            var result = new RevisionNodesResult();
-            var top = BuildNode(Revision(revisionGuid), new List<RevisionLink>(), new HashSet<string>());
-            if (top == null) result.Result.SetError("Item revision not found: " + revisionGuid);
-            else result.Nodes.Add(top);
-            return result;
-        }
-
-        private RevisionNode BuildNode(Revision revision, List<RevisionLink> links, HashSet<string> path)
-        {
-            if (revision == null || !path.Add(revision.GUID)) return null;
-            var node = new RevisionNode { VaultGUID = GUID, Revision = revision };
-            node.Links.AddRange(links);
-            foreach (var g in RevisionLinks.Where(l => Record.Same(l.ParentRevisionGUID, revision.GUID)).GroupBy(l => l.ChildRevisionGUID, StringComparer.OrdinalIgnoreCase))
-            {
-                var child = BuildNode(Revision(g.Key), g.ToList(), path);
-                if (child != null) node.Nodes.Add(child);
-            }
-            path.Remove(revision.GUID);
-            return node;
         }
 
         #endregion

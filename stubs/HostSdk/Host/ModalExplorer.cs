@@ -1,5 +1,5 @@
 // Stand-in for the host's modal vault explorer (the form VaultManager.ModalVaultExplorer holds):
-// it keeps the settings it is given and the vault and folder it was set to; when shown, the
+// it keeps the caption it is given and the vault and folder it was set to; when shown, the
 // caller's Pick (the user) picks a folder or cancels.
 using System;
 using DXP;
@@ -16,8 +16,6 @@ namespace HostStandIn
         public string Caption { get; private set; }
         public MemoryVault Vault { get; private set; }
         public Folder CurrentFolder { get; private set; }
-        public TVaultExplorerPanelsSet Panels { get; private set; }
-        public TBrowseItemsOptionSet BrowseOptions { get; private set; }
 
         public void SetState_Vault(bool argWait, string argVaultGUID, string argFolderGUID, string argItemGUID, string argRevisionGUID, int argPage, int argPageSize, bool argForceRefresh)
         {
@@ -25,13 +23,13 @@ namespace HostStandIn
             CurrentFolder = Vault?.Folder(argFolderGUID);
         }
 
-        public void SetVisiblePanels(TVaultExplorerPanelsSet argPanels) => Panels = argPanels;
+        public void SetVisiblePanels(TVaultExplorerPanelsSet argPanels) { }
         public void SetContentTypeFilter(string argValue) { }
         public void SetFolderTypeFilter(string argValue) { }
         public void ShowHidePanelButtons(bool argValue) { }
         public void SetShowVaultRoot(bool argValue) { }
         public void SetShowSearch(bool argValue) { }
-        public void SetBrowseItemsOption(TBrowseItemsOptionSet argValue) => BrowseOptions = argValue;
+        public void SetBrowseItemsOption(TBrowseItemsOptionSet argValue) { }
         public object Internal_AsForm() => this;
         public object Internal_GetCurrentFolder() => CurrentFolder;
         public void SetCaption(string argCaption) => Caption = argCaption;

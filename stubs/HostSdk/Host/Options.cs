@@ -18,37 +18,17 @@ namespace HostStandIn
         public static OptionsStore Shared { get; } = new OptionsStore();
 
         private readonly object gate = new object();
-        // What an INI file writer collects: "" -> section -> value name -> value; names compare without case, as the host's do.
-        private readonly Dictionary<string, Dictionary<string, Dictionary<string, string>>> servers =
-            new Dictionary<string, Dictionary<string, Dictionary<string, string>>>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<string, bool> internalOptions = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
-
-        private void Write(string serverName, string section, string name, string value)
-        {
-            lock (gate)
-            {
-                if (!servers.TryGetValue(serverName, out var sections))
-                    servers[serverName] = sections = new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
-                if (!sections.TryGetValue(section, out var values))
-                    sections[section] = values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-                values[name] = value ?? string.Empty;
-            }
-        }
 
         public void SetInternalOption(string name, bool value)
         {
             lock (gate) internalOptions[name] = value;
         }
 
-        public void RemoveInternalOption(string name)
-        {
-            lock (gate) internalOptions.Remove(name);
-        }
-
         /// <summary>Forgets the internal options.</summary>
         public void Clear()
         {
-            lock (gate) { servers.Clear(); internalOptions.Clear(); }
+            lock (gate) internalOptions.Clear();
         }
 
         public IOptionsReader GetOptionsReader(string serverName) => new ServerOptions(serverName);
@@ -94,13 +74,20 @@ namespace HostStandIn
         private sealed class IniFileWriter : IOptionsWriter
         {
             private readonly string fileName;
-            private readonly OptionsStore content = new OptionsStore();
+            // Section -> value name -> value; names compare without case, as the host's do.
+            private readonly Dictionary<string, Dictionary<string, string>> sections = new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
             public IniFileWriter(string fileName) { this.fileName = fileName; }
-            public void WriteString(string argSection, string argName, string argValue) => content.Write("", argSection, argName, argValue);
+
+            public void WriteString(string argSection, string argName, string argValue)
+            {
+                if (!sections.TryGetValue(argSection, out var values))
+                    sections[argSection] = values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+                values[argName] = argValue ?? string.Empty;
+            }
 
             public void Flush()
             {
-                if (!content.servers.TryGetValue("", out var sections)) return;
+                if (sections.Count == 0) return;
                 var text = new StringBuilder();
                 foreach (var section in sections)
                 {

@@ -92,11 +92,22 @@ namespace HostStandIn
         public void SetFolderGUID(string argValue) => FolderGUID = argValue;
     }
 
-    public class Item : Record, IULB_Item
+    /// <summary>What items and revisions both have: a content type, a description and a folder.</summary>
+    public abstract class ContentRecord : Record
     {
         public string ContentTypeGUID { get; set; } = string.Empty;
         public string Description { get; set; } = string.Empty;
         public string FolderGUID { get; set; } = string.Empty;
+        public string GetContentTypeGUID() => ContentTypeGUID;
+        public void SetContentTypeGUID(string argValue) => ContentTypeGUID = argValue;
+        public string GetDescription() => Description;
+        public void SetDescription(string argValue) => Description = argValue;
+        public string GetFolderGUID() => FolderGUID;
+        public void SetFolderGUID(string argValue) => FolderGUID = argValue;
+    }
+
+    public class Item : ContentRecord, IULB_Item
+    {
         public string LifeCycleDefinitionGUID { get; set; } = string.Empty;
         public string RevisionNamingSchemeGUID { get; set; } = string.Empty;
         public bool CanCreate { get; set; } = true;
@@ -106,12 +117,6 @@ namespace HostStandIn
         /// <summary>GUIDs of the tags assigned to the item.</summary>
         public List<string> TagGUIDs { get; } = new List<string>();
 
-        public string GetContentTypeGUID() => ContentTypeGUID;
-        public void SetContentTypeGUID(string argValue) => ContentTypeGUID = argValue;
-        public string GetDescription() => Description;
-        public void SetDescription(string argValue) => Description = argValue;
-        public string GetFolderGUID() => FolderGUID;
-        public void SetFolderGUID(string argValue) => FolderGUID = argValue;
         public void SetLifeCycleDefinitionGUID(string argValue) => LifeCycleDefinitionGUID = argValue;
         public void SetRevisionNamingSchemeGUID(string argValue) => RevisionNamingSchemeGUID = argValue;
         public bool GetCanCreate() => CanCreate;
@@ -132,16 +137,13 @@ namespace HostStandIn
         public byte[] Content { get; set; } = new byte[0];
     }
 
-    public class Revision : Record, IULB_ItemRevision
+    public class Revision : ContentRecord, IULB_ItemRevision
     {
-        public string Description { get; set; } = string.Empty;
         public string Comment { get; set; } = string.Empty;
-        public string ContentTypeGUID { get; set; } = string.Empty;
         public string RevisionId { get; set; } = string.Empty;
         public List<string> RevisionIdLevels { get; } = new List<string>();
         public List<string> RevisionIdSeparators { get; } = new List<string>();
         public string LifeCycleStateGUID { get; set; } = string.Empty;
-        public string FolderGUID { get; set; } = string.Empty;
         public string ItemGUID { get; set; } = string.Empty;
         public string ItemHRID { get; set; } = string.Empty;
         public string ItemDescription { get; set; } = string.Empty;
@@ -159,19 +161,14 @@ namespace HostStandIn
             return this;
         }
 
-        public Revision AddFile(TULB_ReleasedFileType type, string path, string text) => AddFile(type, path, System.Text.Encoding.UTF8.GetBytes(text));
-        public Revision AddFile(TULB_ReleasedFileType type, string path, byte[] content)
+        public Revision AddFile(TULB_ReleasedFileType type, string path, string text)
         {
-            Files.Add(new ReleasedFile { Type = type, Path = path, Content = content });
+            Files.Add(new ReleasedFile { Type = type, Path = path, Content = System.Text.Encoding.UTF8.GetBytes(text) });
             return this;
         }
 
-        public string GetDescription() => Description;
-        public void SetDescription(string argValue) => Description = argValue;
         public string GetComment() => Comment;
         public void SetComment(string argValue) => Comment = argValue;
-        public string GetContentTypeGUID() => ContentTypeGUID;
-        public void SetContentTypeGUID(string argValue) => ContentTypeGUID = argValue;
         public string GetRevisionId() => RevisionId;
         public void SetRevisionId(string argValue) => RevisionId = argValue;
         /// <summary>The revision id is the levels joined by the separators between them.</summary>
@@ -183,8 +180,6 @@ namespace HostStandIn
             RevisionId = string.Concat(RevisionIdLevels.Select((l, i) => (i > 0 && i - 1 < RevisionIdSeparators.Count ? RevisionIdSeparators[i - 1] : "") + l));
         public string GetLifeCycleStateGUID() => LifeCycleStateGUID;
         public void SetLifeCycleStateGUID(string argValue) => LifeCycleStateGUID = argValue;
-        public string GetFolderGUID() => FolderGUID;
-        public void SetFolderGUID(string argValue) => FolderGUID = argValue;
         public string GetItemGUID() => ItemGUID;
         public void SetItemGUID(string argValue) => ItemGUID = argValue;
         public string GetItemHRID() => ItemHRID;
@@ -259,7 +254,6 @@ namespace HostStandIn
     public class LifeCycleStateChange : Record, IULB_LifeCycleStateChange
     {
         public string RevisionGUID { get; set; } = string.Empty;
-        public string StateGUID { get; set; } = string.Empty;
         public string Note { get; set; } = string.Empty;
         public string GetItemRevisionGUID() => RevisionGUID;
         public string GetNote() => Note;
@@ -294,21 +288,6 @@ namespace HostStandIn
         public string ParentRevisionGUID { get; set; } = string.Empty;
         public string ChildRevisionGUID { get; set; } = string.Empty;
         public string GetParentItemRevisionGUID() => ParentRevisionGUID;
-    }
-
-    /// <summary>A revision in a usage tree, with the links by which its parent uses it.</summary>
-    public class RevisionNode : IULB_ItemRevisionNode
-    {
-        public string VaultGUID { get; set; }
-        public Revision Revision { get; set; }
-        public List<RevisionLink> Links { get; } = new List<RevisionLink>();
-        public List<RevisionNode> Nodes { get; } = new List<RevisionNode>();
-        public int GetItemRevisionLinkCount() => Links.Count;
-        public IULB_ItemRevisionLink GetItemRevisionLink(int argIndex) => Links[argIndex];
-        public string GetItemRevisionVaultGUID() => VaultGUID;
-        public IULB_ItemRevision GetItemRevision() => Revision;
-        public int GetNodeCount() => Nodes.Count;
-        public IULB_ItemRevisionNode GetNode(int argIndex) => Nodes[argIndex];
     }
 
     public class DataFile : Record, IULB_DataFile { }

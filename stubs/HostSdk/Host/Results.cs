@@ -76,18 +76,18 @@ namespace HostStandIn
     {
         private IEDM_AsyncContext context;
         private readonly System.Threading.ManualResetEvent done = new System.Threading.ManualResetEvent(false);
-        public bool CallbackCancelled { get; private set; }
+        private bool callbackCancelled;
         public abstract IEDM_Result GetOutput();
         public IEDM_AsyncContext GetContext() => context;
         public bool IsDone() => done.WaitOne(0);
         /// <summary>Waits up to the given seconds (zero or less: no limit).</summary>
         public bool WaitUntilDone(int argTimeout) => argTimeout > 0 ? done.WaitOne(TimeSpan.FromSeconds(argTimeout)) : done.WaitOne();
-        public void CancelCallback() => CallbackCancelled = true;
+        public void CancelCallback() => callbackCancelled = true;
 
         internal T Finish<T>(IEDM_AsyncCallback callback, IEDM_AsyncContext ctx, int delayMs = 0) where T : AsyncCall
         {
             context = ctx ?? new AsyncContext();
-            void Complete() { done.Set(); if (!CallbackCancelled) callback?.HandleResult(this); }
+            void Complete() { done.Set(); if (!callbackCancelled) callback?.HandleResult(this); }
             if (delayMs <= 0) Complete();
             else System.Threading.ThreadPool.QueueUserWorkItem(_ => { System.Threading.Thread.Sleep(delayMs); Complete(); });
             return (T)this;
@@ -144,12 +144,6 @@ namespace HostStandIn
     {
         public InterfaceList Links { get; } = new InterfaceList();
         public IInterfaceList GetItemRevisionLinks() => Links;
-    }
-
-    public class RevisionNodesResult : BasicResult, IULB_ItemRevisionNodesResult
-    {
-        public InterfaceList Nodes { get; } = new InterfaceList();
-        public IInterfaceList GetItemRevisionNodes() => Nodes;
     }
 
     /// <summary>The vault's own list of pending calls; calls are done when returned, so waiting ends at once.</summary>

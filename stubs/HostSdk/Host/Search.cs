@@ -66,28 +66,24 @@ namespace HostStandIn
     public class RawSearchOptions : IEDM_RawSearchOptions
     {
         public BooleanCondition Root { get; private set; }
-        public string SearchOrder { get; set; } = string.Empty;
         public int PageSize { get; set; } = int.MaxValue;
         public int Offset { get; set; }
-        public bool ExcludeACLEntries { get; set; }
-        public bool IncludeAllChildObjects { get; set; }
         public IEDM_SearchConditionBooleanQuery CreateBooleanCondition() => Root ?? (Root = new BooleanCondition());
-        public void SetSearchOrder(string argValue) => SearchOrder = argValue;
+        public void SetSearchOrder(string argValue) { }
         public void SetPageSize(int argValue) => PageSize = argValue;
         public void SetOffset(int argValue) => Offset = argValue;
-        public void SetExcludeACLEntries(bool argValue) => ExcludeACLEntries = argValue;
-        public void SetIncludeAllChildObjects(bool argValue) => IncludeAllChildObjects = argValue;
+        public void SetExcludeACLEntries(bool argValue) { }
+        public void SetIncludeAllChildObjects(bool argValue) { }
     }
 
     /// <summary>Options of the facet search: a filter of "field=value" lines (same field: any value; fields: all).</summary>
     public class SearchOptions : IEDM_SearchOptions
     {
         public int PageSize { get; set; } = int.MaxValue;
-        public bool NoFacetRecalc { get; set; }
         public string SearchFilter { get; set; } = string.Empty;
         public HashSet<TEDM_ObjectClass> ObjectClasses { get; } = new HashSet<TEDM_ObjectClass>();
         public void SetPageSize(int argValue) => PageSize = argValue;
-        public void SetNoFacetRecalc(bool argValue) => NoFacetRecalc = argValue;
+        public void SetNoFacetRecalc(bool argValue) { }
         public void SetSearchFilter(string argValue) => SearchFilter = argValue ?? string.Empty;
         public void SetObjectClassSet(TEDM_ObjectClassSet argValue) { ObjectClasses.Clear(); if (argValue != null) ObjectClasses.UnionWith(argValue); }
 

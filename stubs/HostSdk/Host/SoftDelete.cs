@@ -23,13 +23,13 @@ namespace HostStandIn
         public static MemoryVault BySession(string sessionHandle) =>
             (GlobalVars.Client as Host)?.Vaults.FirstOrDefault(v => v.SessionHandle == sessionHandle) ?? throw new UnauthorizedAccessException("Invalid session");
 
-        public static ALU_ItemRevision ToAlu(Revision r) => new ALU_ItemRevision
+        private static ALU_ItemRevision ToAlu(Revision r) => new ALU_ItemRevision
         {
             ItemGUID = r.ItemGUID, ItemHRID = r.ItemHRID, ContentTypeGUID = r.ContentTypeGUID, Comment = r.Comment, Description = r.Description,
             CreatedAt = DateTime.FromOADate(r.ReleaseDate), RevisionParameters = r.Parameters.Select(p => new ALU_ItemRevisionParameter { HRID = p.Name }).ToArray()
         };
 
-        public static ALU_Item ToAlu(MemoryVault vault, Item i) => new ALU_Item
+        private static ALU_Item ToAlu(MemoryVault vault, Item i) => new ALU_Item
         {
             GUID = i.GUID, HRID = i.HRID, ContentTypeGUID = i.ContentTypeGUID, Revisions = RevisionsOf(vault, i.GUID).Select(ToAlu).ToArray()
         };

@@ -18,9 +18,8 @@ namespace HostStandIn
         public string GetHRID() => HRID;
     }
 
-    public class HostTaskAttributeList : List<HostTaskAttribute>, IEDMS_TaskAttributeList
+    public class HostTaskAttributeList : IndexedList<HostTaskAttribute>, IEDMS_TaskAttributeList
     {
-        public int GetCount() => Count;
         public IEDMS_TaskAttribute GetAttribute(int argIndex) => this[argIndex];
     }
 
@@ -38,11 +37,7 @@ namespace HostStandIn
         public string GetText() => Text;
     }
 
-    public class HostTaskStreamList : List<HostTaskStreamItem>, IEDMS_TaskStreamList
-    {
-        public int GetCount() => Count;
-        public IEDMS_TaskStreamItem GetItem(int argIndex) => this[argIndex];
-    }
+    public class HostTaskStreamList : IndexedList<IEDMS_TaskStreamItem>, IEDMS_TaskStreamList { }
 
     /// <summary>A life-cycle or part-request task. Times are UTC.</summary>
     public class HostTask : IEDMS_TaskLifeCycleRequestExt
@@ -126,7 +121,7 @@ namespace HostStandIn
 
         public HostTask Find(string guid)
         {
-            lock (gate) return Tasks.FirstOrDefault(t => string.Equals(t.GUID, guid, StringComparison.OrdinalIgnoreCase));
+            lock (gate) return Tasks.FirstOrDefault(t => Record.Same(t.GUID, guid));
         }
 
         public bool GetTaskStream(string argTaskGUID, out IEDMS_TaskStreamList argTaskStream, out string argErrorMsg)
@@ -195,8 +190,7 @@ namespace HostStandIn
 
         private static bool IsFor(HostTask task, string userGuid) =>
             !string.IsNullOrEmpty(userGuid) &&
-            (string.Equals(task.CreatedByGUID, userGuid, StringComparison.OrdinalIgnoreCase) ||
-             task.AssigneeGUIDs.Any(a => string.Equals(a, userGuid, StringComparison.OrdinalIgnoreCase)));
+            (Record.Same(task.CreatedByGUID, userGuid) || task.AssigneeGUIDs.Any(a => Record.Same(a, userGuid)));
 
         private static Func<HostTask, object> SortKey(string field)
         {

@@ -11,11 +11,6 @@ namespace VaultExplorer.Common
         /// </summary>
         public static void ApplySkin(Control control)
         {
-            if (control == null)
-            {
-                return;
-            }
-
             if (control is Form)
             {
                 control.BackColor = FormActiveColor;
