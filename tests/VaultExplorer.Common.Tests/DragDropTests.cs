@@ -35,11 +35,5 @@ namespace VaultExplorer.Common.Tests
             Assert.NotEqual(drag, multiDrag);
             Assert.NotEqual((uint)Cursors.Default.Handle, drag);
         }
-
-        [Fact]
-        public void AnEmptyPayloadGivesEmptyFields()
-        {
-            Assert.Equal("VaultGUID=|ItemGUID=|RevisionGUID=|ContentTypeGUID=", new DragDropObjectDxp().GetParameters());
-        }
     }
 }

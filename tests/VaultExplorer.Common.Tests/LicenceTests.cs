@@ -79,18 +79,13 @@ namespace VaultExplorer.Common.Tests
         }
 
         [Fact]
-        public void EditorsLicenceIsWhatTheHooksAnswerIs()
+        public void TheInstalledHostRefusesTheEditorsLicenceAndEveryFeature()
         {
-            Assert.True(Helpers.GetIsEditorsLicense());
-            Helpers.SetIsEditorsLicenseValueFunction(() => false);
-            try
-            {
-                Assert.False(Helpers.GetIsEditorsLicense());
-            }
-            finally
-            {
-                Helpers.SetIsEditorsLicenseValueFunction(null);
-            }
+            var vault = new TestHost().Vault;
+
+            Assert.False(Helpers.GetIsEditorsLicense());
+            Assert.False(FeatureHelper.FeatureIsAllowed(vault, "DesignReuse"));
+            Assert.False(FeatureHelper.SuffixedFeatureIsAllowed(vault, "DesignReuse"));
         }
     }
 }

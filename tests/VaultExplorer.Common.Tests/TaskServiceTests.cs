@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
 using DXP;
@@ -6,6 +7,7 @@ using HostStandIn;
 using VaultExplorer.Common.Classes;
 using VaultExplorer.Common.Enums;
 using VaultExplorer.Common.Interfaces;
+using VaultExplorer.Common.Managers;
 using VaultExplorer.Common.Utils;
 using Xunit;
 
@@ -131,17 +133,30 @@ namespace VaultExplorer.Common.Tests
         }
 
         [Fact]
-        public void Without_a_task_service_nothing_is_listed_or_done()
+        public void Without_a_server_or_its_task_service_nothing_is_listed_or_done_until_one_is_there()
         {
-            var (service, store) = Service("yes");
+            var (_, store) = Service("yes");
             var task = Task(store);
-            Server.Tasks = null;
+            EDP.Utils.DXPServerManager = null;
+            var taskServiceType = typeof(VaultManager).Assembly.GetType("VaultExplorer.Common.Services.TaskService");
+            var service = new CompositionContainer(new TypeCatalog(taskServiceType)).GetExportedValue<ITaskService>();
 
-            var search = (IEDMS_TaskSearchParams)new HostTaskSearchParams();
-            Assert.Null(service.GetLifecycleTasks(ref search, out var error));
-            Assert.False(service.ExecuteTaskAction(task, TaskActionType.Approve, out error));
-            Assert.Null(service.CreateAndInitSearchParams(new FolderItemsShowPageInfo(), TTaskType.TTaskType_EDMS_TASK_LIFECYCLE));
-            Assert.Equal(TTaskStateType.TTaskStateType_EDMS_TASK_ACTIVE, task.State);
+            void NothingIsListedOrDone()
+            {
+                var search = (IEDMS_TaskSearchParams)new HostTaskSearchParams();
+                Assert.Null(service.GetLifecycleTasks(ref search, out _));
+                Assert.Null(service.GetTaskStream(task, out _));
+                Assert.False(service.ExecuteTaskAction(task, TaskActionType.Approve, out _));
+                Assert.Null(service.CreateAndInitSearchParams(new FolderItemsShowPageInfo(), TTaskType.TTaskType_EDMS_TASK_LIFECYCLE));
+                Assert.Equal(TTaskStateType.TTaskStateType_EDMS_TASK_ACTIVE, task.State);
+            }
+
+            NothingIsListedOrDone();
+            Server.Install();
+            Server.Tasks = null;
+            NothingIsListedOrDone();
+            Server.Tasks = store;
+            Assert.NotNull(service.CreateAndInitSearchParams(new FolderItemsShowPageInfo(), TTaskType.TTaskType_EDMS_TASK_LIFECYCLE));
         }
     }
 }

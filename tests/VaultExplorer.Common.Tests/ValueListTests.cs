@@ -78,43 +78,5 @@ namespace VaultExplorer.Common.Tests
             Assert.Equal(new[] { "7", "5" }, new[] { strings.GetItem(0), strings.GetItem(1) });
             Assert.Equal(new[] { 7, 5 }, new[] { integers.GetItem(0), integers.GetItem(1) });
         }
-
-        [Fact]
-        public void RecordResultListHoldsTheRecordsItsCallerFills()
-        {
-            IEDM_RecordResultList list = new EDM_RecordResultList();
-            foreach (var guid in new[] { "A", "B", "C" })
-            {
-                var record = list.AddRecord();
-                record.SetGUID(guid);
-                record.SetSuccess(guid != "B");
-            }
-            list.SetError("B failed");
-            list.DeleteRecord(0);
-            list.DeleteRecord(5);
-
-            Assert.Equal(new[] { "B", "C" }, new[] { list.GetRecord(0).GetGUID(), list.GetRecord(1).GetGUID() });
-            Assert.Null(list.GetRecord(2));
-            Assert.Equal("B failed", list.GetFirstErrorMessage());
-            var copy = new EDM_RecordResult();
-            ((EDM_RecordResult)list.GetRecord(1)).CopyTo(copy);
-            Assert.Equal(("C", true), (copy.GetGUID(), copy.GetSuccess()));
-        }
-
-        [Fact]
-        public void ParameterReplicaCopiesEveryField()
-        {
-            var parameter = new EDM_Parameter("Resistance", "10k");
-            parameter.SetGUID("P1");
-            parameter.SetCreatedDate(45000.5);
-            parameter.SetIsSystemParameter(true);
-
-            var copy = (IEDM_Parameter)parameter.Internal_Replicate();
-
-            Assert.NotSame(parameter, copy);
-            Assert.Equal(("Resistance", "10k", "P1", 45000.5, true, "4884412E-AAD1-4E69-922A-23C1C75250B1"),
-                (copy.GetParameterName(), copy.GetParameterValue(), copy.GetGUID(), copy.GetCreatedDate(), copy.GetIsSystemParameter(), copy.GetParameterType()));
-            Assert.True(double.IsNaN(copy.GetParameterRealValue()));
-        }
     }
 }

@@ -165,6 +165,6 @@ namespace VaultExplorer.Common.Services
         /// again on the next access.
         /// </summary>
         private IEDMS_DXPServerManager ServerManager =>
-            LazyInitializer.EnsureInitialized(ref serverManager, EDP.Utils.GetDXPServerManager);
+            serverManager ??= EDP.Utils.GetDXPServerManager();
     }
 }

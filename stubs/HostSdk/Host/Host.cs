@@ -63,6 +63,9 @@ namespace HostStandIn
             EDP.Utils.VaultManager = this;
             EDP.Utils.VaultFileCache = this;
             EDP.Utils.ParameterValueConvertorFactory = parameterValueFormatter;
+            // The host answers the plug-in's editors-licence question, and refuses it.
+            Type.GetType("VaultExplorer.Common.Utils.Helpers, VaultExplorer.Common")?.GetMethod("SetIsEditorsLicenseValueFunction")
+                ?.Invoke(null, new object[] { (Func<bool>)(() => false) });
             return this;
         }
 

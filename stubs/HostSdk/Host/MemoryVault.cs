@@ -9,7 +9,7 @@ using DXP;
 
 namespace HostStandIn
 {
-    public class MemoryVault : IEDMS_Vault
+    public sealed class MemoryVault : IEDMS_Vault
     {
         public MemoryVault(string name, string guid = null)
         {
@@ -26,7 +26,7 @@ namespace HostStandIn
         public string SessionHandle { get; set; } = Guid.NewGuid().ToString("N");
         /// <summary>What the server supports (IsFeatureSupported, the service's VaultInfo parameters).</summary>
         public HashSet<string> Features { get; } = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-        public User User { get; set; } = new User { HRID = Environment.UserName };
+        public User User { get; } = new User { HRID = Environment.UserName };
         /// <summary>Milliseconds after which asynchronous calls finish on a worker thread; 0: before they return.</summary>
         public int CallbackDelay { get; set; }
         /// <summary>Content-type names by GUID ("Component"), for the ContentType search field.</summary>

@@ -304,7 +304,7 @@ namespace HostStandIn
     }
 
     /// <summary>The signed-in user. Licence and feature-permission questions answer no.</summary>
-    public class User : Record, IEDM_User
+    public sealed class User : Record, IEDM_User
     {
         public bool IsFeatureAllowed(string argFeatureName) => false;
         public bool IsSuffixedFeatureAllowed(string argFeatureName) => false;

@@ -111,9 +111,9 @@ public class FolderDetailsFrame : SupportService, IFolderDetailsFrame, INotifica
             if (this.browseItemsOptionSet == null || !this.browseItemsOptionSet.SetEquals(value))
             {
                 this.browseItemsOptionSet = value;
-                // Packs the option set into a bit mask sized to the set's own count, and that mask
+                // Packs the option set into a bit mask sized to the enum's value count, and that mask
                 // is what the transport set carries.
-                var simpleSet = SetHelper<TBrowseItemsOption>.GetSetMask(this.browseItemsOptionSet, this.browseItemsOptionSet.Count);
+                var simpleSet = SetHelper<TBrowseItemsOption>.GetSetMask(this.browseItemsOptionSet, Enum.GetValues(typeof(TBrowseItemsOption)).Length);
                 this.transportSet = new TransportSet(simpleSet);
             }
         }
