@@ -1,4 +1,6 @@
+using System.Windows;
 using System.Windows.Controls;
+using VaultExplorer.Common.Wpf.ViewModels;
 
 namespace VaultExplorer.Common.Wpf.Views
 {
@@ -8,11 +10,15 @@ namespace VaultExplorer.Common.Wpf.Views
     public partial class FolderDetailsView : UserControl
     {
         /// <summary>
-        /// Has no code-behind logic; everything comes from the XAML.
+        /// The only code-behind logic runs the view model's LoadedCommand when the view is loaded;
+        /// everything else comes from the XAML.
         /// </summary>
         public FolderDetailsView()
         {
             InitializeComponent();
         }
+
+        private void OnLoaded(object sender, RoutedEventArgs e) =>
+            (DataContext as FolderDetailsViewModel)?.LoadedCommand.Execute(null);
     }
 }

@@ -1,5 +1,6 @@
 namespace VaultExplorer.Common.Wpf.Views
 {
+    using System.ComponentModel;
     using Altium.Controls.Wpf;
     using ViewModels;
     using Utils;
@@ -24,5 +25,11 @@ namespace VaultExplorer.Common.Wpf.Views
                 }
             };
         }
+
+        private void OnLoaded(object sender, System.Windows.RoutedEventArgs e) =>
+            ((PleaseWaitViewModel)DataContext).LoadedCommand.Execute(null);
+
+        private void OnClosing(object sender, CancelEventArgs e) =>
+            ((PleaseWaitViewModel)DataContext).CancelCommand.Execute("Closing");
     }
 }

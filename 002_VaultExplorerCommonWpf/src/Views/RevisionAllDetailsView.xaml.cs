@@ -19,6 +19,9 @@ namespace VaultExplorer.Common.Wpf.Views
 
         public DataTemplateSelector TabContentTemplateSelector { get; }
 
+        private void OnLoaded(object sender, RoutedEventArgs e) =>
+            (this.DataContext as ViewModels.RevisionAllDetailsViewModel)?.LoadedCommand.Execute(null);
+
         private class AspectItemTemplateSelector : DataTemplateSelector
         {
             private readonly ResourceDictionary resources;

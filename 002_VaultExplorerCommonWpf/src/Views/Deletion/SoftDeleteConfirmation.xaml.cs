@@ -76,6 +76,17 @@ public partial class SoftDeleteConfirmation : Altium.Controls.Wpf.Window
     }
 
     /// <summary>
+    /// Shows or hides the related items
+    /// </summary>
+    private void ShowRelatedItemsButton_OnClick(object sender, RoutedEventArgs e)
+    {
+        if (DataContext is SoftDeleteConfirmationModel model)
+        {
+            model.IsShowRelatedItems = !model.IsShowRelatedItems;
+        }
+    }
+
+    /// <summary>
     /// Handles the Ok button is clicked
     /// </summary>
     private void OkButton_OnClick(object sender, RoutedEventArgs e)
