@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Globalization;
 using System.Text;
-using System.Threading;
 using DXP;
 using EDP;
 using VaultExplorer.Common.Classes;
