@@ -262,6 +262,16 @@ namespace VaultExplorer.Common.Classes
                 return 0;
             }
 
+            if (x.Value == null)
+            {
+                return -1;
+            }
+
+            if (y.Value == null)
+            {
+                return 1;
+            }
+
             DateTime firstDateTime = DateTime.FromOADate(x.Value.GetCreatedDate());
             DateTime secondDateTime = DateTime.FromOADate(y.Value.GetCreatedDate());
             return firstDateTime.CompareTo(secondDateTime);
