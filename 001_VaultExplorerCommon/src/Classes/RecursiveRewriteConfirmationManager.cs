@@ -6,9 +6,9 @@ namespace VaultExplorer.Common.Classes
     using Managers;
 
     /// <summary>
-    /// Remembers answers given for directories only. A path that starts with a confirmed folder is
-    /// accepted without asking. A path that starts with a declined folder is refused without
-    /// asking. Answers for single files are never remembered.
+    /// Remembers answers given for directories only. A path inside a confirmed folder is accepted
+    /// without asking. A path inside a declined folder is refused without asking. Answers for
+    /// single files are never remembered.
     /// </summary>
     [ComVisible(false)]
     public sealed class RecursiveRewriteConfirmationManager : RewriteConfirmationManager
@@ -19,9 +19,9 @@ namespace VaultExplorer.Common.Classes
 
         public override bool IsRewriteConfirmed(string path, bool isDirectory)
         {
-            this.confirmed = this.confirmedRewriteFolders.Any(folderPath => path.StartsWith(folderPath, System.StringComparison.OrdinalIgnoreCase));
+            this.confirmed = this.confirmedRewriteFolders.Any(folderPath => IsWithinFolder(path, folderPath));
 
-            if (!this.confirmed && !this.declinedRewriteFolders.Any(folderPath => path.StartsWith(folderPath, System.StringComparison.OrdinalIgnoreCase)))
+            if (!this.confirmed && !this.declinedRewriteFolders.Any(folderPath => IsWithinFolder(path, folderPath)))
             {
                 this.confirmed = base.IsRewriteConfirmed(path, isDirectory);
 
@@ -39,6 +39,23 @@ namespace VaultExplorer.Common.Classes
             }
 
             return this.confirmed;
+        }
+
+        private static bool IsWithinFolder(string path, string folderPath)
+        {
+            if (!path.StartsWith(folderPath, System.StringComparison.OrdinalIgnoreCase))
+            {
+                return false;
+            }
+
+            if (path.Length == folderPath.Length || folderPath.Length == 0)
+            {
+                return true;
+            }
+
+            char last = folderPath[folderPath.Length - 1];
+            char next = path[folderPath.Length];
+            return last == '\\' || last == '/' || next == '\\' || next == '/';
         }
     }
 }
