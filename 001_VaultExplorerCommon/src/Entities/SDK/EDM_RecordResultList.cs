@@ -16,8 +16,8 @@ namespace VaultExplorer.Common.Entities.SDK
 		/// <summary>
 		/// Guarded by lockObject in every method that takes the lock.
 		/// </summary>
-		private readonly List<IEDM_RecordResult> container = new List<IEDM_RecordResult>();
-		private readonly object lockObject = new object();
+		private List<IEDM_RecordResult> container = new List<IEDM_RecordResult>();
+		private object lockObject = new object();
         private String error;
 		private bool success;
 		private String message;
@@ -120,9 +120,15 @@ namespace VaultExplorer.Common.Entities.SDK
 		[DispId(1243)]
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public Object Internal_Replicate(){
-			// The clone shares this container and lock, so records added or removed through either
-			// object show up in both.
-			return this.MemberwiseClone();
+			lock (lockObject)
+			{
+				// The clone gets its own container and lock, holding the records present at the time
+				// of the call, so later additions or removals through either object stay separate.
+				EDM_RecordResultList clone = (EDM_RecordResultList)this.MemberwiseClone();
+				clone.container = new List<IEDM_RecordResult>(container);
+				clone.lockObject = new object();
+				return clone;
+			}
 		}
 		[DispId(1244)]
 		[EditorBrowsable(EditorBrowsableState.Never)]
