@@ -103,6 +103,24 @@ namespace VaultExplorer.Common.Tests
         }
 
         [Fact]
+        public void When_no_item_could_be_moved_the_errors_are_still_reported()
+        {
+            var (h, explorer, capacitors, _) = Setup();
+            var ghost = new Item { HRID = "CMP-GHOST" };
+            var items = new InterfaceList();
+            items.Add(ghost);
+            var action = Action(h, items);
+            explorer.Pick = e => capacitors.GUID;
+
+            bool result = true;
+            var shown = Reported(() => result = action.Execute());
+
+            Assert.False(result);
+            var nl = Environment.NewLine;
+            Assert.Equal($"Move Item Errors: The following items could not be moved:{nl}CMP-GHOST:{nl}Item not found: {ghost.GUID}{nl}{nl}", shown);
+        }
+
+        [Fact]
         public void Dragged_folders_move_under_the_target_and_the_ones_refused_are_reported()
         {
             var h = new TestHost();

@@ -125,11 +125,11 @@ public class ModalActionMoveItem : FolderModalAction, IModalActionMoveItem
                     }
                 }
 
-                // The dialog shows only for partial success; when every move fails, the method
-                // just returns false without a message.
-                if (errors.Any() && moveSuccessGuids.Any())
+                // The dialog shows whenever any move fails; the success line is added only for
+                // partial success.
+                if (errors.Any())
                 {
-                    var moveItemSuccess = $"Successfully moved {(moveSuccessGuids.Count == 1 ? "item" : "items")}. ";
+                    var moveItemSuccess = moveSuccessGuids.Any() ? $"Successfully moved {(moveSuccessGuids.Count == 1 ? "item" : "items")}. " : "";
                     MessageManager.Instance.ShowExtendedMessage("Move Item Errors", moveItemSuccess + "The following items could not be moved:", errors);
                 }
 
