@@ -41,9 +41,9 @@ namespace VaultExplorer.Common.Entities.SDK
         [DispId(4419)]
         public void SetValue(object argValue)
         {
-            // Only the concrete InterfaceContainer is kept; any other object, even one
-            // implementing the interface, becomes null.
-            value = argValue as InterfaceContainer;
+            // Any object implementing the container interface is kept; any other object
+            // becomes null.
+            value = argValue as IEDMS_InterfaceContainer;
         }
 
         protected override bool SupportsServiceImpl(string argServiceName)
