@@ -8,7 +8,7 @@ namespace VaultExplorer.Common.Enums;
 [Flags]
 public enum AccessRights
 {
-    None = -1,
+    None = 0,
     Read = 1,
     Update = 2,
     Create = 4,
