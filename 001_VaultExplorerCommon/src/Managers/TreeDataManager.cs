@@ -260,9 +260,12 @@ namespace VaultExplorer.Common.Managers
                 RefreshImagesInTree(node.TreeList, CurrentVault, new List<string> { folderTypeId });
             }
             var imageExists = ImagesTree.FirstOrDefault(t => t.FolderTypeGuid == folderTypeId);
-            // if no image of the wanted type exists, use the default image
-            node.ImageIndex = virtualFolderImages.Count + (imageExists != null ? imageExists.Index : ImagesTree.Last().Index);
-            node.SelectImageIndex = node.ImageIndex;
+            // if no image of the wanted type exists, use the default image; with no images loaded the node keeps its current image
+            if (ImagesTree.Any())
+            {
+                node.ImageIndex = virtualFolderImages.Count + (imageExists != null ? imageExists.Index : ImagesTree.Last().Index);
+                node.SelectImageIndex = node.ImageIndex;
+            }
             node.SetValue("colName", name);
             node.Tag = tag;
         }
