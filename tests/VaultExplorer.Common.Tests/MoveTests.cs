@@ -141,5 +141,21 @@ namespace VaultExplorer.Common.Tests
             var nl = Environment.NewLine;
             Assert.Equal($"Move Folder Errors: Some folders could not be moved.{nl}{nl}Check now?{nl}Resistors: A folder named 'Resistors' already exists there.{nl}", shown);
         }
+
+        [Fact]
+        public void A_dragged_node_without_a_folder_does_not_shift_the_results_onto_other_nodes()
+        {
+            var h = new TestHost();
+            var other = h.Vault.AddFolder("Other");
+            var clash = h.Vault.AddFolder("Resistors", other);
+            var diodes = h.Vault.AddFolder("Diodes", other);
+            var nodes = new List<ITreeNode> { new VaultFolderWrapper(other) { Tag = null }, new VaultFolderWrapper(clash), new VaultFolderWrapper(diodes) };
+            IList<ITreeNode> movedNodes = null;
+
+            var shown = Reported(() => VaultItemsMoveManager.ExecuteMoveNodes(h.Components, nodes, h.Vault, "Hrid", (n, p) => movedNodes = n));
+
+            Assert.Same(nodes[2], movedNodes.Single());
+            Assert.EndsWith($"{Environment.NewLine}Resistors: A folder named 'Resistors' already exists there.{Environment.NewLine}", shown);
+        }
     }
 }

@@ -49,12 +49,12 @@ namespace VaultExplorer.Common.Managers
                 try
                 {
                     var errorMesseges = new List<string>();
-                    // Results are paired with the selection by index, which holds only while every
-                    // selected node carries a folder, since non-folder nodes are skipped when
-                    // building the request.
-                    for (int i = 0; i < selection.Count && i < moveResultList.GetRecordsCount(); i++)
+                    // Results are paired by index with the selected nodes that carry a folder,
+                    // since non-folder nodes are skipped when building the request.
+                    var folderNodes = selection.Where(n => n.Tag is IULB_Folder).ToList();
+                    for (int i = 0; i < folderNodes.Count && i < moveResultList.GetRecordsCount(); i++)
                     {
-                        var currentNode = selection[i];
+                        var currentNode = folderNodes[i];
                         var currentMoveResult = moveResultList.GetRecord(i);
                         if (!currentMoveResult.GetSuccess())
                         {
