@@ -110,10 +110,10 @@ namespace VaultExplorer.Common.Managers
                         vaults.Sort(CompareVaultsByName);
                     }
                 }
-            }
 
-            // Returns the shared list itself, so a later refresh changes what earlier callers see.
-            return vaults;
+                // Returns a copy, so a later refresh does not change what earlier callers see.
+                return vaults.ToList();
+            }
         }
 
         public void ClearCache(IEDMS_Vault vault)
