@@ -62,10 +62,11 @@ namespace VaultExplorer.Common.Threading
 
             public bool IsCompleted => this.task.IsCompleted;
             /// <summary>
-            /// Empty, so a faulted or cancelled task ends the await without throwing.
+            /// Rethrows the failure of a faulted or cancelled task when the await ends.
             /// </summary>
             public void GetResult()
             {
+                this.task.GetAwaiter().GetResult();
             }
         }
 
