@@ -314,8 +314,8 @@ static int collect_link(const char *path, const struct stat *st, int flag, struc
     return 0;
 }
 
-/* The callers' buffers hold MAX_PATH characters whatever length they claim, so a longer name
- * is not written: ERROR_MORE_DATA, as for a buffer too small. */
+/* A name that does not fit the length the caller gives, MAX_PATH at most, is not written:
+ * ERROR_MORE_DATA, as for a buffer too small. */
 static BOOL copy_link_name(link_handle *h, uint32_t *length, wchar *name)
 {
     if (h->next >= h->count) return fail(ERROR_NO_MORE_FILES);

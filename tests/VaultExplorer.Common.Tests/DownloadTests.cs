@@ -77,6 +77,7 @@ namespace VaultExplorer.Common.Tests
             var released = Path.Combine(target, "Released");
             File.WriteAllText(Path.Combine(released, "readme.txt"), "mine");
             File.WriteAllText(Path.Combine(released, "Lib", "Models", "stale.txt"), "old");
+            File.WriteAllText(Path.Combine(released, "Lib", "Models", ".stale"), "old");
 
             var no = new User { Answer = false };
             Assert.Equal(0, root.Download(cacheRoot, target, no));
@@ -88,6 +89,7 @@ namespace VaultExplorer.Common.Tests
             Assert.Equal(new[] { "Lib", "readme.txt" }, yes.Asked);
             Assert.Equal("txt", File.ReadAllText(Path.Combine(released, "readme.txt")));
             Assert.False(File.Exists(Path.Combine(released, "Lib", "Models", "stale.txt")));
+            Assert.False(File.Exists(Path.Combine(released, "Lib", "Models", ".stale")));
             Assert.Equal("pcb", File.ReadAllText(Path.Combine(released, "Lib", "Models", "R.PcbLib")));
         }
 

@@ -351,10 +351,9 @@ namespace VaultExplorer.Common.Utils
                     // callback builds a full path.
                     fileInfo.Directory = longPathFolderPath;
                     handleFileInfo(fileInfo);
-                    // Recurse into subfolders, skipping "." and ".." (and any folder whose name
-                    // begins with a dot) to avoid endless self-recursion. A failure in a subfolder
-                    // ends this loop as well.
-                    if (fileInfo.Attributes.HasFlag(FileAttributes.Directory) && fileInfo.Name.First() != '.')
+                    // Recurse into subfolders, skipping "." and ".." to avoid endless
+                    // self-recursion. A failure in a subfolder ends this loop as well.
+                    if (fileInfo.Attributes.HasFlag(FileAttributes.Directory) && fileInfo.Name != "." && fileInfo.Name != "..")
                     {
                         isEnumerated = EnumerateAllFilesRecursive(Path.Combine(longPathFolderPath, fileInfo.Name), handleFileInfo);
                     }
@@ -620,12 +619,11 @@ namespace VaultExplorer.Common.Utils
         public static bool DeleteDirectoryRecursive(string folderPath)
         {
             var longPathFolderName = FileHelper.UpdateVolumeLongNameForPath(folderPath);
-            // Names starting with '.' are skipped, which also drops the "." and ".." entries
-            // returned by FindFirstFile.
+            // The "." and ".." entries returned by FindFirstFile are skipped.
             var fsobjectPaths = FileHelper.GetFiles(longPathFolderName, (fileInfo) =>
             {
                 Logger.Debug("Enumerate file: '" + fileInfo.Name + "'");
-                return !fileInfo.Name.StartsWith(".");
+                return fileInfo.Name != "." && fileInfo.Name != "..";
             });
 
             // Removes the selected paths from the shared list before deleting, so the directory
@@ -700,14 +698,14 @@ namespace VaultExplorer.Common.Utils
 
         public static IntPtr FindFirstHardLinkName(string fileName, uint flags, ref uint stringLength, StringBuilder fileNameBuffer)
         {
-            stringLength = int.MaxValue;
+            stringLength = (uint)fileNameBuffer.Capacity;
             fileNameBuffer.Clear();
             return Kernel32.FindFirstFileName(fileName, flags, ref stringLength, fileNameBuffer);
         }
 
         public static bool FindNextHardLinkName(IntPtr findStream, ref uint stringLength, StringBuilder fileName)
         {
-            stringLength = int.MaxValue;
+            stringLength = (uint)fileName.Capacity;
             fileName.Clear();
             return Kernel32.FindNextFileName(findStream, ref stringLength, fileName);
         }
