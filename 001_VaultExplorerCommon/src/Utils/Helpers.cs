@@ -163,125 +163,131 @@ namespace VaultExplorer.Common.Utils
             // IUnknown. The C# "is" operator uses late binding and will not
             // uncover interfaces failed against the IUnknown. 
             IntPtr pIUnk = Marshal.GetIUnknownForObject(obj);
+            try
+            {
+                // Determines whether COM object supports
+                // IVEN_Folder_ItemsSelectionChanged
 
-            // Determines whether COM object supports
-            // IVEN_Folder_ItemsSelectionChanged
+                if (typeof(DXP.IVEN_Folder_ItemsSelectionChanged).IsAssignableFrom(interfaceArg))
+                {
+                    if (SupportsInterface("88A7CE93-3B03-4EF1-B46D-3935F8DFB88E", pIUnk))
+                    {
+                        return true;
+                    }
+                }
+                // IVEN_Folder_Refresh
+                else if (typeof(DXP.IVEN_Folder_Refresh).IsAssignableFrom(interfaceArg))
+                {
+                    if (SupportsInterface("9B98BD01-6206-44C2-A710-C15B504FA2E0", pIUnk))
+                    {
+                        return true;
+                    }
+                }
+                // IVEN_AddFolderListToForceRefresh
+                else if (typeof(DXP.IVEN_AddFolderListToForceRefresh).IsAssignableFrom(interfaceArg))
+                {
+                    if (SupportsInterface("BDC189C3-F7D7-4B06-90B1-D0BF8E88EFDA", pIUnk))
+                    {
+                        return true;
+                    }
+                }
+                // IVEN_Folder_ItemsLoaded
+                else if (typeof(DXP.IVEN_Folder_ItemsLoaded).IsAssignableFrom(interfaceArg))
+                {
+                    if (SupportsInterface("4DDC2865-838D-4FE3-B460-1740E26DC411", pIUnk))
+                    {
+                        return true;
+                    }
+                }
+                // IVEN_Folder_EmptyView
+                else if (typeof(DXP.IVEN_Folder_EmptyView).IsAssignableFrom(interfaceArg))
+                {
+                    if (SupportsInterface("36DC6CD3-ECAF-4FDB-8A2D-EBA5C3368D40", pIUnk))
+                    {
+                        return true;
+                    }
+                }
+                // IVEN_AddNavigationWayPoint 
+                else if (typeof(DXP.IVEN_AddNavigationWayPoint).IsAssignableFrom(interfaceArg))
+                {
+                    if (SupportsInterface("8198B856-844C-46A0-AA91-72DA4F315F42", pIUnk))
+                    {
+                        return true;
+                    }
+                }
+                // IVEN_Manager_RefreshView
+                else if (typeof(DXP.IVEN_Manager_RefreshView).IsAssignableFrom(interfaceArg))
+                {
+                    if (SupportsInterface("A99214F3-065B-4D4A-B393-A452549564C8", pIUnk))
+                    {
+                        return true;
+                    }
+                }
+                // IVEN_Manager_SaveState
+                else if (typeof(DXP.IVEN_Manager_SaveState).IsAssignableFrom(interfaceArg))
+                {
+                    if (SupportsInterface("02A1067F-8D08-4C0E-9C85-F560BBC8B4D1", pIUnk))
+                    {
+                        return true;
+                    }
+                }
+                // IVEN_Revision_VaultAction
+                else if (typeof(DXP.IVEN_Revision_VaultAction).IsAssignableFrom(interfaceArg))
+                {
+                    if (SupportsInterface("7BE16A31-BA0E-4B34-BAC3-AE1B2B46C9DD", pIUnk))
+                    {
+                        return true;
+                    }
+                }
+                // IVEN_Folder_ItemsDblClick
+                else if (typeof(DXP.IVEN_Folder_ItemsDblClick).IsAssignableFrom(interfaceArg))
+                {
+                    if (SupportsInterface("B46081AF-112A-4327-8B59-DC10EC6A59B7", pIUnk))
+                    {
+                        return true;
+                    }
+                }
+                // IVEN_Revision_RefreshFolder
+                else if (typeof(DXP.IVEN_Revision_RefreshFolder).IsAssignableFrom(interfaceArg))
+                {
+                    if (SupportsInterface("99F6D175-0E35-4059-B101-E719F8E99EF3", pIUnk))
+                    {
+                        return true;
+                    }
+                }
+                // IVEN_Folder_ItemRevisionPlace
+                else if (typeof(DXP.IVEN_Folder_ItemRevisionPlace).IsAssignableFrom(interfaceArg))
+                {
+                    if (SupportsInterface("96AE28B6-2820-45EC-852D-B75F3A70AE32", pIUnk))
+                    {
+                        return true;
+                    }
+                }
+                else if ((typeof(DXP.IEDM_SearchFilter).IsAssignableFrom(interfaceArg)))
+                {
+                    if (SupportsInterface("19345FDC-2178-4110-A63F-67AFB03B3986", pIUnk))
+                    {
+                        return true;
+                    }
+                }
+                else if ((typeof(DXP.IDragDropVaultComponent).IsAssignableFrom(interfaceArg)))
+                {
+                    if (SupportsInterface("B8B39EB7-43FE-4AF3-A72B-AACD8028F29D", pIUnk))
+                    {
+                        return true;
+                    }
+                }
+                else
+                {
+                    Logger.Debug("Can't find matching interface. Object is not supported");
+                }
 
-            if (typeof(DXP.IVEN_Folder_ItemsSelectionChanged).IsAssignableFrom(interfaceArg))
-            {
-                if (SupportsInterface("88A7CE93-3B03-4EF1-B46D-3935F8DFB88E", pIUnk))
-                {
-                    return true;
-                }
+                return false;
             }
-            // IVEN_Folder_Refresh
-            else if (typeof(DXP.IVEN_Folder_Refresh).IsAssignableFrom(interfaceArg))
+            finally
             {
-                if (SupportsInterface("9B98BD01-6206-44C2-A710-C15B504FA2E0", pIUnk))
-                {
-                    return true;
-                }
+                Marshal.Release(pIUnk);
             }
-            // IVEN_AddFolderListToForceRefresh
-            else if (typeof(DXP.IVEN_AddFolderListToForceRefresh).IsAssignableFrom(interfaceArg))
-            {
-                if (SupportsInterface("BDC189C3-F7D7-4B06-90B1-D0BF8E88EFDA", pIUnk))
-                {
-                    return true;
-                }
-            }
-            // IVEN_Folder_ItemsLoaded
-            else if (typeof(DXP.IVEN_Folder_ItemsLoaded).IsAssignableFrom(interfaceArg))
-            {
-                if (SupportsInterface("4DDC2865-838D-4FE3-B460-1740E26DC411", pIUnk))
-                {
-                    return true;
-                }
-            }
-            // IVEN_Folder_EmptyView
-            else if (typeof(DXP.IVEN_Folder_EmptyView).IsAssignableFrom(interfaceArg))
-            {
-                if (SupportsInterface("36DC6CD3-ECAF-4FDB-8A2D-EBA5C3368D40", pIUnk))
-                {
-                    return true;
-                }
-            }
-            // IVEN_AddNavigationWayPoint 
-            else if (typeof(DXP.IVEN_AddNavigationWayPoint).IsAssignableFrom(interfaceArg))
-            {
-                if (SupportsInterface("8198B856-844C-46A0-AA91-72DA4F315F42", pIUnk))
-                {
-                    return true;
-                }
-            }
-            // IVEN_Manager_RefreshView
-            else if (typeof(DXP.IVEN_Manager_RefreshView).IsAssignableFrom(interfaceArg))
-            {
-                if (SupportsInterface("A99214F3-065B-4D4A-B393-A452549564C8", pIUnk))
-                {
-                    return true;
-                }
-            }
-            // IVEN_Manager_SaveState
-            else if (typeof(DXP.IVEN_Manager_SaveState).IsAssignableFrom(interfaceArg))
-            {
-                if (SupportsInterface("02A1067F-8D08-4C0E-9C85-F560BBC8B4D1", pIUnk))
-                {
-                    return true;
-                }
-            }
-            // IVEN_Revision_VaultAction
-            else if (typeof(DXP.IVEN_Revision_VaultAction).IsAssignableFrom(interfaceArg))
-            {
-                if (SupportsInterface("7BE16A31-BA0E-4B34-BAC3-AE1B2B46C9DD", pIUnk))
-                {
-                    return true;
-                }
-            }
-            // IVEN_Folder_ItemsDblClick
-            else if (typeof(DXP.IVEN_Folder_ItemsDblClick).IsAssignableFrom(interfaceArg))
-            {
-                if (SupportsInterface("B46081AF-112A-4327-8B59-DC10EC6A59B7", pIUnk))
-                {
-                    return true;
-                }
-            }
-            // IVEN_Revision_RefreshFolder
-            else if (typeof(DXP.IVEN_Revision_RefreshFolder).IsAssignableFrom(interfaceArg))
-            {
-                if (SupportsInterface("99F6D175-0E35-4059-B101-E719F8E99EF3", pIUnk))
-                {
-                    return true;
-                }
-            }
-            // IVEN_Folder_ItemRevisionPlace
-            else if (typeof(DXP.IVEN_Folder_ItemRevisionPlace).IsAssignableFrom(interfaceArg))
-            {
-                if (SupportsInterface("96AE28B6-2820-45EC-852D-B75F3A70AE32", pIUnk))
-                {
-                    return true;
-                }
-            }
-            else if ((typeof(DXP.IEDM_SearchFilter).IsAssignableFrom(interfaceArg)))
-            {
-                if (SupportsInterface("19345FDC-2178-4110-A63F-67AFB03B3986", pIUnk))
-                {
-                    return true;
-                }
-            }
-            else if ((typeof(DXP.IDragDropVaultComponent).IsAssignableFrom(interfaceArg)))
-            {
-                if (SupportsInterface("B8B39EB7-43FE-4AF3-A72B-AACD8028F29D", pIUnk))
-                {
-                    return true;
-                }
-            }
-            else
-            {
-                Logger.Debug("Can't find matching interface. Object is not supported");
-            }
-
-            return false;
         }
 
         private static bool SupportsInterface(string guidString, IntPtr piunk)
@@ -300,6 +306,7 @@ namespace VaultExplorer.Common.Utils
             if ((hr == 0) && (myInterface != IntPtr.Zero))
             {
                 // The object supports this interface.
+                Marshal.Release(myInterface);
                 return true;
             }
 
