@@ -27,6 +27,9 @@ namespace VaultExplorer.Common.Tests
             Assert.Equal(new[] { host.ResistorRevision.GUID, "CMP-0001", @"Components\Resistors", "Released" },
                 new[] { component.GUID, component.ItemHRID, component.Folder, component.State });
             Assert.Equal(Color.FromArgb(255, 0, 0).ToArgb(), component.StateColor.ToArgb());
+            host.Planned.TextColor = "";
+            component.LifeCycleState = host.Planned;
+            Assert.Equal(Color.Black.ToArgb(), component.StateColor.ToArgb());
             Assert.Equal("RC0603", component.Parameters["Part No."]);
             Assert.Equal("4.7kΩ", component.Parameters["Resistance"]);
             Assert.False(component.Parameters.ContainsKey("LifeCycle"));

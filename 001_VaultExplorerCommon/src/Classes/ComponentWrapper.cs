@@ -70,7 +70,7 @@ namespace VaultExplorer.Common.Classes
                 State = value.GetHRID();
                 // The state colour text gets a "#" prefix so that ColorTranslator.FromHtml reads
                 // it as an HTML hex colour.
-                StateColor = System.Drawing.ColorTranslator.FromHtml("#" + PaintHelper.GetRevisionStateTrueColor(value.GetTextColor()));
+                StateColor = System.Drawing.ColorTranslator.FromHtml(PaintHelper.GetRevisionStateTrueHtmlColor(value.GetTextColor()));
             }
         }
 

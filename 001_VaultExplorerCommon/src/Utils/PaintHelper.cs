@@ -32,7 +32,7 @@ namespace VaultExplorer.Common.Utils
         /// <returns></returns>
         public static SolidColorBrush GetSolidColorBrush(string value)
         {
-            var revisionColor = GetRevisionStateTrueColor(value);
+            var revisionColor = value.Length >= 6 ? GetRevisionStateTrueColor(value) : null;
             if (!string.IsNullOrEmpty(revisionColor))
             {
                 // The WPF colour converter needs a leading '#' to read the text as hex.
@@ -40,7 +40,15 @@ namespace VaultExplorer.Common.Utils
                 {
                     revisionColor = "#"+revisionColor;
                 }
-                if (ColorConverter.ConvertFromString(revisionColor) is Color color)
+                object converted = null;
+                try
+                {
+                    converted = ColorConverter.ConvertFromString(revisionColor);
+                }
+                catch (FormatException)
+                {
+                }
+                if (converted is Color color)
                 {
                     // Alpha is forced to opaque, since a six-digit value carries no alpha byte.
                     color.A = 255;
@@ -58,7 +66,7 @@ namespace VaultExplorer.Common.Utils
         /// <returns></returns>
         public static string GetRevisionStateTrueHtmlColor(string value)
         {
-            return "#" + GetRevisionStateTrueColor(value);
+            return value.Length >= 6 ? "#" + GetRevisionStateTrueColor(value) : "#000000";
         }
 
         public static Drawing.Color Convert(System.Windows.Media.Color color)
