@@ -50,8 +50,9 @@ namespace VaultExplorer.Common.Utils
                     response = await responseTask.ConfigureAwait(false);
                 }
 
-                // The HTTP status is not checked, so an error response body is written to the file
-                // as well.
+                // The HTTP status is checked first, so an error response body is not written to the
+                // file.
+                response.EnsureSuccessStatusCode();
                 var contentStreamTask = response.Content.ReadAsStreamAsync();
                 Stream responseStream;
                 if (scheduler != null)
