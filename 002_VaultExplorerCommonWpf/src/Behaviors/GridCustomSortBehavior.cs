@@ -41,8 +41,8 @@ public class GridCustomSortBehavior : Behavior<GridControl>
         {
             // Rows are fetched by list source index, so the handler compares data objects rather
             // than their display text.
-            var value1 = e.Source.GetRow(e.ListSourceRowIndex1);
-            var value2 = e.Source.GetRow(e.ListSourceRowIndex2);
+            var value1 = e.Source.GetRowByListIndex(e.ListSourceRowIndex1);
+            var value2 = e.Source.GetRowByListIndex(e.ListSourceRowIndex2);
             // Any order other than Descending, including None, counts as ascending.
             var isAscending = e.SortOrder != DevExpress.Data.ColumnSortOrder.Descending;
 
