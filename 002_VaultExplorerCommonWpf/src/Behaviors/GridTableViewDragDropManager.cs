@@ -44,7 +44,7 @@ public class GridTableViewDragDropManager : GridDragDropManager
     /// With dragging allowed, pressing and moving the mouse starts a drag instead of extending the
     /// selection.
     /// </summary>
-    protected override bool AllowMouseMoveSelection(MouseEventArgs args) => !AllowDrag || base.AllowMouseMoveSelection(args);
+    protected override bool AllowMouseMoveSelection(MouseEventArgs args) => !AllowDrag && base.AllowMouseMoveSelection(args);
 
     private void OnStartDrag(object? sender, GridStartDragEventArgs e)
     {
