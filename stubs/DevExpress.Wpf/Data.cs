@@ -79,6 +79,7 @@ namespace DevExpress.Data.TreeList
     {
         Add,
         Expand,
+        Collapse,
     }
 }
 

@@ -112,7 +112,7 @@ namespace DevExpress.Xpf.Grid
                 if (isExpanded != value)
                 {
                     isExpanded = value;
-                    View?.RaiseNodeChanged(this, NodeChangeType.Expand);
+                    View?.RaiseNodeChanged(this, value ? NodeChangeType.Expand : NodeChangeType.Collapse);
                 }
             }
         }

@@ -40,7 +40,7 @@ public class NodeExpandingBehavior : Behavior<TreeListView>
             return;
         }
 
-        if (e.ChangeType == NodeChangeType.Expand)
+        if (e.ChangeType == NodeChangeType.Expand || e.ChangeType == NodeChangeType.Collapse)
         {
             // User expand changes are copied to the data and reported only for ITreeNode content
             // when a handler is bound.
