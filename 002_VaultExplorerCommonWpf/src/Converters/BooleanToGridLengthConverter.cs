@@ -43,7 +43,7 @@ namespace VaultExplorer.Common.Wpf.Converters
             value is not null && value is GridLength length && length.IsStar;
 
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture) =>
-            Convert(values.Cast<bool>().All(b => b), targetType, parameter, culture);
+            Convert(values.All(v => v is bool b && b), targetType, parameter, culture);
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture) =>
             Enumerable.Repeat(ConvertBack(value, targetTypes.First(), parameter, culture), targetTypes.Length).ToArray();
