@@ -86,9 +86,8 @@ namespace VaultExplorer.Common.Wpf.Converters
                 return bitmapSource;
             }
 
-            // The Image is sized in scaled pixels, so at high DPI it renders larger than the
-            // requested logical size.
-            var image = new System.Windows.Controls.Image { Source = bitmapSource, Width = intSize.Width, Height = intSize.Height };
+            // The Image is sized in device-independent units at the requested logical size.
+            var image = new System.Windows.Controls.Image { Source = bitmapSource, Width = defaultSize.Width, Height = defaultSize.Height };
             return image;
         }
 
