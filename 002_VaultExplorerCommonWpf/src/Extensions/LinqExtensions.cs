@@ -28,8 +28,8 @@ namespace VaultExplorer.Common.Wpf.Extensions
             foreach (var item in enumerate)
             {
                 action(item);
-                yield return item;
             }
+            return enumerate;
         }
         /// <summary>
         /// Checks whether the enumeration is null or yields no items
