@@ -105,6 +105,16 @@ namespace VaultExplorer.Common.Tests.Wpf
         }
 
         [Fact]
+        public void WithoutTheServerOrdinaryItemsStillGoToTheTrash()
+        {
+            var world = new World();
+            EDP.Utils.DXPServerManager = null;
+
+            Assert.True(world.Delete(world.Free.GUID).Single().Success);
+            Assert.Contains(world.Free, world.Host.Vault.Trash);
+        }
+
+        [Fact]
         public void AProjectWithReleasesAndPackagesAsksAgain_AndShowsItsDetailsPage()
         {
             var world = new World();

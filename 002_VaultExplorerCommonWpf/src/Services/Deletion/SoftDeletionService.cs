@@ -298,6 +298,7 @@ namespace VaultExplorer.Common.Wpf.Services.Deletion
         
         private List<ALU_EditResult> DeleteManufacturerPackages(IEDMS_Vault vault, List<string> manufacturingPackagesGuids)
         {
+            if (!manufacturingPackagesGuids.Any()) return new List<ALU_EditResult>();
             var projectsClient = GetProjectsClient(vault);
             var alidationTicket = GlobalVars.Client.GetDXPAltiumPortal().PortalSessionHandle();
 
