@@ -32,7 +32,11 @@ namespace VaultExplorer.Common.Wpf.Utils
                 if (parent is ContentControl parentContentControl)
                     RemoveChild(parentContentControl);
                 else if (parent is ContentPresenter parentContentPresenter)
+                {
+                    if (LogicalTreeHelper.GetParent(element) is ContentControl logicalContentControl)
+                        RemoveChild(logicalContentControl);
                     RemoveChild(parentContentPresenter);
+                }
                 else if (parent is Decorator parentDecorator)
                     RemoveChild(parentDecorator);
                 else if (parent is Panel parentPanel)
