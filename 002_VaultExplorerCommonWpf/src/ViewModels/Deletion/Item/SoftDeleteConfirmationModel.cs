@@ -150,7 +150,7 @@ public class SoftDeleteConfirmationModel : ViewModelBase
     }
 
     /// <summary>
-    /// async void, so an exception from the usage query is not caught here; the finally block still
+    /// async void, so an exception from the usage query is caught here; the finally block still
     /// clears the loading flag and notifies the view.
     /// </summary>
     private async void RetrieveRelatedItemsAsync()
@@ -175,6 +175,10 @@ public class SoftDeleteConfirmationModel : ViewModelBase
             IsNoRelatedItems = !RelatedItems.Any();
             // For example, three relations of two items each give "related items (6)".
             ShowRelatedItemsButtonText = $"related items ({RelatedItems.Count})";
+        }
+        catch (Exception)
+        {
+            // The related items stay unavailable when the usage query fails.
         }
         finally
         {
