@@ -392,13 +392,13 @@ namespace VaultExplorer.Common.Wpf.ViewModels
 
             foreach (var item in viewMenuItem.SubItems.OfType<FolderMenuItemViewModel>())
             {
-                // The first item is taken as the fallback before any name test, so a name match on
-                // it is never recorded.
+                // The first item is taken as the fallback, and is then name-tested like the others.
                 if (firstItem == null)
                 {
                     firstItem = item;
                 }
-                else if (MenuHasName(item, lastSelectedName))
+
+                if (MenuHasName(item, lastSelectedName))
                 {
                     lastSelectedItem = item;
                 }
