@@ -31,12 +31,12 @@ namespace VaultExplorer.Common.Utils
         /// </summary>
         public static string GetRegKey()
         {
-            var cAdvise = string.Empty;
+            var regKeyPath = string.Empty;
 
-            string api = IClientHelper.GetClientAPI(GlobalVars.Client).SpecialKey_SoftwareAltiumAppDXP();
-            if (!string.IsNullOrEmpty(api))
-                cAdvise = string.Format(CRegKeyPathFmt, api);
-            return cAdvise;
+            string appKey = IClientHelper.GetClientAPI(GlobalVars.Client).SpecialKey_SoftwareAltiumAppDXP();
+            if (!string.IsNullOrEmpty(appKey))
+                regKeyPath = string.Format(CRegKeyPathFmt, appKey);
+            return regKeyPath;
         }
 
         public static void SaveColumnsVisibility(List<string> visibleColumns, string folderGuid, string valueName)

@@ -41,10 +41,9 @@ namespace VaultExplorer.Common.Utils
             errText += message;
             // Returns the success flag unchanged. The dialog appears only on failure and only when
             // not silent.
-            var hasError = success;
             if (!success && !silentMode)
                 ShowError(errText);
-            return hasError;
+            return success;
         }
 
         public static bool HandleVaultResult(IEDM_Result result, string description, bool silentMode)

@@ -183,7 +183,7 @@ namespace VaultExplorer.Common.Utils
 
             // An INVALID_HANDLE_VALUE result means enumeration could not start, so an empty list
             // is returned and no FindClose is needed.
-            if (findStream.ToInt32() == -1)
+            if (findStream == Helper.InvalidHandleValue)
             {
                 // No hard links on this volume.
                 return result;
@@ -390,11 +390,11 @@ namespace VaultExplorer.Common.Utils
 
         public static DirectoryInfo TryToCreateSubFolder(string folderPath, string subFolderName)
         {
-            string temporaryFolder = Path.Combine(folderPath, subFolderName);
+            string subFolderPath = Path.Combine(folderPath, subFolderName);
             DirectoryInfo info = null;
             try
             {
-                info = Directory.CreateDirectory(temporaryFolder);
+                info = Directory.CreateDirectory(subFolderPath);
             }
             catch (Exception exception)
             {
@@ -497,7 +497,7 @@ namespace VaultExplorer.Common.Utils
         {
             // A path that already has the prefix is left alone, so calling this twice does not
             // double it.
-            return path.StartsWith(@"\\?\")
+            return path.StartsWith(LongFileNamePrefix)
                 ? path
                 : LongFileNamePrefix + path;
         }
@@ -588,7 +588,7 @@ namespace VaultExplorer.Common.Utils
         /// </returns>
         private static bool DirectoryDeleteAll(string destFolder)
         {
-            bool copied = false;
+            bool deleted = false;
             try
             {
                 // Attributes are cleared on the root and every entry first, because read-only
@@ -601,14 +601,14 @@ namespace VaultExplorer.Common.Utils
                 }
 
                 directory.Delete(true);
-                copied = true;
+                deleted = true;
             }
             catch (Exception exception)
             {
                 Logger.Debug(exception);
             }
 
-            return copied;
+            return deleted;
         }
 
         /// <summary>
@@ -713,7 +713,7 @@ namespace VaultExplorer.Common.Utils
         private static IntPtr FindFirstFileName(string fileName, out SimpleFileInfo fileInfo)
         {
             fileInfo = new SimpleFileInfo();
-            fileInfo.Attributes = unchecked((FileAttributes)(int)-1);
+            fileInfo.Attributes = unchecked((FileAttributes)InvalidFileAttributes);
 
             Kernel32.WIN32_FIND_DATA fileData;
             var handle = Kernel32.FindFirstFile(fileName, out fileData);
@@ -730,7 +730,7 @@ namespace VaultExplorer.Common.Utils
         private static bool FindNextFileName(IntPtr findStream, out SimpleFileInfo fileInfo)
         {
             fileInfo = new SimpleFileInfo();
-            fileInfo.Attributes = unchecked((FileAttributes)(int)-1);
+            fileInfo.Attributes = unchecked((FileAttributes)InvalidFileAttributes);
 
             Kernel32.WIN32_FIND_DATA fileData;
             var result = Kernel32.FindNextFile(findStream, out fileData);

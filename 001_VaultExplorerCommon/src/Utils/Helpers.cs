@@ -116,14 +116,14 @@ namespace VaultExplorer.Common.Utils
                 // every access.
                 if (string.IsNullOrEmpty(adsystemFolder))
                 {
-                    string msg = @"System\";
+                    string systemFolderMarker = @"System\";
                     string folder = DXP.IClientHelper.GetClientAPI(DXP.GlobalVars.Client).SpecialFolder_AltiumSystemTemplates();
-                    int end = folder.LastIndexOf(msg);
-                    if (end > 0)
+                    int markerIndex = folder.LastIndexOf(systemFolderMarker);
+                    if (markerIndex > 0)
                     {
                         // The result keeps everything up to and including the last "System\", so
                         // it ends with a trailing backslash.
-                        adsystemFolder = folder.Substring(0, end + msg.Length);
+                        adsystemFolder = folder.Substring(0, markerIndex + systemFolderMarker.Length);
                     }
                 }
 
@@ -134,8 +134,7 @@ namespace VaultExplorer.Common.Utils
         // Create a new GUID For Vault
         public static string NewGuidUpperString()
         {
-            Guid newGuid = Guid.NewGuid();
-            return newGuid.ToString().ToUpperInvariant();
+            return Guid.NewGuid().ToString().ToUpperInvariant();
         }
 
         public static DXP.IEDMS_Vault GetVault(string guid)
@@ -299,10 +298,10 @@ namespace VaultExplorer.Common.Utils
             // If you define the interface ID into you C# code we can use
             // typeof(IIDRefreshableVault_ItemsSelectionChanged).GUID;
 
-            var IIDInterfaceXXX = new Guid(guidString);
+            var interfaceId = new Guid(guidString);
 
             // Success requires both S_OK and a non-null pointer.
-            int hr = Marshal.QueryInterface(piunk, ref IIDInterfaceXXX, out myInterface);
+            int hr = Marshal.QueryInterface(piunk, ref interfaceId, out myInterface);
             if ((hr == 0) && (myInterface != IntPtr.Zero))
             {
                 // The object supports this interface.

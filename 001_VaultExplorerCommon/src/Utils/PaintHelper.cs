@@ -76,9 +76,7 @@ namespace VaultExplorer.Common.Utils
 
         public static System.Windows.Media.Color Convert(Drawing.Color color)
         {
-            // The casts narrow the int channels of the System.Drawing colour, which already lie in
-            // 0..255.
-            return System.Windows.Media.Color.FromArgb((byte)color.A, (byte)color.R, (byte)color.G, (byte)color.B);
+            return System.Windows.Media.Color.FromArgb(color.A, color.R, color.G, color.B);
         }
     }
 }

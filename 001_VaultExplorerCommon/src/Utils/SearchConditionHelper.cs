@@ -87,10 +87,9 @@ namespace VaultExplorer.Common.Utils
                 return;
             }
 
-            // The name strictQuery is reused here, but this is a wildcard condition.
-            var strictQuery = queryItem.CreateWildcardCondition();
-            SetConditionTermAndReleaseComObj(strictQuery.GetTerm(), field, value, debugMessageFormat);
-            MarshalExtension.ReleaseComObjectsForward(strictQuery, queryItem);
+            var wildcardQuery = queryItem.CreateWildcardCondition();
+            SetConditionTermAndReleaseComObj(wildcardQuery.GetTerm(), field, value, debugMessageFormat);
+            MarshalExtension.ReleaseComObjectsForward(wildcardQuery, queryItem);
         }
 
         /// <summary>

@@ -95,13 +95,13 @@ namespace VaultExplorer.Common.Utils
             var attributesCount = sourceAttributes.GetCount();
             for (var i = 0; i < attributesCount; i++)
             {
-                var curAttributesSysPart = sourceAttributes.GetAttribute(i);
-                if (curAttributesSysPart != null)
+                var attribute = sourceAttributes.GetAttribute(i);
+                if (attribute != null)
                 {
-                    var key = curAttributesSysPart.GetGUID();
+                    var key = attribute.GetGUID();
                     if (!string.IsNullOrEmpty(key))
                     {
-                        var value = curAttributesSysPart.GetHRID();
+                        var value = attribute.GetHRID();
                         if (!string.IsNullOrEmpty(value))
                         {
                             targetParameters[key] = value;
@@ -118,10 +118,10 @@ namespace VaultExplorer.Common.Utils
             var count = attributes.GetCount();
             for(var i=0;i<count;i++)
             {
-                var varAtt = attributes.GetAttribute(i);
-                if (varAtt.GetGUID() == argFieldName)
+                var attribute = attributes.GetAttribute(i);
+                if (attribute.GetGUID() == argFieldName)
                 {
-                    return varAtt.GetHRID() ?? string.Empty;
+                    return attribute.GetHRID() ?? string.Empty;
                 }
             }
 

@@ -11,7 +11,7 @@ namespace VaultExplorer.Common.Entities.SDK
     [ClassInterface(ClassInterfaceType.AutoDispatch)]
     public abstract class InterfaceListOnDemand : SupportService, IInterfaceList
     {
-        private void ThrowNotImplemented()
+        private void LogNotImplemented()
         {
             Logger.Debug("This method of InterfaceListOnDemand not implemented");
         }
@@ -30,14 +30,14 @@ namespace VaultExplorer.Common.Entities.SDK
         [DispId(1857)]
         public object Get(int argIndex)
         {
-            ThrowNotImplemented();
+            LogNotImplemented();
             return null;
         }
 
         [DispId(1858)]
         public int GetCapacity()
         {
-            ThrowNotImplemented();
+            LogNotImplemented();
             return -1;
         }
 
@@ -50,13 +50,13 @@ namespace VaultExplorer.Common.Entities.SDK
         [DispId(1860)]
         public void Put(int argIndex, object argItem)
         {
-            ThrowNotImplemented();
+            LogNotImplemented();
         }
 
         [DispId(1861)]
         public void SetCapacity(int argNewCapacity)
         {
-            ThrowNotImplemented();
+            LogNotImplemented();
         }
 
         /// <summary>
@@ -71,72 +71,72 @@ namespace VaultExplorer.Common.Entities.SDK
         [DispId(1863)]
         public void Clear()
         {
-            ThrowNotImplemented();
+            LogNotImplemented();
         }
 
         [DispId(1864)]
         public void Delete(int argIndex)
         {
-            ThrowNotImplemented();
+            LogNotImplemented();
         }
 
         [DispId(1865)]
         public void Exchange(int argIndex1, int argIndex2)
         {
-            ThrowNotImplemented();
+            LogNotImplemented();
         }
 
         [DispId(1866)]
         public object First()
         {
-            ThrowNotImplemented();
+            LogNotImplemented();
             return null;
         }
 
         [DispId(1867)]
         public int IndexOf(object argItem)
         {
-            ThrowNotImplemented();
+            LogNotImplemented();
             return -1;
         }
 
         [DispId(1868)]
         public int Add(object argItem)
         {
-            ThrowNotImplemented();
+            LogNotImplemented();
             return -1;
         }
 
         [DispId(1869)]
         public void Insert(int argIndex, object argItem)
         {
-            ThrowNotImplemented();
+            LogNotImplemented();
         }
 
         [DispId(1870)]
         public object Last()
         {
-            ThrowNotImplemented();
+            LogNotImplemented();
             return null;
         }
 
         [DispId(1871)]
         public int Remove(object argItem)
         {
-            ThrowNotImplemented();
+            LogNotImplemented();
             return -1;
         }
 
         [DispId(1872)]
         public void Lock()
         {
-            ThrowNotImplemented();
+            LogNotImplemented();
         }
 
         [DispId(1873)]
         public void Unlock()
         {
-            ThrowNotImplemented();
+            LogNotImplemented();
         }
 
         #endregion

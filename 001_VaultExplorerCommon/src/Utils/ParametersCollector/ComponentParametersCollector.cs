@@ -189,7 +189,7 @@ namespace VaultExplorer.Common.Utils.ParametersCollector
             IEDM_SearchConditionBooleanQueryItem item = IEDM_SearchConditionBooleanQueryHelper.AddItem(root);
             IEDM_SearchConditionBooleanQueryItemHelper.SetOccur(item, TEDM_SearchConditionOccur.EDM_SCO_MUST);
             IEDM_SearchConditionWildcardQuery componentIdWildcard = IEDM_SearchConditionBooleanQueryItemHelper.CreateWildcardCondition(item);
-            IEDM_SearchConditionWildcardQueryHelper.GetTerm(componentIdWildcard).SetField(Helpers.EncodeVaultParamName("Id"));
+            IEDM_SearchConditionWildcardQueryHelper.GetTerm(componentIdWildcard).SetField(Helpers.EncodeVaultParamName(Helpers.CParamNameId));
             IEDM_SearchConditionWildcardQueryHelper.GetTerm(componentIdWildcard).SetValue("r_");
         }
 
@@ -205,12 +205,12 @@ namespace VaultExplorer.Common.Utils.ParametersCollector
         }
 
         /// <summary>
-        /// Despite its name, this returns true for the built-in system parameters in
-        /// acceptedParameters. Callers use that to leave them out of the result.
+        /// Returns true for the built-in system parameters in excludedParameters; callers use that
+        /// to leave them out of the result.
         /// </summary>
         protected bool IsExceptedParam(string paramName)
         {
-            return acceptedParameters.Contains(paramName);
+            return excludedParameters.Contains(paramName);
         }
 
         /// <summary>
@@ -270,6 +270,6 @@ namespace VaultExplorer.Common.Utils.ParametersCollector
         /// <summary>
         /// The built-in system parameters that are left out of the collected names.
         /// </summary>
-        private readonly List<string> acceptedParameters = new List<string>() { Helpers.CParamNameCat, Helpers.CParamNameContentType, Helpers.CParamNameItemHrid, Helpers.CParamNameLifeCycle, Helpers.CParamNameReleaseDate, Helpers.CParamNameReleaseDateNum, Helpers.CParamNameCreatedBy, Helpers.CParamNameReleaseNote, Helpers.CParamNameModifiedBy };
+        private readonly List<string> excludedParameters = new List<string>() { Helpers.CParamNameCat, Helpers.CParamNameContentType, Helpers.CParamNameItemHrid, Helpers.CParamNameLifeCycle, Helpers.CParamNameReleaseDate, Helpers.CParamNameReleaseDateNum, Helpers.CParamNameCreatedBy, Helpers.CParamNameReleaseNote, Helpers.CParamNameModifiedBy };
     }
 }

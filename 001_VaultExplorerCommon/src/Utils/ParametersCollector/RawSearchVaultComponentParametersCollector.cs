@@ -84,12 +84,12 @@ namespace VaultExplorer.Common.Utils.ParametersCollector
                 string name = searchItem.GetParameter("RP_" + j.ToString());
                 if (!String.IsNullOrEmpty(name))
                 {
-                    int count2 = name.IndexOf(":");
+                    int colonIndex = name.IndexOf(":");
                     // Requiring the colon at position 1 or later skips entries that have no colon
                     // or start with one. For example, "Abc:10" yields "Abc".
-                    if (count2 >= 1)
+                    if (colonIndex >= 1)
                     {
-                        name = name.Substring(0, count2);
+                        name = name.Substring(0, colonIndex);
                         if (!string.IsNullOrWhiteSpace(name))
                         {
                             // Unlike the other collectors, this one does not leave out the

@@ -45,8 +45,8 @@ public class ReleasedItemFormFactory : SupportService, IReleasedItemFormFactory
 
     protected override bool SupportsServiceImpl(string argServiceName)
     {
-        var s = base.SupportsServiceImpl(argServiceName) || argServiceName == "ReleasedItemFormFactory";
-        Logger.Debug("Support service call ReleasedItemFormFactoryServiceName {0}. Result = {1}", argServiceName, s);
-        return s;
+        var supported = base.SupportsServiceImpl(argServiceName) || argServiceName == "ReleasedItemFormFactory";
+        Logger.Debug("Support service call ReleasedItemFormFactoryServiceName {0}. Result = {1}", argServiceName, supported);
+        return supported;
     }
 }

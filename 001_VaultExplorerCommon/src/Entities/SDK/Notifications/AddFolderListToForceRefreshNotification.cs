@@ -27,10 +27,10 @@ namespace VaultExplorer.Common.Entities.SDK.Notifications
 			// GUIDs.
 			if (resultList == null || this.folderGuidsToForceRefresh == null || this.folderGuidsToForceRefresh.Length == 0)
 				return false;
-			foreach (var gu in this.folderGuidsToForceRefresh)
+			foreach (var folderGuid in this.folderGuidsToForceRefresh)
 			{
 				// Added in the given order, with no filtering of duplicates.
-				resultList.Add(gu);
+				resultList.Add(folderGuid);
 			}
 			return true;
 		}
