@@ -58,10 +58,10 @@ namespace VaultExplorer.Common.Classes
             }
         }
 
-        private IWideStrings DataSourceItemToWideStrings(object sourceItem, int index)
+        private IWideStrings DataSourceItemToWideStrings(object source, int index)
         {
             ADWideStrings row = new ADWideStrings();
-            if (sourceItem == null)
+            if (source == null)
             {
                 return row;
             }
@@ -80,9 +80,9 @@ namespace VaultExplorer.Common.Classes
                 return row;
             }
 
-            // sourceItem is the list handed to ProcessData, and columns come from LoadData, which
+            // source is the list handed to ProcessData, and columns come from LoadData, which
             // must run before rows are requested.
-            IList<T> items = sourceItem as IList<T>;
+            IList<T> items = source as IList<T>;
             T item = items[index - 1];
             foreach (string fieldName in columns)
             {

@@ -138,8 +138,7 @@ namespace VaultExplorer.Common.Classes
                 this.revisionItem.SetFolderGUID(FolderGUID);
                 this.revisionItem.SetLifeCycleDefinitionGUID(LifeCycleState.GetDefinitionGUID());
                 this.revisionItem.SetContentTypeGUID(this.item.GetParameter("ContentTypeGUID"));
-                var revisionNamingSchemeGUID = this.item.GetParameter("RevisionNamingSchemeGUID");
-                this.revisionItem.SetRevisionNamingSchemeGUID(revisionNamingSchemeGUID);
+                this.revisionItem.SetRevisionNamingSchemeGUID(this.item.GetParameter("RevisionNamingSchemeGUID"));
                 // CopyEDMRecord copies the search item's own GUID and HRID. The two setters after
                 // it must stay last so that the item's GUID and HRID replace them.
                 EDMCopyAccessRight(this.item.GetParameter("AccessRights"), this.revisionItem);
@@ -262,19 +261,19 @@ namespace VaultExplorer.Common.Classes
             for (var index = 0; index < count; index++)
             {
                 var rpTagValue = this.item.GetParameter("RP_" + index);
-                var semicolonIndex = rpTagValue.IndexOf(":");
+                var colonIndex = rpTagValue.IndexOf(":");
 
-                if (semicolonIndex <= 0)
+                if (colonIndex <= 0)
                 {
                     continue;
                 }
 
-                var parameterName = rpTagValue.Substring(semicolonIndex + 1);
-                var tag = rpTagValue.Substring(0, semicolonIndex);
+                var parameterValue = rpTagValue.Substring(colonIndex + 1);
+                var tag = rpTagValue.Substring(0, colonIndex);
 
-                if (!string.IsNullOrWhiteSpace(tag) && !string.IsNullOrWhiteSpace(parameterName))
+                if (!string.IsNullOrWhiteSpace(tag) && !string.IsNullOrWhiteSpace(parameterValue))
                 {
-                    AddParameter(Helpers.DecodeVaultParamName(tag), parameterName);
+                    AddParameter(Helpers.DecodeVaultParamName(tag), parameterValue);
                 }
             }
 

@@ -126,27 +126,27 @@ namespace VaultExplorer.Common.Classes
                 throw new ArgumentException("Failed to determine directory name for path '" + path + "'.");
             }
 
-            var drp_rootpath = Path.Combine(Path.GetTempPath(), $"Pro{random.Next(1, 9999):D4}");
-            if (Directory.Exists(drp_rootpath))
+            var tempCopyRoot = Path.Combine(Path.GetTempPath(), $"Pro{random.Next(1, 9999):D4}");
+            if (Directory.Exists(tempCopyRoot))
             {
-                Directory.Delete(drp_rootpath, true);
+                Directory.Delete(tempCopyRoot, true);
             }
 
-            Directory.CreateDirectory(drp_rootpath);
+            Directory.CreateDirectory(tempCopyRoot);
 
             var dirs = Directory.GetDirectories(parentDirectory, "*", SearchOption.AllDirectories);
             foreach (var dir in dirs)
             {
                 // Swaps the parent prefix for the temp root. For example, "C:\c\r\sub" becomes
                 // "<temp>\Pro0042\sub".
-                Directory.CreateDirectory(dir.Replace(parentDirectory, drp_rootpath));
+                Directory.CreateDirectory(dir.Replace(parentDirectory, tempCopyRoot));
             }
 
             string copiedPath = null;
             var files = Directory.GetFiles(parentDirectory, "*.*", SearchOption.AllDirectories);
             foreach (var file in files)
             {
-                var destFile = file.Replace(parentDirectory, drp_rootpath);
+                var destFile = file.Replace(parentDirectory, tempCopyRoot);
                 File.Copy(file, destFile, true);
                 if (file == path)
                 {
@@ -156,7 +156,7 @@ namespace VaultExplorer.Common.Classes
             
             // When the path was not among the copied files, for example because it is a directory,
             // the mapped path is returned instead.
-            return copiedPath ?? path.Replace(parentDirectory, drp_rootpath);
+            return copiedPath ?? path.Replace(parentDirectory, tempCopyRoot);
         }
 
         /// <summary>

@@ -21,13 +21,13 @@ namespace VaultExplorer.Common.Classes
         protected override bool CopyItem(string sourcePath, string destinationPath, RewriteConfirmationManager confirmator)
         {
             var path = Path.Combine(destinationPath, HRID);
-            // Prompt only when the target exists; constraint is true only for an existing file the
+            // Prompt only when the target exists; overwrite is true only for an existing file the
             // user agreed to overwrite, and is passed to CopyFile as its overwrite flag.
-            var constraint = FileHelper.FileExists(path) && confirmator.IsRewriteConfirmed(path, IsDirectory);
-            var succeed = FileHelper.CopyFile(sourcePath, path, constraint);
+            var overwrite = FileHelper.FileExists(path) && confirmator.IsRewriteConfirmed(path, IsDirectory);
+            var succeed = FileHelper.CopyFile(sourcePath, path, overwrite);
             // Errors are shown only after a confirmed overwrite fails; other failures just return
             // false.
-            if (!succeed && constraint)
+            if (!succeed && overwrite)
             {
                 EDMS.ShowError("Could not copy file " + path, "");
             }

@@ -29,27 +29,27 @@ namespace VaultExplorer.Common.Classes
         /// Parameterless constructor leaves Task null.
         /// </summary>
         public TaskLifeCycleRequestsBase() { }
-        public TaskLifeCycleRequestsBase(IEDMS_TaskLifeCycleRequestExt loopTask)
+        public TaskLifeCycleRequestsBase(IEDMS_TaskLifeCycleRequestExt task)
         {
-            Guid = loopTask.GetGUID();
-            Folder = loopTask.GetFolderHRID();
+            Guid = task.GetGUID();
+            Folder = task.GetFolderHRID();
 
-            ItemHrid = loopTask.GetItemHRID();
-            RevisionHrid = loopTask.GetObjectHRID();
+            ItemHrid = task.GetItemHRID();
+            RevisionHrid = task.GetObjectHRID();
 
             // Dates that cannot be converted show as an empty string rather than a default date.
-            var tmpDate = ConvertToDateTime(loopTask.GetLastModifiedAt());
+            var tmpDate = ConvertToDateTime(task.GetLastModifiedAt());
             ProcessedAt = tmpDate.HasValue ? tmpDate.Value.ToString(DefaultTimeFormat) : string.Empty;
-            ProcessedBy = loopTask.GetLastModifiedByName();
+            ProcessedBy = task.GetLastModifiedByName();
 
-            CreatedBy = loopTask.GetCreatedByName();
-            tmpDate = ConvertToDateTime(loopTask.GetCREATEDAT());
+            CreatedBy = task.GetCreatedByName();
+            tmpDate = ConvertToDateTime(task.GetCREATEDAT());
             CreatedAt = tmpDate.HasValue ? tmpDate.Value.ToString(DefaultTimeFormat) : string.Empty;
 
-            Status = loopTask.GetTaskStateHRID();
-            Transition = loopTask.GetTransitionHRID();
-            Description = loopTask.GetDescription();
-            Task = loopTask;
+            Status = task.GetTaskStateHRID();
+            Transition = task.GetTransitionHRID();
+            Description = task.GetDescription();
+            Task = task;
         }
     }
 
@@ -58,8 +58,8 @@ namespace VaultExplorer.Common.Classes
     /// </summary>
     public class TaskLifeCycleRequestsWrapper : TaskLifeCycleRequestsBase
     {
-        public TaskLifeCycleRequestsWrapper(IEDMS_TaskLifeCycleRequestExt loopTask, string actionForwardCaption, string actionBackwardCaption)
-            : base(loopTask)
+        public TaskLifeCycleRequestsWrapper(IEDMS_TaskLifeCycleRequestExt task, string actionForwardCaption, string actionBackwardCaption)
+            : base(task)
         {
             ActionForward = actionForwardCaption;
             ActionBackward = actionBackwardCaption;

@@ -648,9 +648,9 @@ namespace VaultExplorer.Common.Constants
         {
             string guid = string.Empty;
 
-            foreach (KeyValuePair<string, string> loop in CFriendlyNameFromContentType.Where(loop => loop.Value.Equals(friendlyName)))
+            foreach (KeyValuePair<string, string> entry in CFriendlyNameFromContentType.Where(entry => entry.Value.Equals(friendlyName)))
             {
-                guid = loop.Key;
+                guid = entry.Key;
                 break;
             }
 
@@ -662,13 +662,12 @@ namespace VaultExplorer.Common.Constants
         /// of CFolderTypesPositionOrder becomes the generic folder GUID. Anything else becomes
         /// "UnknownItemType": null, empty, whitespace, and content type GUIDs that are not folder
         /// keys. The blank check must run first because Dictionary.ContainsKey throws on a null
-        /// key. Reassigning the parameter does not change the caller's variable.
+        /// key.
         /// </summary>
         public static string GetGenericOrUnknownIconKey(string contentTypeGUID)
         {
-            contentTypeGUID = !string.IsNullOrWhiteSpace(contentTypeGUID) && CFolderTypesPositionOrder.ContainsKey(contentTypeGUID) 
+            return !string.IsNullOrWhiteSpace(contentTypeGUID) && CFolderTypesPositionOrder.ContainsKey(contentTypeGUID) 
                 ? Constants.FolderTypeGUIDGenericFolder : Constants.UnknownItemType;
-            return contentTypeGUID;
         }
         #endregion
     }

@@ -25,7 +25,7 @@ namespace VaultExplorer.Common.Interfaces
         /// </summary>
         void UpdateSettingMenu(List<FolderAspectViewInfo> currentFolderAspects, IEDMS_Vault vault, string aspectName);
 
-        void UpdateSettingMenu(Dictionary<string, string> settingsOptions, string v);
+        void UpdateSettingMenu(Dictionary<string, string> settingsOptions, string selectedName);
 
         void ClearSettings();
     }

@@ -223,11 +223,11 @@ namespace VaultExplorer.Common.Managers
 
         private IEnumerable<string> GetImagesByIndexesCore(IIntegers indexes)
         {
-            string imagePath = GetValidImagesPath();
-            var imagePaths = EDesignData.GetPreparedImages(imagePath, indexes);
+            string imagesFolder = GetValidImagesPath();
+            var imageFileNames = EDesignData.GetPreparedImages(imagesFolder, indexes);
             // The host returns bare file names written into the images folder; they are joined
             // with that folder to form full paths.
-            return Enumerable.Range(0, imagePaths.GetCount()).Select(i => Path.Combine(imagePath, imagePaths.GetItem(i)));
+            return Enumerable.Range(0, imageFileNames.GetCount()).Select(i => Path.Combine(imagesFolder, imageFileNames.GetItem(i)));
         }
     }
 }

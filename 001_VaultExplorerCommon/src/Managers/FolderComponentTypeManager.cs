@@ -270,7 +270,7 @@ namespace VaultExplorer.Common.Managers;
 
             DXP.IEDM_AsyncResultList assignmentResultList = vault.CreateAsyncResultList();
 
-            string documentTagGUID = tag.GetGUID();
+            string componentTypeTagGuid = tag.GetGUID();
 
             foreach (var componentChunk in CommonExtensions.Chunk(components, ItemTagChunkSize))
             {
@@ -281,7 +281,7 @@ namespace VaultExplorer.Common.Managers;
                     var itemTag= vault.CreateItemTag();
 
                     itemTag.SetItemGUID(component.ItemGuid);
-                    itemTag.SetTagGUID(documentTagGUID);
+                    itemTag.SetTagGUID(componentTypeTagGuid);
 
                     itemTagList.Add(itemTag);
                 }

@@ -166,7 +166,7 @@ public sealed class NotificationManager : IObservable<Notification>
         /// </summary>
         public bool Equals(WeakReference<IObserver<Notification>>? wref) => 
             ObserverRef != null
-            && ObserverRef.TryGetTarget(out var anotherObserver) && wref != null && wref.TryGetTarget(out var thisObserver)
-            && ReferenceEquals(anotherObserver, thisObserver) && anotherObserver != null;
+            && ObserverRef.TryGetTarget(out var thisObserver) && wref != null && wref.TryGetTarget(out var otherObserver)
+            && ReferenceEquals(thisObserver, otherObserver) && thisObserver != null;
     }
 }

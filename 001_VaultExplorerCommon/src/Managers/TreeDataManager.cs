@@ -247,10 +247,7 @@ namespace VaultExplorer.Common.Managers
 
         public static void Folders_FillNode(IULB_Folder item, TreeListNode node)
         {
-            var tag = item as object;
-            var id = item.GetFolderTypeGUID();
-            var text = item.GetHRID();
-            FillNode(node, id, text, tag);
+            FillNode(node, item.GetFolderTypeGUID(), item.GetHRID(), item);
         }
 
         private static void FillNode(TreeListNode node, string folderTypeId, string name, object tag)

@@ -42,9 +42,9 @@ namespace VaultExplorer.Common.Managers
             return OptionsReader.ReadString(iniSection, argValueName, argDefaultValue);
         }
 
-        public void WriteString(string iniSection, string argValueName, string argDefaultValue = "")
+        public void WriteString(string iniSection, string argValueName, string argValue = "")
         {
-            OptionsWriter.WriteString(iniSection, argValueName, argDefaultValue);
+            OptionsWriter.WriteString(iniSection, argValueName, argValue);
         }
 
         public void WriteString(Common.Enums.CLayoutOptionsKey layoutOptionsKey, string argValueName, string argValue)

@@ -20,16 +20,16 @@ namespace VaultExplorer.Common.Managers
             var request = new TStartHierarchicalDeleteRequest();
 
             // Restricts the delete to the single content type given here.
-            request.ContentTypes = new _StringList { "CB3C11C4-E317-11DF-B822-12313F0024A2" };
+            request.ContentTypes = new _StringList { Constants.Constants.CContentTypeGUIDComponent };
 
             // Definition of folders, which should be deleted too
             // if they become empty after hierarchical delete
             request.UnusedChildrenContentTypes = new _StringList
             {
-                "E7A7EE4E-DBDC-4997-A540-238752C22516",
-                "CB22DA24-E317-11DF-B822-12313F0024A2",
-                "CB09A478-E317-11DF-B822-12313F0024A2",
-                "CB8A2ED6-E317-11DF-B822-12313F0024A2"
+                Constants.Constants.CContentTypeGUIDDatasheet,
+                Constants.Constants.CContentTypeGUIDSymbol,
+                Constants.Constants.CContentTypeGUIDPcbComponent,
+                Constants.Constants.CContentTypeGUIDSimulationModel
             };
 
             // Definitions of items, which should be targeted for delete
@@ -38,15 +38,12 @@ namespace VaultExplorer.Common.Managers
 
             // Returns the task id that StatusOfHierarchicalDelete and CancelHierarchicalDelete
             // expect.
-            var taskId = this.Client.StartHierarchicalDelete(request, null);
-
-            return taskId;
+            return this.Client.StartHierarchicalDelete(request, null);
         }
 
         public TStatusOfHierarchicalDelete StatusOfHierarchicalDelete(string taskId)
         {
-            var result = this.Client.StatusOfHierarchicalDelete(taskId, null);
-            return result;
+            return this.Client.StatusOfHierarchicalDelete(taskId, null);
         }
 
         public void CancelHierarchicalDelete(string taskId)

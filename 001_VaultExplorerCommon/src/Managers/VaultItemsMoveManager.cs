@@ -201,8 +201,8 @@ namespace VaultExplorer.Common.Managers
             for (int i = 0; i < resultList.GetResultCount(); i++)
             {
                 var result = resultList.GetResult(i) as IEDM_AsyncBasicResult;
-                var resultGuid = result?.GetContext().GetParameter(outputResult.GetGUID(), String.Empty);
-                if (string.IsNullOrWhiteSpace(resultGuid))
+                var batchMarker = result?.GetContext().GetParameter(outputResult.GetGUID(), String.Empty);
+                if (string.IsNullOrWhiteSpace(batchMarker))
                 {
                     continue;
                 }
@@ -253,12 +253,12 @@ namespace VaultExplorer.Common.Managers
 
             // The query runs again each time it is used below, so the list must not change in
             // between.
-            var foldersHashes = Enumerable.Range(0, items.GetCount()).Select(items.Get);
-            var itemGuids = foldersHashes.OfType<IULB_Item>().Select(i => ((IEDM_Record)i).GetGUID());
+            var records = Enumerable.Range(0, items.GetCount()).Select(items.Get);
+            var itemGuids = records.OfType<IULB_Item>().Select(i => ((IEDM_Record)i).GetGUID());
             // Components are found by content type, compared without regard to case, so they can
             // be assigned a component type after the move.
-            var componentGuids = new HashSet<string>(foldersHashes.OfType<IULB_Item>()
-                .Where(i => string.Equals("CB3C11C4-E317-11DF-B822-12313F0024A2", i.GetContentTypeGUID(), StringComparison.CurrentCultureIgnoreCase))
+            var componentGuids = new HashSet<string>(records.OfType<IULB_Item>()
+                .Where(i => string.Equals(Constants.Constants.CContentTypeGUIDComponent, i.GetContentTypeGUID(), StringComparison.CurrentCultureIgnoreCase))
                 .Select(i => ((IEDM_Record)i).GetGUID()));
 
             return DoMoveItems(itemGuids, componentGuids, targetFolderGUID, vault);
@@ -273,7 +273,7 @@ namespace VaultExplorer.Common.Managers
 
             var itemGuids = items.Select(i => i.GUID);
             var componentGuids = new HashSet<string>(items
-                .Where(i => string.Equals("CB3C11C4-E317-11DF-B822-12313F0024A2", i.ContentTypeGUID, StringComparison.CurrentCultureIgnoreCase))
+                .Where(i => string.Equals(Constants.Constants.CContentTypeGUIDComponent, i.ContentTypeGUID, StringComparison.CurrentCultureIgnoreCase))
                 .Select(i => i.GUID));
 
             return DoMoveItems(itemGuids, componentGuids, targetFolderGUID, vault);

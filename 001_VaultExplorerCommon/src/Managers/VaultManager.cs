@@ -52,7 +52,7 @@ namespace VaultExplorer.Common.Managers
         public static bool CheckIsContentVault(IEDMS_Vault vault)
         {
             return vault is not null &&
-                   string.Equals(vault.GetVaultGUID(), "B7D15EC3-160A-466F-A46C-7801FE6295A7");
+                   string.Equals(vault.GetVaultGUID(), Constants.Constants.ContentVaultGuid);
         }
 
         public static bool IsDesignReuseOptionEnable
@@ -168,7 +168,7 @@ namespace VaultExplorer.Common.Managers
                     return false;
                 }
 
-                return GetAllVaults(true).Any(vault => vault.GetVaultGUID() == "B7D15EC3-160A-466F-A46C-7801FE6295A7");
+                return GetAllVaults(true).Any(vault => vault.GetVaultGUID() == Constants.Constants.ContentVaultGuid);
             }
         }
 

@@ -138,7 +138,7 @@ namespace VaultExplorer.Common.Services
                 // 14:07", so the text does not depend on the user's locale.
                 string createdAt = DateTime.UtcNow.ToString("dd-MMM-yy HH:mm", CultureInfo.InvariantCulture);
 
-                var sbData = new StringBuilder()
+                var eventJson = new StringBuilder()
                     .Append("{\"Action\":\"RemindApprovalRequest")
                     .Append("\", \"TaskGuid\":\"").Append(task.GetGUID())
                     .Append("\", \"CreatedByGuid\":\"").Append(task.GetCreatedByGUID())
@@ -148,7 +148,7 @@ namespace VaultExplorer.Common.Services
                     .ToString();
 
                 var events = new ADStrings();
-                events.Add(sbData.ToString());
+                events.Add(eventJson);
                 edmsEDS.PostEvents("VaultEventsChannel", events, 0, out errorMsg);
 
                 isCompleted = string.IsNullOrEmpty(errorMsg);

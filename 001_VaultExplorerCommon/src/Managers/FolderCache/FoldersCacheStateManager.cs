@@ -20,9 +20,9 @@ namespace VaultExplorer.Common.Managers.FolderCache
         {
             // The key is the two strings joined with no separator; the caller must pass them in
             // the same order every time or the state lands under a different key.
-            string keyGuid = GetKey(vaultGuid, folderGuid);
+            string key = GetKey(vaultGuid, folderGuid);
 
-            ConcurrentDictionary<string, FolderCacheState> statesList = States.GetOrAdd(keyGuid, CreateInitialFolderCacheStates);
+            ConcurrentDictionary<string, FolderCacheState> statesList = States.GetOrAdd(key, CreateInitialFolderCacheStates);
 
             // The token's previous state, if any, is replaced outright; nothing of it is merged
             // in.
@@ -39,8 +39,7 @@ namespace VaultExplorer.Common.Managers.FolderCache
 
             // An unknown token gets a fresh state built with false, and that state is stored, so
             // later reads return the same instance.
-            FolderCacheState state = statesList.GetOrAdd(cacheToken, CreateNewCacheState);
-            return state;
+            return statesList.GetOrAdd(cacheToken, CreateNewCacheState);
         }
 
         private static ConcurrentDictionary<string, FolderCacheState> CreateInitialFolderCacheStates(string key)
@@ -71,9 +70,9 @@ namespace VaultExplorer.Common.Managers.FolderCache
         /// </summary>
         public static void RemoveState(string vaultGuid, string folderGuid)
         {
-            string keyGuid = GetKey(vaultGuid, folderGuid);
+            string key = GetKey(vaultGuid, folderGuid);
 
-            States.TryRemove(keyGuid, out _);
+            States.TryRemove(key, out _);
         }
 
         private static string GetKey(string vaultGuid, string folderGuid)
