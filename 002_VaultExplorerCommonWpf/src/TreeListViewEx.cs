@@ -156,14 +156,14 @@ namespace VaultExplorer.Common.Wpf
             // Off by default, so a double-click does nothing unless this is enabled.
             if (this.ExpandCollapseOnDoubleClick)
             {
-                int ro = e?.HitInfo?.RowHandle ?? 0;
-                TreeListNode node = this.GetNodeByRowHandle(ro);
+                int rowHandle = e?.HitInfo?.RowHandle ?? 0;
+                TreeListNode node = this.GetNodeByRowHandle(rowHandle);
                 if (node != null)
                 {
                     if (node.IsExpanded)
-                        this.CollapseNode(ro);
+                        this.CollapseNode(rowHandle);
                     else
-                        this.ExpandNode(ro);
+                        this.ExpandNode(rowHandle);
                 }
             }
         }

@@ -20,18 +20,18 @@ namespace VaultExplorer.Common.Wpf.Behaviors
 
             // Only sources that also raise PropertyChanged are unsubscribed, the same test used
             // when subscribing.
-            if (e.OldValue is INotifyPropertyChanged oldFocusableDp3D && oldFocusableDp3D is VaultExplorer.Common.Interfaces.UI.IFocusable)
+            if (e.OldValue is INotifyPropertyChanged oldSource && oldSource is VaultExplorer.Common.Interfaces.UI.IFocusable)
             {
-                oldFocusableDp3D.PropertyChanged -= thisValue.OnModelPropertyChanged;
+                oldSource.PropertyChanged -= thisValue.OnModelPropertyChanged;
             }
 
-            if (e.NewValue is INotifyPropertyChanged newFocusableDp3D && newFocusableDp3D is VaultExplorer.Common.Interfaces.UI.IFocusable)
+            if (e.NewValue is INotifyPropertyChanged newSource && newSource is VaultExplorer.Common.Interfaces.UI.IFocusable)
             {
-                newFocusableDp3D.PropertyChanged += thisValue.OnModelPropertyChanged;
+                newSource.PropertyChanged += thisValue.OnModelPropertyChanged;
 
                 // A source that is already focused takes focus at once, without waiting for a
                 // change.
-                if ((newFocusableDp3D as VaultExplorer.Common.Interfaces.UI.IFocusable).IsFocused)
+                if ((newSource as VaultExplorer.Common.Interfaces.UI.IFocusable).IsFocused)
                 {
                     thisValue.UpdateFocus();
                 }

@@ -74,10 +74,10 @@ namespace VaultExplorer.Common.Wpf.Behaviors
                     behavior.lastBoundSource.PropertyChanged += behavior.OnGridContextPropertyChanged;
                     // Keeps the last path segment, matching PropertyChanged names; "Model.Refresh"
                     // becomes "Refresh".
-                    var firstDotInd = behavior.lastBoundSourcePropertyName.LastIndexOf(".");
-                    if (firstDotInd >= 0)
+                    var lastDotIndex = behavior.lastBoundSourcePropertyName.LastIndexOf(".");
+                    if (lastDotIndex >= 0)
                     {
-                        behavior.lastBoundSourcePropertyName = behavior.lastBoundSourcePropertyName.Substring(firstDotInd + 1);
+                        behavior.lastBoundSourcePropertyName = behavior.lastBoundSourcePropertyName.Substring(lastDotIndex + 1);
                     }
                 }
             }
@@ -90,8 +90,8 @@ namespace VaultExplorer.Common.Wpf.Behaviors
             try
             {
                 // The cast throws if any visible row is not a NotifyPropertyChangedBase.
-                var cache = Enumerable.Range(0, grid.VisibleRowCount).Select(grid.GetRowHandleByVisibleIndex).Select(grid.GetRow).Cast<NotifyPropertyChangedBase>();
-                foreach (var item in cache)
+                var visibleRows = Enumerable.Range(0, grid.VisibleRowCount).Select(grid.GetRowHandleByVisibleIndex).Select(grid.GetRow).Cast<NotifyPropertyChangedBase>();
+                foreach (var item in visibleRows)
                 {
                     // Passing null signals that every property of the row changed.
                     item.RaisePropertyChanged(null);

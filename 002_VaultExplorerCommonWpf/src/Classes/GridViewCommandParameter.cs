@@ -22,8 +22,8 @@ namespace VaultExplorer.Common.Wpf.Classes
             InGroupColumn = hitInfo.InGroupColumn;
             IsDataArea = hitInfo.IsDataArea;
             InRow = hitInfo.InRow;
-            // Column is cast to ColumnBase; a hit outside any column leaves the field name null.
-            HitColumnFieldName = (hitInfo.Column as ColumnBase)?.FieldName;
+            // A hit outside any column leaves the field name null.
+            HitColumnFieldName = hitInfo.Column?.FieldName;
 
             // GetGrid returns null in this base class, so HitItem stays unset unless a derived
             // parameter supplies the grid.

@@ -37,18 +37,18 @@ namespace VaultExplorer.Common.Wpf.Classes
                 return false;
             }
 
-            int items = dxpItems.GetCount();
+            int itemCount = dxpItems.GetCount();
             // An empty selection offers nothing to remove.
-            if (items == 0)
+            if (itemCount == 0)
             {
                 return false;
             }
 
-            for (int i = 0; i < items; i++)
+            for (int i = 0; i < itemCount; i++)
             {
                 // A single item of any other content type hides the option for the whole
                 // selection.
-                if (dxpItems.Get(i) is IULB_Item item && item.GetContentTypeGUID() != "CB3C11C4-E317-11DF-B822-12313F0024A2")
+                if (dxpItems.Get(i) is IULB_Item item && item.GetContentTypeGUID() != Constants.Constants.CContentTypeGUIDComponent)
                 {
                     // Not just placements, don't enable hierarchical delete option
                     return false;
@@ -63,15 +63,15 @@ namespace VaultExplorer.Common.Wpf.Classes
             if (Vault == null) { return false; }
 
             // An empty selection returns false before any prompt is shown.
-            int items = dxpItems.GetCount();
-            if (items == 0) { return false; }
+            int itemCount = dxpItems.GetCount();
+            if (itemCount == 0) { return false; }
 
             StringBuilder sb = new StringBuilder();
             List<THierarchicalDeleteTarget> componentItems = new List<THierarchicalDeleteTarget>();
-            for (int i = 0; i < items; i++)
+            for (int i = 0; i < itemCount; i++)
             {
                 // All of the items have already been checked so the items array is safe to cast to
-                if (dxpItems.Get(i) is IULB_Item item && item.GetContentTypeGUID() == "CB3C11C4-E317-11DF-B822-12313F0024A2")
+                if (dxpItems.Get(i) is IULB_Item item && item.GetContentTypeGUID() == Constants.Constants.CContentTypeGUIDComponent)
                 {
                     if (sb.Length > 0) { sb.Append(", "); }
                     sb.Append(item.GetHRID());

@@ -64,8 +64,8 @@ namespace VaultExplorer.Common.Wpf.Converters
 
             // Sizes more than 1% above 16 in either dimension bypass the cache; 24x16 gives 1.5
             // and counts as custom, while smaller sizes still use the cache.
-            bool isCustomSize = defaultSize.Width / 16 > 1.01 ||
-                defaultSize.Height / 16 > 1.01;
+            bool isCustomSize = defaultSize.Width / WpfIcons.StandardDpiIconImageSize > 1.01 ||
+                defaultSize.Height / WpfIcons.StandardDpiIconImageSize > 1.01;
             var dpiFactor = DpiAwarenessService.GetDpiScaleFactor();
             // Rounds up after DPI scaling; 16 at 150% becomes 24, and 17 at 125% becomes 21.25, so
             // 22.
@@ -87,8 +87,7 @@ namespace VaultExplorer.Common.Wpf.Converters
             }
 
             // The Image is sized in device-independent units at the requested logical size.
-            var image = new System.Windows.Controls.Image { Source = bitmapSource, Width = defaultSize.Width, Height = defaultSize.Height };
-            return image;
+            return new System.Windows.Controls.Image { Source = bitmapSource, Width = defaultSize.Width, Height = defaultSize.Height };
         }
 
         private ImageSource GetImageSource(string iconKey, bool isCustomSize, System.Drawing.Size intSize,DPIInfo dpiFactor)

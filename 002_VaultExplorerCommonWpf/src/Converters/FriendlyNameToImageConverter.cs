@@ -56,8 +56,7 @@ namespace VaultExplorer.Common.Wpf.Converters
 
             // The Image takes its size from the bitmap's DPI-independent dimensions, not from the
             // requested parameter size.
-            var image = new System.Windows.Controls.Image { Source = bitmap, Width = bitmap.Width, Height = bitmap.Height };
-            return image;
+            return new System.Windows.Controls.Image { Source = bitmap, Width = bitmap.Width, Height = bitmap.Height };
         }
 
         /// <summary>

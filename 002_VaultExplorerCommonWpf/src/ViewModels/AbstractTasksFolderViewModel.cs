@@ -342,7 +342,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels
         {
             // TryGetTaskItems runs on a thread-pool thread. The captured searchParams picks up the
             // ref update and returns it in the result.
-            var getTasksTask = Task.Factory.StartNew(() =>
+            return Task.Factory.StartNew(() =>
             {
                 var success = TryGetTaskItems(ref searchParams, out var taskItems, out var errorMessage);
 
@@ -354,8 +354,6 @@ namespace VaultExplorer.Common.Wpf.ViewModels
                     SearchParams = searchParams
                 };
             });
-
-            return getTasksTask;
         }
 
         /// <summary>
@@ -383,15 +381,15 @@ namespace VaultExplorer.Common.Wpf.ViewModels
                 .OrderBy(c => c)
                 .ToList();
 
-            var configureSPuccessfull = false;
+            var isConfigured = false;
             // While this block is open, PersistChangedColumns ignores column change notifications
             // raised by the dialog. Only the final confirmed choice is saved below.
             using (ColumnsUpdateMonitor.DeclareBusyBlock())
             {
-                configureSPuccessfull = ColumnsConfigurationService.ConfigureSelectedColumns(columns, Vault);
+                isConfigured = ColumnsConfigurationService.ConfigureSelectedColumns(columns, Vault);
             }
 
-            if (configureSPuccessfull)
+            if (isConfigured)
             {
                 // Only visible columns are stored, as field names in their sorted order.
                 PersistChangedColumns(columns.Where(x => x.Visible).OrderBy(x => x));

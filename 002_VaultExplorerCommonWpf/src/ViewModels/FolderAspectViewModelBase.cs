@@ -508,7 +508,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels
             string contentTypeGuid = ContentTypeHelper.ContentTypeGuidByFolderTypeGuid(Folder?.GetFolderTypeGUID());
             // For this content type, creation of another item runs with an empty content type
             // instead of the folder's own.
-            if (contentTypeGuid == "CB3C11C4-E317-11DF-B822-12313F0024A2")
+            if (contentTypeGuid == Constants.Constants.CContentTypeGUIDComponent)
             {
                 contentTypeGuid = string.Empty;
             }

@@ -566,7 +566,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels
             if (string.IsNullOrWhiteSpace(lastFolderType) ||
                 CurrentFolder == null ||
                 lastFolderType != folderType ||
-                lastFolderType == "9A7DAAEA-CA99-43D5-B8B4-FCAB074F82AD")
+                lastFolderType == Constants.Constants.FolderTypeGUIDProject)
             {
                 folderAspectWrappers.Clear();
 
@@ -678,8 +678,8 @@ namespace VaultExplorer.Common.Wpf.ViewModels
             for (int i = 0; i < options.Length; i++)
             {
                 BrowseItemsOption browserOption = options[i];
-                var old_settingName = string.Format(optionNameSuffix + "UserDefinedBrowseItemsOption_{0}", i);
-                var setting = context.GetParameter(old_settingName);
+                var settingName = string.Format(optionNameSuffix + "UserDefinedBrowseItemsOption_{0}", i);
+                var setting = context.GetParameter(settingName);
                 if (!string.IsNullOrWhiteSpace(setting))
                 {
                     if (Helpers.ConvertStringToBool(setting))
@@ -723,9 +723,8 @@ namespace VaultExplorer.Common.Wpf.ViewModels
             bool IsNavigationOptionFilteredSet()
             {
                 string strNav_Filtered = context?.GetParameter("Nav_Filtered", bool.FalseString);
-                bool b_Nav_Filtered = bool.TryParse(strNav_Filtered?.ToUpperInvariant(), out var b) && b
+                return bool.TryParse(strNav_Filtered?.ToUpperInvariant(), out var b) && b
                     || Helpers.ConvertStringToBool(strNav_Filtered);
-                return b_Nav_Filtered;
             }
 
             // When navigation is filtered, Items is removed from the live selected set itself, not

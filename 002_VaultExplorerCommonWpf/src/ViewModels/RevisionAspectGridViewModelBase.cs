@@ -71,15 +71,15 @@ public abstract class RevisionAspectGridViewModelBase : RevisionAspectViewModelB
         {
             using (ColumnsUpdateMonitor.DeclareBusyBlock())
             {
-                foreach (var file in items.ToList())
+                foreach (var column in items.ToList())
                 {
-                    var isInDefaultColumns = savedColumns.IndexOf(file.FieldName);
+                    var savedColumnIndex = savedColumns.IndexOf(column.FieldName);
                     // A column's position in the saved list becomes its VisibleIndex; e.g. saved
                     // ["Name","State"] gives State index 1, and unlisted columns are hidden.
-                    file.Visible = !(isInDefaultColumns == -1);
-                    if (file.Visible)
+                    column.Visible = !(savedColumnIndex == -1);
+                    if (column.Visible)
                     {
-                        file.VisibleIndex = isInDefaultColumns;
+                        column.VisibleIndex = savedColumnIndex;
                     }
                 }
             }

@@ -167,7 +167,7 @@ public abstract class RevisionAspectViewModelBase : AspectViewModelBase
             var folderGUID = itemByGUID.GetFolderGUID();
             // When the first selected item has this content type, the shared-folder check is
             // skipped; selectedItems must hold at least one item, as Get(0) is read unguarded.
-            if (!string.Equals(((IULB_Item)selectedItems.Get(0)).GetContentTypeGUID(), "CB3C11C4-E317-11DF-B822-12313F0024A2", StringComparison.InvariantCultureIgnoreCase))
+            if (!string.Equals(((IULB_Item)selectedItems.Get(0)).GetContentTypeGUID(), Constants.Constants.CContentTypeGUIDComponent, StringComparison.InvariantCultureIgnoreCase))
             {
                 for (var i = 0; i < selectedItems.GetCount(); i++)
                 {

@@ -63,8 +63,8 @@ namespace VaultExplorer.Common.Wpf.Services.Deletion
             var foldersGuids = new ArrayOfString();
             foldersGuids.AddRange(projectsFolders.Select(x => x.GetGUID()));
 
-            var releasedProjects = new List<string>();
-            var deleteProjects = new Dictionary<string, string>();
+            var deletedProjectGuids = new List<string>();
+            var deletionErrorsByProjectGuid = new Dictionary<string, string>();
             foreach (var folder in projectsFolders)
             {
                 var guid = folder.GetGUID();
@@ -87,18 +87,18 @@ namespace VaultExplorer.Common.Wpf.Services.Deletion
                 var softDeleteResult = projectsClient.SoftDeleteProjects(new ArrayOfString { guid });
                 var firstResult = softDeleteResult.First();
                 if (firstResult.Success)
-                    releasedProjects.Add(guid);
+                    deletedProjectGuids.Add(guid);
                 else
-                    deleteProjects[firstResult.Guid] = firstResult.Message;
+                    deletionErrorsByProjectGuid[firstResult.Guid] = firstResult.Message;
             }
-            return ProjectSoftDeletionResult.Create(releasedProjects, deleteProjects);
+            return ProjectSoftDeletionResult.Create(deletedProjectGuids, deletionErrorsByProjectGuid);
         }
 
         public SoftDeletionResult DeleteFolders(IEDMS_Vault vault, List<IULB_Folder> folders, IEnumerable<IULB_Folder> descendants)
         {
-            var viewModelx = new SoftDeleteConfirmationModel(vault, folders);
-            var viewx = new SoftDeleteConfirmation { DataContext = viewModelx };
-            if (viewx.ShowDialog() != true) return SoftDeletionResult.CreateCancelled();
+            var viewModel = new SoftDeleteConfirmationModel(vault, folders);
+            var view = new SoftDeleteConfirmation { DataContext = viewModel };
+            if (view.ShowDialog() != true) return SoftDeletionResult.CreateCancelled();
 
             var vaultClient = new VaultClientSM(VaultServiceUrlHelper.GetVaultServiceUrl(vault))
             {
@@ -106,7 +106,7 @@ namespace VaultExplorer.Common.Wpf.Services.Deletion
             };
             // Projects found among the descendants of the chosen folders must be deleted through
             // the projects service before the folders are removed.
-            var projects = descendants.Where(x => x.GetFolderTypeGUID() == "9A7DAAEA-CA99-43D5-B8B4-FCAB074F82AD").ToList();
+            var projects = descendants.Where(x => x.GetFolderTypeGUID() == Constants.Constants.FolderTypeGUIDProject).ToList();
             if (projects.Any())
             {
                 // The flag passed in switches the wording between one folder and several.
@@ -204,29 +204,29 @@ namespace VaultExplorer.Common.Wpf.Services.Deletion
             // No used items means IDOK, a normal deletion with nothing excluded.
             if (!itemsUsage.UsedItemGuids.Any()) return TaskDialogResult.IDOK;
 
-            bool isOnlyComponents = items.All(x => x.GetContentTypeGUID() == "CB3C11C4-E317-11DF-B822-12313F0024A2");
+            bool isOnlyComponents = items.All(x => x.GetContentTypeGUID() == Constants.Constants.CContentTypeGUIDComponent);
 
             var title = "Confirm Delete";
 
-            string topHeaderMessage, allDeleteMessage, anDeleteMessage;
+            string topHeaderMessage, allDeleteMessage, excludeUsedMessage;
             if (isOnlyComponents)
             {
                 topHeaderMessage = $"{itemsUsage.UsedItemGuids.Count} of the components selected for deletion are currently used in {itemsUsage.UsedInGuids.Count} designs." +
                                    $"\nChoose what to do next";
                 allDeleteMessage = $"All components will be deleted, including those used in designs ";
-                anDeleteMessage = $"Delete only components that are not used in any designs";
+                excludeUsedMessage = $"Delete only components that are not used in any designs";
             }
             else
             {
                 topHeaderMessage = $"{itemsUsage.UsedItemGuids.Count} of the items selected for deletion are currently being used." +
                                    $"\nChoose what to do next";           
                 allDeleteMessage = $"All items will be deleted, including those that are being used";
-                anDeleteMessage = $"Delete unsused items only, skipping items that are being used";
+                excludeUsedMessage = $"Delete unsused items only, skipping items that are being used";
             }
 
             // The exclude button is offered only when at least one item is unused.
             var buttons = items.Count != itemsUsage.UsedItemGuids.Count ?
-                          new List<string> { $"Delete anyway\n{allDeleteMessage}", $"Exclude from deletion\n{anDeleteMessage}" } :
+                          new List<string> { $"Delete anyway\n{allDeleteMessage}", $"Exclude from deletion\n{excludeUsedMessage}" } :
                           new List<string> { $"Delete anyway\n{allDeleteMessage}" };
 
             return DXP.Utils.RunTaskDialog(title, topHeaderMessage, buttons, TaskDialogIcon.Warning, false);
@@ -300,7 +300,7 @@ namespace VaultExplorer.Common.Wpf.Services.Deletion
         {
             if (!manufacturingPackagesGuids.Any()) return new List<ALU_EditResult>();
             var projectsClient = GetProjectsClient(vault);
-            var alidationTicket = GlobalVars.Client.GetDXPAltiumPortal().PortalSessionHandle();
+            var portalTicket = GlobalVars.Client.GetDXPAltiumPortal().PortalSessionHandle();
 
             var result = new List<ALU_EditResult>();
             foreach (var manufacturingPackagesGuid in manufacturingPackagesGuids)
@@ -308,7 +308,7 @@ namespace VaultExplorer.Common.Wpf.Services.Deletion
                 ALU_EditResult status;
                 try
                 {
-                    projectsClient.SoftDeleteManufacturingPackage(alidationTicket, manufacturingPackagesGuid);
+                    projectsClient.SoftDeleteManufacturingPackage(portalTicket, manufacturingPackagesGuid);
                     status = new ALU_EditResult { GUID = manufacturingPackagesGuid, Success = true };
                 }
                 catch (Exception e) { status = new ALU_EditResult { GUID = manufacturingPackagesGuid, Success = false, Message = e.Message }; }
@@ -346,7 +346,7 @@ namespace VaultExplorer.Common.Wpf.Services.Deletion
 
         private bool IsManufacturingPackage(ALU_ItemRevision x)
         {
-            if (x.ContentTypeGUID != "B953ABBB-897D-493B-96D2-85DABE1896C4")
+            if (x.ContentTypeGUID != Constants.Constants.CContentTypeGUIDBinaryFile)
                 return false;
 
             // An item counts as a manufacturing package only when its content type matches and one

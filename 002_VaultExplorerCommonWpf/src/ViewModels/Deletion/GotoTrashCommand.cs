@@ -27,8 +27,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels.Deletion
         {
             var vaultUri = new Uri(vault.GetServiceURL());
             var vaultUriBuilder = new UriBuilder(vaultUri.Scheme, vaultUri.Host, vaultUri.Port);
-            var trash = new Uri(vaultUriBuilder.Uri, "Trash");
-            return trash;
+            return new Uri(vaultUriBuilder.Uri, "Trash");
         }
     }
 }

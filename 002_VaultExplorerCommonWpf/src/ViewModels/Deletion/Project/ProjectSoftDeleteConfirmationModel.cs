@@ -18,13 +18,12 @@ namespace VaultExplorer.Common.Wpf.ViewModels.Deletion.Project
         {
             this.vault = vault;
             
-            var projectsFoldersList = projectsFolders;
             // Throws on an empty list; one project is named by its HRID, more are counted, for
             // example "Delete 3 projects?".
             QuestionForUser =
-                projectsFoldersList.Count() == 1
-                    ? "Delete " + projectsFoldersList.First().GetHRID() + "?"
-                    : $"Delete {projectsFoldersList.Count()} projects?";
+                projectsFolders.Count() == 1
+                    ? "Delete " + projectsFolders.First().GetHRID() + "?"
+                    : $"Delete {projectsFolders.Count()} projects?";
 
             TrashUrl = GotoTrashCommand.GetTrashUrl(vault);
         }
