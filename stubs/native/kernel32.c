@@ -314,14 +314,14 @@ static int collect_link(const char *path, const struct stat *st, int flag, struc
     return 0;
 }
 
-/* A name that does not fit the length the caller gives, MAX_PATH at most, is not written:
- * ERROR_MORE_DATA, as for a buffer too small. */
+/* A name that does not fit the length the caller gives is not written: ERROR_MORE_DATA, as for
+ * a buffer too small. */
 static BOOL copy_link_name(link_handle *h, uint32_t *length, wchar *name)
 {
     if (h->next >= h->count) return fail(ERROR_NO_MORE_FILES);
     wchar out[32768];
     size_t len = to_utf16(h->names[h->next++], out, 32768);
-    if (len >= MAX_PATH || len >= *length) { *length = (uint32_t)len + 1; return fail(ERROR_MORE_DATA); }
+    if (len >= *length) { *length = (uint32_t)len + 1; return fail(ERROR_MORE_DATA); }
     memcpy(name, out, (len + 1) * sizeof(wchar));
     *length = (uint32_t)len;
     return 1;

@@ -215,9 +215,6 @@ namespace VaultExplorer.Common.Utils
                     // appended to the volume root, not to the previous link.
                     fileFullPathBuilder.Clear();
                     fileFullPathBuilder.Append(volumeName);
-                    // Each FindFirstFileName/FindNextFileName call reads the length as the buffer
-                    // size and overwrites it, so it is reset before every call.
-                    szVolumeName = int.MaxValue;
                 }
                 while (FindNextHardLinkName(findStream, ref szVolumeName, volumeNameBuffer));
             }
