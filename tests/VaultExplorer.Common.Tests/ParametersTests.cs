@@ -21,7 +21,7 @@ namespace VaultExplorer.Common.Tests
             host.Vault.Features.Add(feature);
             host.Vault.Features.Add("NewComponentName");
             host.Vault.ContentTypes[TestHost.ComponentContentType] = "Component";
-            host.ResistorRevision.SetParameter("Part No.", "RC0603").SetParameter("Resistance", "4.7k");
+            host.ResistorRevision.SetParameter("Part No.", "RC0603").SetParameter("Resistance", "4.7k").SetParameter("LifeCycle", "Released");
             var elsewhere = host.Vault.AddItem("CMP-0002", host.Vault.AddFolder("Other"), TestHost.ComponentContentType, host.LifeCycle);
             host.Vault.AddRevision(elsewhere, "1").SetParameter("Secret", "x");
 

@@ -92,9 +92,13 @@ namespace VaultExplorer.Common.Utils.ParametersCollector
                         name = name.Substring(0, colonIndex);
                         if (!string.IsNullOrWhiteSpace(name))
                         {
-                            // Unlike the other collectors, this one does not leave out the
-                            // built-in system parameters.
-                            AddParameter(Helpers.DecodeVaultParamName(name));
+                            // Like the other collectors, this one leaves out the built-in system
+                            // parameters.
+                            string decodeName = Helpers.DecodeVaultParamName(name);
+                            if (!IsExceptedParam(decodeName))
+                            {
+                                AddParameter(decodeName);
+                            }
                         }
                     }
                 }
