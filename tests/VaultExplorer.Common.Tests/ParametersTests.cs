@@ -79,6 +79,10 @@ namespace VaultExplorer.Common.Tests
             Assert.True(VisibilityParametersProvider.GetConfigureVisibilityOnAdd(host.Vault, smd, true));
             Assert.False(VisibilityParametersProvider.GetConfigureVisibilityOnAdd(host.Vault, smd, false));
 
+            var partNo = host.Components.Parameters.Single(p => p.HRID == "ParameterVisibility_Part No.");
+            VisibilityParametersProvider.SetParameterVisible(host.Vault, host.Components, "ParameterVisibility_Part No.", false);
+            Assert.Equal("False", partNo.DefaultValue);
+
             VisibilityParametersProvider.RemoveAllVisibilityParamters(host.Vault, host.Components);
             Assert.Equal(new[] { "ConfigureVisibilityOnAdd" }, host.Components.Parameters.Select(p => p.HRID));
         }

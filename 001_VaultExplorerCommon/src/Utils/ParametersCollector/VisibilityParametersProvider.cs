@@ -206,7 +206,7 @@ namespace VaultExplorer.Common.Utils.ParametersCollector
             {
                 // Create ConfigureVisibilityOnAdd parameter
                 param = IEDMS_VaultHelper.CreateFolderParameter(vault);
-                // No folder GUID is set here, unlike in SetParameterVisible.
+                param.SetFolderGUID(folder.GetGUID());
                 param.SetHRID(Helpers.CParamNameConfigureVisibilityOnAdd);
                 folder.AddFolderParameter(param);
             }
@@ -257,9 +257,9 @@ namespace VaultExplorer.Common.Utils.ParametersCollector
                 IULB_FolderParameter param = IULB_FolderHelper.GetParameter(folder, i);
                 if (IsVisibilityParameter(param.GetHRID()))
                 {
-                    // The comparison is exact and case-sensitive, so names that differ only in
-                    // case create separate parameters.
-                    if (parameterName == DecodeVisibilityParameterName(param.GetHRID()))
+                    // Both names are compared decoded and case-sensitive, so a prefixed and a bare
+                    // name find the same parameter, while names that differ only in case do not.
+                    if (DecodeVisibilityParameterName(parameterName) == DecodeVisibilityParameterName(param.GetHRID()))
                     {
                         return param;
                     }
