@@ -24,6 +24,7 @@ namespace VaultExplorer.Common.Tests
             Assert.Equal(new[] { host.Resistors.GUID, host.Resistor.GUID, "50" },
                 new[] { "Nav_FocusFolderGUID", "Nav_FocusItemGUID", "Nav_PageSize" }.Select(n => context.GetParameter(n, "")));
             Assert.True(Helpers.ContainsForceRefresh(context));
+            Assert.False(Helpers.ContainsForceRefresh(host.Vault.CreateAsyncContext()));
             var flags = Helpers.GetVaultFlagsFromContext(context, new TEDMS_VaultFlagSet { TEDMS_VaultFlag.eEDMVF_Default });
             Assert.Equal(new[] { TEDMS_VaultFlag.eEDMVF_ForceRefresh }, flags.ToArray());
         }

@@ -606,10 +606,9 @@ namespace VaultExplorer.Common.Utils
         public static bool ContainsForceRefresh(DXP.IEDM_AsyncContext context)
         {
             bool cf;
-            // When the parameter is absent, the default is true. So a context without
-            // Nav_ForceRefresh counts as force refresh, and only a null context or a non-"true"
-            // value gives false.
-            return context != null && bool.TryParse(context.GetParameter("Nav_ForceRefresh", true.ToString()), out cf) && cf;
+            // When the parameter is absent, the default is false. So only a context whose
+            // Nav_ForceRefresh is "true" counts as force refresh.
+            return context != null && bool.TryParse(context.GetParameter("Nav_ForceRefresh", false.ToString()), out cf) && cf;
         }
 
         public static void PrintContext(DXP.IEDM_AsyncContext context, string prefix, bool ignoreRestrictions = false)
