@@ -43,6 +43,12 @@ namespace VaultExplorer.Common.Tests
             Assert.Equal("B", ParseParametersHelper.GetFirstValue("XA=A|A=B", "A"));
             Assert.Equal(new[] { "1", "2" }, ParseParametersHelper.GetValues("x=0|a=1,,2", "A"));
             Assert.Null(ParseParametersHelper.GetFirstValue("A=1", "B"));
+            Assert.EndsWith(@"Docs\Pages&Page=2", Helpers.AppendArgument(Helpers.GetDxpCommandByFolderPath("V1", @"Docs\Pages"), "Page", "2"));
+            Assert.Equal(new Dictionary<string, string> { ["Name"] = "R&D", ["Filter"] = "x" }, Helpers.ParseParameters("Name=R%26D&Filter=x"));
+            Assert.Equal("2", ParseParametersHelper.GetFirstValue("X=1|A=2", "A="));
+            Assert.Equal(new[] { "x=y" }, ParseParametersHelper.GetValues("A=x=y", "A"));
+            Assert.Empty(ParseParametersHelper.GetValues("ItemGUID=", "ItemGUID"));
+            Assert.Equal(new[] { "1", "2" }, ParseParametersHelper.GetValues("A:1,2", "A", "|", ",", ":"));
         }
 
         [Fact]

@@ -718,10 +718,9 @@ namespace VaultExplorer.Common.Utils
             string data = string.Format("&{0}={1}", argument, value);
             if (!string.IsNullOrWhiteSpace(dxpCommand))
             {
-                // This is a substring test on the whole command, so an argument whose name appears
-                // anywhere, even inside a value, is not appended. An empty command becomes just
-                // "&name=value", with a leading '&'.
-                if (dxpCommand.IndexOf(argument) < 0)
+                // The argument is not appended when the command already has it as a key, after '?'
+                // or '&'. An empty command becomes just "&name=value", with a leading '&'.
+                if (!Regex.IsMatch(dxpCommand, "[?&]" + Regex.Escape(argument) + "="))
                 {
                     dxpCommand += data;
                 }
@@ -800,21 +799,19 @@ namespace VaultExplorer.Common.Utils
         }
 
         /// <summary>
-        /// The whole string is unescaped before splitting, so encoded '&amp;' or '=' inside values
-        /// become separators. A duplicate key or a null input is caught and logged, and null is
-        /// returned.
+        /// The string is split before each key and value is unescaped, so encoded '&amp;' or '='
+        /// stay inside their values. A duplicate key or a null input is caught and logged, and
+        /// null is returned.
         /// </summary>
         public static Dictionary<string, string> ParseParameters(string parametersStr)
         {
             Dictionary<string, string> queryDictionary = null;
             try
             {
-                parametersStr = Uri.UnescapeDataString(parametersStr);
-
                 queryDictionary = queryParametersParser.Matches(parametersStr)
                     .Cast<Match>()
-                    .ToDictionary(m => m.Groups[1].Value,
-                        m => m.Groups[3].Value);
+                    .ToDictionary(m => Uri.UnescapeDataString(m.Groups[1].Value),
+                        m => Uri.UnescapeDataString(m.Groups[3].Value));
             }
             catch (Exception e)
             {

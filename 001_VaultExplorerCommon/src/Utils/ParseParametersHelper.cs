@@ -29,9 +29,9 @@ namespace VaultExplorer.Common.Utils
 
             // Let's find starting position for the property:
             var parameterWithEqual = parameter;
-            // A parameter ending with the pairs splitter is searched as given; otherwise the
+            // A parameter ending with the name-value splitter is searched as given; otherwise the
             // name-value splitter is appended, so "A" is searched as "A=".
-            if (!parameterWithEqual.EndsWith(pairsSplitter))
+            if (!parameterWithEqual.EndsWith(nameValueSplitter))
             {
                 parameterWithEqual += nameValueSplitter;
             }
@@ -93,14 +93,14 @@ namespace VaultExplorer.Common.Utils
                 return null;
             }
 
-            // Empty pairs are dropped. The name match is case-insensitive and always uses "=",
-            // whatever nameValueSplitter is.
+            // Empty pairs are dropped. The name match is case-insensitive and uses
+            // nameValueSplitter.
             var keyValuePairs = parametersText.Split(new[] { parametersSplitter }, StringSplitOptions.RemoveEmptyEntries);
-            var parameterNamePattern = parameterName + "=";
+            var parameterNamePattern = parameterName + nameValueSplitter;
             var parameter = keyValuePairs.FirstOrDefault(x => x.StartsWith(parameterNamePattern, StringComparison.InvariantCultureIgnoreCase));
-            // The last non-empty piece after splitting on the name-value splitter is taken, so
-            // "A=x=y" yields "y", and a bare "A=" yields "A".
-            var parameterValue = parameter?.Split(new[] { nameValueSplitter }, StringSplitOptions.RemoveEmptyEntries).LastOrDefault();
+            // Everything after the name-value splitter is the value, so "A=x=y" yields "x=y", and a
+            // bare "A=" yields no values.
+            var parameterValue = parameter?.Substring(parameterNamePattern.Length);
             if (parameterValue == null)
             {
                 return null;
