@@ -81,6 +81,10 @@ namespace VaultExplorer.Common.Tests
                 Helpers.GetInitialRevId(RevisionSequence.NumericOne, 2),
                 Helpers.GetInitialRevId(Helpers.ULB_RevisionSequenceFromString("AlphaLower"), 1),
             });
+            var scheme = new Scheme(new Level(0, "NumericOne", ""), new Level(1, "AlphaUpper", "."));
+            var revision = new Revision();
+            Helpers.SetItemRevisionInitialRevisionId(revision, scheme, new List<string>());
+            Assert.Equal(new[] { "A.1", "A.1" }, new[] { Helpers.GetInitialRevisionId(scheme, new List<string>()), revision.GetRevisionId() });
             Assert.True(NamingSchemeHelper.IsEmpty("[NO ITEM NAMING SCHEME]"));
             Assert.False(NamingSchemeHelper.IsEmpty("CMP-{00000}"));
         }
@@ -101,6 +105,26 @@ namespace VaultExplorer.Common.Tests
             var indexes = new List<int> { 3, -1, 0, -1, 1 };
             indexes.Sort(VisibleIndexComparisonHelper.Default);
             Assert.Equal(new[] { 0, 1, 3, -1, -1 }, indexes);
+        }
+
+        /// <summary>A revision naming scheme made of the given levels.</summary>
+        private sealed class Scheme : HostStandIn.Record, IULB_RevisionNamingScheme
+        {
+            private readonly Level[] levels;
+            public Scheme(params Level[] levels) { this.levels = levels; }
+            public int GetLevelCount() => levels.Length;
+            public IULB_RevisionNameLevel GetLevel(int argIndex) => levels[argIndex];
+        }
+
+        private sealed class Level : IULB_RevisionNameLevel
+        {
+            private readonly int level;
+            private readonly string sequence, separator;
+            public Level(int level, string sequence, string separator) { this.level = level; this.sequence = sequence; this.separator = separator; }
+            public int GetLevel() => level;
+            public string GetSequence() => sequence;
+            public int GetMinimumWidth() => 1;
+            public string GetSeparator() => separator;
         }
     }
 }

@@ -1114,9 +1114,9 @@ namespace VaultExplorer.Common.Utils
                     revisionIds[i]);
                 // Each level is put in front of the id built so far, so levels sorted ascending by
                 // GetLevel() end up with the highest level leftmost. Each level's separator comes
-                // before its own part. Example: levels 0 ("1", sep "") and 1 ("A", sep "."),
-                // giving ".A1".
-                initialRevisionID = level.GetSeparator() + revId + initialRevisionID;
+                // after its own part. Example: levels 0 ("1", sep "") and 1 ("A", sep "."),
+                // giving "A.1".
+                initialRevisionID = revId + level.GetSeparator() + initialRevisionID;
                 if (itemRevision != null)
                 {
                     itemRevision.AddRevisionIdLevel(revId);
@@ -1165,9 +1165,9 @@ namespace VaultExplorer.Common.Utils
 
                 revision.AddRevisionIdLevel(lrevId);
                 revision.AddRevisionIdSeparator(level.GetSeparator());
-                // Same ordering as GetInitialRevisionId: each new level goes in front, together
-                // with its separator.
-                revId = level.GetSeparator() + lrevId + revId;
+                // Same ordering as GetInitialRevisionId: each new level goes in front, followed by
+                // its separator.
+                revId = lrevId + level.GetSeparator() + revId;
             }
 
             revision.SetRevisionId(revId);
