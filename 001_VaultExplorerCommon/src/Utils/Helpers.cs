@@ -428,8 +428,7 @@ namespace VaultExplorer.Common.Utils
         /// </summary>
         private static bool DoFind(DXP.IULB_Folder folder, InterfaceListDxp folderList, String folderGUID)
         {
-            // Folder GUIDs are compared here ignoring case. ProcessFolder uses an exact ==
-            // comparison instead.
+            // Folder GUIDs are compared here ignoring case.
             if (folder.GetGUID().Equals(folderGUID, StringComparison.CurrentCultureIgnoreCase))
             {
                 folderList.Add(folder);
@@ -505,7 +504,7 @@ namespace VaultExplorer.Common.Utils
         public static DXP.IULB_Folder ProcessFolder(DXP.IULB_Folder folder, String folderGUID)
         {
             DXP.IULB_Folder resultFolder = null;
-            if (folderGUID == folder.GetGUID())
+            if (string.Equals(folderGUID, folder.GetGUID(), StringComparison.CurrentCultureIgnoreCase))
             {
                 resultFolder = folder;
                 return resultFolder;
