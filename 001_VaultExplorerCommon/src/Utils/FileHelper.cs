@@ -6,7 +6,6 @@ namespace VaultExplorer.Common.Utils
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;
-    using System.Runtime.InteropServices;
     using System.Text;
     using VaultExplorer.Common.Managers;
     using VaultExplorer.Common.WindowsApi;
@@ -449,9 +448,9 @@ namespace VaultExplorer.Common.Utils
 
             if (!Kernel32.CreateDirectory(destNetFolderPath, IntPtr.Zero))
             {
-                // Error 183 is treated as "the folder already exists", and counts as success once
-                // a DirectoryInfo can be built for it.
-                if (Marshal.GetLastWin32Error() == 183 || DirectoryExists(destNetFolderPath))
+                // Only an existing directory counts as success, once a DirectoryInfo can be built
+                // for it; a file of that name does not.
+                if (DirectoryExists(destNetFolderPath))
                 {
                     if (TryGetDirectoryInfo(destFolderPath, out destFolder) && destFolder != null)
                     {
