@@ -100,6 +100,14 @@ namespace VaultExplorer.Common.Tests
         }
 
         [Fact]
+        public void TreesAreWalkedParentFirstInTheOrderGiven()
+        {
+            var children = new Dictionary<string, string[]> { ["A"] = new[] { "A1", "A2" }, ["B"] = new[] { "B1" } };
+
+            Assert.Equal("A1", HierarchicalDataHelper.FindFirstInTree(new[] { "A", "B" }, n => children.TryGetValue(n, out var c) ? c : null, n => n.Length == 2));
+        }
+
+        [Fact]
         public void HiddenIndexesSortLast()
         {
             var indexes = new List<int> { 3, -1, 0, -1, 1 };

@@ -29,12 +29,11 @@ namespace VaultExplorer.Common.Utils
                 throw new ArgumentNullException(nameof(getChildren));
             }
 
-            // A stack gives depth-first order but reverses siblings. For roots A and B, B and its
-            // whole subtree come out before A, and children come out in reverse of the order
-            // getChildren returned them.
+            // Roots and children are pushed in reverse, so the stack pops them in the order given:
+            // for roots A and B, A and its whole subtree come out before B (pre-order).
             var nodesToFollow = new Stack<T>();
 
-            foreach (var node in rootNodes)
+            foreach (var node in rootNodes.Reverse())
             {
                 nodesToFollow.Push(node);
             }
@@ -51,7 +50,7 @@ namespace VaultExplorer.Common.Utils
                 // reachable by two paths is yielded once per path.
                 if (children != null)
                 {
-                    foreach (var child in children)
+                    foreach (var child in children.Reverse())
                     {
                         nodesToFollow.Push(child);
                     }
