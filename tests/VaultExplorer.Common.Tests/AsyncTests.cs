@@ -2,12 +2,14 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Linq;
+using System.Threading;
 using VaultExplorer.Common.Wpf.ViewModels;
 using DXP;
 using VaultExplorer.Common.Entities.SDK;
 using VaultExplorer.Common.EventArguments;
 using VaultExplorer.Common.Interfaces.Services;
 using VaultExplorer.Common.Managers;
+using VaultExplorer.Common.Utils;
 using Xunit;
 
 namespace VaultExplorer.Common.Tests
@@ -68,6 +70,19 @@ namespace VaultExplorer.Common.Tests
 
             Assert.Empty(answers);
             Assert.Equal(0, list.GetResultCount());
+        }
+
+        [Fact]
+        public void CancellingTheTokenCancelsTheAwaitedVaultCall()
+        {
+            var host = new TestHost();
+            host.Vault.CallbackDelay = 1000;
+            var cancellation = new CancellationTokenSource();
+
+            var folders = host.Vault.GetAllFoldersAsync(new TEDMS_VaultFlagSet(), null, cancellation.Token);
+            cancellation.Cancel();
+
+            Assert.True(folders.IsCanceled);
         }
     }
 }

@@ -14,8 +14,8 @@ namespace VaultExplorer.Common.Utils
             // place.
             argFlags.Remove(TEDMS_VaultFlag.EDMSVaultFlag_None);
 
-            // The task completes when the callback fires. It is not cancelled with the token:
-            // cancellation only asks the vault to stop.
+            // The task completes when the callback fires, or is cancelled with the token, which
+            // also asks the vault to stop.
             return ExecuteAsync<IULB_LifeCycleStatesResult>(
                 callback => edms_vaultIntf.GetAllLifeCycleStates(argFlags, callback, argContext),
                 cancellationToken);
@@ -56,15 +56,19 @@ namespace VaultExplorer.Common.Utils
         {
             var tcs = new TaskCompletionSource<TResult>();
             var asyncCallback = new AsyncCallbackDXP();
-            // SetResult throws if the callback fires a second time. A result of the wrong type
-            // completes the task with null.
-            asyncCallback.OnRecieveResult += (s, e) => tcs.SetResult(e.Result as TResult);
+            // A second callback is ignored. A result of the wrong type completes the task with
+            // null.
+            asyncCallback.OnRecieveResult += (s, e) => tcs.TrySetResult(e.Result as TResult);
 
             var asyncResult = func(asyncCallback);
             // The registration is not disposed, so it lives as long as the token source.
             if (cancellationToken != CancellationToken.None)
             {
-                cancellationToken.Register(() => asyncResult.CancelCallback());
+                cancellationToken.Register(() =>
+                {
+                    asyncResult.CancelCallback();
+                    tcs.TrySetCanceled(cancellationToken);
+                });
             }
 
             return tcs.Task;
