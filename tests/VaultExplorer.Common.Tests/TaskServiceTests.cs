@@ -129,7 +129,11 @@ namespace VaultExplorer.Common.Tests
 
             Assert.Equal(new[] { "P1=system", "P3=user only" }, parameters.OrderBy(p => p.Key).Select(p => p.Key + "=" + p.Value));
             Assert.Equal("Resistors", TaskAttributeUtils.GetTags(h.Vault, true)[tag.GUID]);
-            Assert.Equal(("Create", TaskActionType.Reject), (ActionTypeHelper.GetActionName(TaskActionType.Request), ActionTypeHelper.GetActionKind("Reject")));
+            Assert.Equal(("Create", "", TaskActionType.Reject), (ActionTypeHelper.GetActionName(TaskActionType.Request), ActionTypeHelper.GetActionName(TaskActionType.Informing), ActionTypeHelper.GetActionKind("Reject")));
+            var other = h.Host.AddVault("Other Vault");
+            var otherTag = other.AddTag("4D9E8D0B-5C9B-43FD-8668-DD6BDD97C109", "Capacitors");
+            Assert.Equal("Capacitors", TaskAttributeUtils.GetTags(other)[otherTag.GUID]);
+            Assert.Empty(TaskAttributeUtils.GetTags(null));
         }
 
         [Fact]

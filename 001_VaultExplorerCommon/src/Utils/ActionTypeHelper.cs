@@ -21,14 +21,12 @@ namespace VaultExplorer.Common.Utils
         };
 
         /// <summary>
-        /// TryGetValue resets the out value, so a kind missing from the table returns null, not the
-        /// empty string.
+        /// A kind missing from the table returns the empty string.
         /// </summary>
         public static string GetActionName(TaskActionType kind)
         {
-            string result = string.Empty;
-            taskActionKindNames.TryGetValue(kind, out result);
-            return result;
+            string result;
+            return taskActionKindNames.TryGetValue(kind, out result) ? result : string.Empty;
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using DXP;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using VaultExplorer.Common.Entities.SDK;
@@ -12,9 +13,9 @@ namespace VaultExplorer.Common.Utils
     public class TaskAttributeUtils
     {
         /// <summary>
-        /// A process-wide cache, shared by all vaults, that is replaced atomically by the callback.
+        /// A cache per vault GUID, whose entry for a vault is replaced by the callback.
         /// </summary>
-        private static Dictionary<string, string> tagsDictionary;
+        private static readonly ConcurrentDictionary<string, Dictionary<string, string>> tagsDictionaries = new ConcurrentDictionary<string, Dictionary<string, string>>();
 
         /// <summary>
         /// Blocks the caller until the asynchronous tag load completes.
@@ -26,18 +27,18 @@ namespace VaultExplorer.Common.Utils
 
         public static async Task<Dictionary<string, string>> GetTagsAsync(IEDMS_Vault vault, bool forceRefresh = false)
         {
-            var resultMap = System.Threading.Volatile.Read(ref tagsDictionary);
-            // An empty cached map counts as a miss, so a failed load is retried on the next call.
-            if (resultMap != null && resultMap.Count > 0 && !forceRefresh)
-            {
-                return resultMap;
-            }
-
-            resultMap = new Dictionary<string, string>();
+            var resultMap = new Dictionary<string, string>();
             // A null vault gets an empty map, which is not cached.
             if (vault == null)
             {
                 return resultMap;
+            }
+
+            var vaultGuid = vault.GetVaultGUID();
+            // An empty cached map counts as a miss, so a failed load is retried on the next call.
+            if (tagsDictionaries.TryGetValue(vaultGuid, out var cachedMap) && cachedMap.Count > 0 && !forceRefresh)
+            {
+                return cachedMap;
             }
 
             var tcs = new TaskCompletionSource<Dictionary<string, string>>();
@@ -57,7 +58,7 @@ namespace VaultExplorer.Common.Utils
                 }
                 
                 // Failed loads also store the empty map, so a later call can retry.
-                System.Threading.Interlocked.Exchange(ref tagsDictionary, resultMap);
+                tagsDictionaries[vaultGuid] = resultMap;
                 // TrySetResult tolerates the callback firing more than once. If no callback
                 // arrives, the await never completes.
                 tcs.TrySetResult(resultMap);
