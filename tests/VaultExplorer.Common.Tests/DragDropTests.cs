@@ -19,7 +19,7 @@ namespace VaultExplorer.Common.Tests
             IDragDropVaultComponent dragged = payload;
             Assert.Equal($"VaultGUID={host.Vault.GUID}|ItemGUID={host.Resistor.GUID}|RevisionGUID={host.ResistorRevision.GUID}|ContentTypeGUID={TestHost.ComponentContentType}",
                 dragged.GetParameters());
-            Assert.Equal("CMP-0001", dragged.GetRevisionHRID());
+            Assert.Equal("CMP-0001-1", dragged.GetRevisionHRID());
             Assert.Same(selection, dragged.Internal_GetSelectedItems());
 
             dragged.SetCursorIndex((int)CursorIndex.crDrag);

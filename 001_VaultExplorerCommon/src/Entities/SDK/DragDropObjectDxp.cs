@@ -135,12 +135,11 @@ namespace VaultExplorer.Common.Entities.SDK
         [DispId(3174)]
         public string GetRevisionHRID()
         {
-            // Returns the item HRID of the revision, not a revision HRID of its own.
             if (Revision == null)
             {
                 return string.Empty;
             }
-            return Revision.GetItemHRID();
+            return Revision.GetHRID();
         }
 
         [DispId(3175)]
