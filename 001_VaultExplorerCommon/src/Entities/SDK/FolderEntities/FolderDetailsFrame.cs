@@ -200,9 +200,9 @@ public class FolderDetailsFrame : SupportService, IFolderDetailsFrame, INotifica
     }
     
     /// <summary>
-    /// Uses the same dispatch ID as the released-item factory and forwards to it.
+    /// Forwards to the released-item factory.
     /// </summary>
-    [DispId(3783)]
+    [DispId(3619)]
     [EditorBrowsable(EditorBrowsableState.Never)]
     public object Internal_CreateReleasedItemForm(int argFormType, object argVault)
         => this.releasedItemFormFactory.CreateReleasedItemForm(argFormType, argVault);
