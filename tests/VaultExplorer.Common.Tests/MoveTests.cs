@@ -10,6 +10,7 @@ using VaultExplorer.Common.Entities.SDK.Factories;
 using VaultExplorer.Common.Entities.SDK.ModalActions;
 using VaultExplorer.Common.Interfaces.UI;
 using VaultExplorer.Common.Managers;
+using VaultExplorer.Common.NotificationEntities;
 using Xunit;
 
 namespace VaultExplorer.Common.Tests
@@ -100,6 +101,26 @@ namespace VaultExplorer.Common.Tests
             var nl = Environment.NewLine;
             Assert.Equal($"Move Item Errors: Successfully moved items. The following items could not be moved:{nl}CMP-GHOST:{nl}Item not found: {ghost.GUID}{nl}{nl}", shown);
             Assert.Equal(2, ((IWideStrings)action.Internal_GetSuccessGUIDs()).GetCount());
+        }
+
+        [Fact]
+        public void A_partly_failed_move_names_its_first_failure_and_refreshes_the_target_folder()
+        {
+            var (h, _, capacitors, items) = Setup();
+            var ghost = new Item { HRID = "CMP-GHOST" };
+            items.Add(ghost);
+            var observer = new NotificationObserver();
+            var refreshed = new WideStrings();
+            observer.OnNotificationReceive += (s, n) => (n as NotificationAddFolderListToForceRefresh)?.IVEN_Instance.AddFoldersToList(refreshed);
+            IEDM_RecordResultList result;
+            using (NotificationManager.Instance.Subscribe(observer))
+            {
+                result = VaultItemsMoveManager.MoveItemsInVault(items, capacitors.GUID, h.Vault);
+            }
+
+            GC.KeepAlive(observer); // the manager holds observers weakly
+            Assert.Equal((2, $"Item not found: {ghost.GUID}"), (result.GetFirstErrorIndex(), result.GetFirstErrorMessage()));
+            Assert.Equal(new[] { capacitors.GUID }, refreshed);
         }
 
         [Fact]

@@ -286,8 +286,8 @@ namespace VaultExplorer.Common.Managers
             // Runs whether or not the move succeeded.
             AssignComponentTypeForMovedComponents(vault, targetFolderGUID, componentGuids, result);
 
-            // The target folder is refreshed only when every move succeeded.
-            if (result.GetSuccess() && result.GetRecordsCount() > 0)
+            // The target folder is refreshed when any item moved.
+            if (Enumerable.Range(0, result.GetRecordsCount()).Any(i => result.GetRecord(i).GetSuccess()))
             {
                 var notificationManager = NotificationManager.Instance;
                 var notification = new NotificationAddFolderListToForceRefresh

@@ -16,7 +16,6 @@ namespace VaultExplorer.Common.Entities.SDK{
 		
 		private String message;
 		private bool success;
-		private String error;
 		private String faultCode;
 		/// <summary>
 		/// Starts empty, so GetGUID never returns null before SetGUID is called.
@@ -49,7 +48,8 @@ namespace VaultExplorer.Common.Entities.SDK{
 		}
 		[DispId(1265)]
 		public void SetError(String argMessage){
-			error = argMessage;	
+			success = false;
+			message = argMessage;
 		}
 		[DispId(5705)]
 		public void SetFaultCode(string argValue){

@@ -77,13 +77,19 @@ namespace VaultExplorer.Common.Entities.SDK
 		[DispId(1309)]
 		public int GetFirstErrorIndex()
 		{
-			return 0;
+			lock (lockObject)
+			{
+				return container.FindIndex(r => !r.GetSuccess());
+			}
 		}
 		[DispId(1310)]
 		public String GetFirstErrorMessage()
 		{
-			// Returns whatever SetError last stored; the records themselves are not searched.
-			return error;
+			// The first failed record's message, else whatever SetError last stored.
+			lock (lockObject)
+			{
+				return container.FirstOrDefault(r => !r.GetSuccess())?.GetMessage() ?? error;
+			}
 		}
 
         #region IEDM_Result implementation
