@@ -1,13 +1,16 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Linq;
+using System.Threading.Tasks;
 using VaultExplorer.Common.Wpf.ViewModels;
 using DXP;
 using VaultExplorer.Common.Entities.SDK;
 using VaultExplorer.Common.EventArguments;
 using VaultExplorer.Common.Interfaces.Services;
 using VaultExplorer.Common.Managers;
+using VaultExplorer.Common.Threading;
 using Xunit;
 
 namespace VaultExplorer.Common.Tests
@@ -68,6 +71,13 @@ namespace VaultExplorer.Common.Tests
 
             Assert.Empty(answers);
             Assert.Equal(0, list.GetResultCount());
+        }
+
+        [Fact]
+        public async Task AwaitingAFailedTaskOnASchedulerThrowsItsOwnException()
+        {
+            var failed = Task.FromException<int>(new InvalidOperationException("No answer"));
+            await Assert.ThrowsAsync<InvalidOperationException>(async () => await failed.ConfigureScheduler(TaskScheduler.Default));
         }
     }
 }

@@ -32,11 +32,12 @@ namespace VaultExplorer.Common.Threading
             }
 
             public bool IsCompleted => this.task.IsCompleted;
+            /// <summary>
+            /// Rethrows the failure of a faulted or cancelled task when the await ends.
+            /// </summary>
             public TResult GetResult()
             {
-                // Result blocks until the task finishes and wraps any failure in
-                // AggregateException.
-                return this.task.Result;
+                return this.task.GetAwaiter().GetResult();
             }
         }
     }
