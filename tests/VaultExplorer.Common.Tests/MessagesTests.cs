@@ -103,9 +103,13 @@ namespace VaultExplorer.Common.Tests
 
             Assert.Equal(4, tracker.GetOperationStep(op, "folders").Result);
             Assert.False(tracker.SetOperationStep("NotRunning", new OperationStep("folders", 1)));
+            Assert.True(tracker.TrackOperationStart(OperationTrackerService.VaultInitializationOperation));
             tracker.TrackOperationStop(op);
             Assert.False(tracker.IsOperationExecuting(op));
             Assert.Null(tracker.GetOperationStep(op, "folders"));
+            // Stopping one operation leaves another that is still running the current one.
+            Assert.True(tracker.SetOperationStep(tracker.CurrentOperation, new OperationStep("vaults", 1)));
+            tracker.TrackOperationStop(OperationTrackerService.VaultInitializationOperation);
         }
 
         [Fact]

@@ -23,8 +23,8 @@ namespace VaultExplorer.Common.Services
 
     /// <summary>
     /// A process-wide registry of running operations, keyed by name, each holding a list of steps.
-    /// CurrentOperation only holds the most recently started or stopped operation, so overlapping
-    /// operations overwrite it.
+    /// CurrentOperation only holds the most recently started operation, until that one stops, so
+    /// overlapping operations overwrite it.
     /// </summary>
     public class OperationTrackerService
     {
@@ -96,11 +96,15 @@ namespace VaultExplorer.Common.Services
         }
 
         /// <summary>
-        /// Clears CurrentOperation even when a different operation is the current one.
+        /// Clears CurrentOperation only when it names the stopped operation.
         /// </summary>
         public void TrackOperationStop(string operationName)
         {
-            CurrentOperation = null;
+            if (CurrentOperation == operationName)
+            {
+                CurrentOperation = null;
+            }
+
             executingList.TryRemove(operationName, out var _);
         }
 
