@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using DXP;
+using HostStandIn;
 using VaultExplorer.Common.Interfaces.Services;
 using Xunit;
 
@@ -13,6 +15,12 @@ namespace VaultExplorer.Common.Tests
 
         private static async Task<T> Within<T>(Task<T> task) =>
             await Task.WhenAny(task, Task.Delay(5000)) == task ? task.Result : throw new TimeoutException("No answer");
+
+        /// <summary>A state the vault sends whose GUID cannot be read.</summary>
+        private sealed class UnreadableState : LifeCycleState, IULB_LifeCycleState
+        {
+            string IEDM_Record.GetGUID() => throw new InvalidOperationException("Unreadable");
+        }
 
         [Fact]
         public async Task CallersWaitingOnAVaultGetTheOneResultWhichIsKept()
@@ -48,6 +56,22 @@ namespace VaultExplorer.Common.Tests
 
             host.Host.AddVault("Late", guid).AddLifeCycleDefinition("Simple").AddState("New");
             Assert.Equal(new[] { "New" }, (await Within(LifeCycles.GetAllLifeCyclesAsync(guid, false))).Select(s => s.GetHRID()));
+        }
+
+        [Fact]
+        public async Task EachVaultGetsItsOwnStatesAndAFailedFetchIsTriedAgain()
+        {
+            var host = new TestHost();
+            var other = host.Host.AddVault("Other");
+            other.AddLifeCycleDefinition("Simple").AddState("New");
+            await Within(LifeCycles.GetAllLifeCyclesAsync(host.Vault.GUID, true));
+            Assert.Equal(new[] { "New" }, (await Within(LifeCycles.GetAllLifeCyclesAsync(other.GUID, false))).Select(s => s.GetHRID()));
+
+            var unreadable = new UnreadableState();
+            host.LifeCycle.States.Add(unreadable);
+            await Assert.ThrowsAsync<InvalidOperationException>(() => LifeCycles.GetAllLifeCyclesAsync(host.Vault.GUID, true));
+            host.LifeCycle.States.Remove(unreadable);
+            Assert.Equal(2, (await Within(LifeCycles.GetAllLifeCyclesAsync(host.Vault.GUID, true))).Count());
         }
     }
 }

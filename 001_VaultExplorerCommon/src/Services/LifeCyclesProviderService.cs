@@ -24,7 +24,7 @@ namespace VaultExplorer.Common.Services
         private const bool DeepDiagnosticsEnabled = false;// Avoid lengthy log, switch it on only for some tests
 
         /// <summary>
-        /// Returns every cached state once the vault has been fetched. Concurrent callers for the
+        /// Returns the vault's cached states once it has been fetched. Concurrent callers for the
         /// same vault share one pending fetch. forceRefresh clears the cache for all vaults, not
         /// just this one.
         /// </summary>
@@ -64,9 +64,9 @@ namespace VaultExplorer.Common.Services
             if (vault != null)
             {
                 var vaultCallback = new AsyncCallbackDXP();
-                vaultCallback.OnRecieveResult += OnRecieveLifeCycleStates;
+                vaultCallback.OnRecieveResult += (sender, e) => OnRecieveLifeCycleStates(vaultId, e);
                 // The result arrives through OnRecieveLifeCycleStates, which completes the TCS
-                // stored under this vault's GUID.
+                // stored under this vaultId.
                 vault.GetAllLifeCycleStates(new TEDMS_VaultFlagSet(), vaultCallback);
 
                 Logger.DebugIf(DeepDiagnosticsEnabled, $"[{Environment.CurrentManagedThreadId}] AllLifeCycles: Return just started task for vault: {vaultId}!");
@@ -83,49 +83,44 @@ namespace VaultExplorer.Common.Services
         }
 
         private readonly object cacheSyncRoot = new object();
-        private readonly List<string> vaultIds = new List<string>();
-        private readonly List<IULB_LifeCycleState> lastFetchedLifeCycles = new List<IULB_LifeCycleState>();
+        private readonly Dictionary<string, IULB_LifeCycleState[]> lastFetchedLifeCycles =
+            new Dictionary<string, IULB_LifeCycleState[]>(StringComparer.OrdinalIgnoreCase);
 
-        // Keyed without regard to case: the fetch is stored under the caller's vaultId and found
-        // again under the GUID the vault's result gives.
+        // Keyed without regard to case, so callers naming the vault in any case share one fetch.
         private readonly ConcurrentDictionary<string, TaskCompletionSource<IEnumerable<IULB_LifeCycleState>>>
             taskCompletionSources = new ConcurrentDictionary<string, TaskCompletionSource<IEnumerable<IULB_LifeCycleState>>>(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>
         /// Stores all the life cycles for a vault to return to clients.
         /// </summary>
-        private void OnRecieveLifeCycleStates(object sender, AsyncCallbackEventArgs e)
+        private void OnRecieveLifeCycleStates(string vaultId, AsyncCallbackEventArgs e)
         {
             TaskCompletionSource<IEnumerable<IULB_LifeCycleState>> tcs = null;
             try
             {
                 IULB_LifeCycleStatesResult lifeCycleResult = (IULB_LifeCycleStatesResult)e.Result;
-                string vaultId = lifeCycleResult.VaultGUID();
-                taskCompletionSources.TryGetValue(vaultId, out tcs);
 
                 IInterfaceList lifeCycleList = lifeCycleResult.GetLifeCycleStates();
                 IEnumerable<IULB_LifeCycleState> currentLifeCycleStates = null;
                 lock (cacheSyncRoot)
                 {
-                    // The cache is one merged list for all fetched vaults, de-duplicated by state
-                    // GUID without regard to case. Each vault's result therefore includes states
-                    // fetched for other vaults.
-                    vaultIds.Add(vaultId);
+                    // Each vault's states are kept apart, de-duplicated by state GUID without
+                    // regard to case.
+                    var vaultLifeCycles = new List<IULB_LifeCycleState>();
                     int lifeCyclesCount = lifeCycleList.GetCount();
                     for (int i = 0; i < lifeCyclesCount; ++i)
                     {
                         if (lifeCycleList.Get(i) is IULB_LifeCycleState lifeCycle)
                         {
                             string lifeCycleId = lifeCycle.GetGUID();
-                            if (!lastFetchedLifeCycles.Any(lc => string.Equals(lc.GetGUID(), lifeCycleId, StringComparison.OrdinalIgnoreCase)))
+                            if (!vaultLifeCycles.Any(lc => string.Equals(lc.GetGUID(), lifeCycleId, StringComparison.OrdinalIgnoreCase)))
                             {
-                                lastFetchedLifeCycles.Add(lifeCycle);
+                                vaultLifeCycles.Add(lifeCycle);
                             }
                         }
                     }
-                    // The snapshot is taken under the lock, so callers never enumerate the live
-                    // list.
-                    currentLifeCycleStates = lastFetchedLifeCycles.ToArray();
+                    // The snapshot is stored, so callers never enumerate the live list.
+                    currentLifeCycleStates = lastFetchedLifeCycles[vaultId] = vaultLifeCycles.ToArray();
                 }
 
                 // The entry is removed before it is completed, so any later call starts a fresh
@@ -140,9 +135,10 @@ namespace VaultExplorer.Common.Services
             }
             catch (Exception ex)
             {
-                // If the failure happens before the TCS is looked up, tcs is still null and
-                // waiting callers are never completed.
+                // The vault's entry is removed and failed, so waiting callers get the error and a
+                // later call fetches again.
                 Logger.Debug(ex);
+                taskCompletionSources.TryRemove(vaultId, out tcs);
                 tcs?.TrySetException(ex);
             }
         }
@@ -155,26 +151,17 @@ namespace VaultExplorer.Common.Services
             {
                 if (forceRefresh)
                 {
-                    vaultIds.Clear();
                     lastFetchedLifeCycles.Clear();
                     lifeCycleStates = Enumerable.Empty<IULB_LifeCycleState>();
                 }
                 else
                 {
-                    contains = ContainsVaultStatesUnsafe(vaultId);
-                    lifeCycleStates = contains ? lastFetchedLifeCycles.ToArray() : Enumerable.Empty<IULB_LifeCycleState>();
+                    contains = lastFetchedLifeCycles.TryGetValue(vaultId, out var vaultLifeCycles);
+                    lifeCycleStates = contains ? vaultLifeCycles : Enumerable.Empty<IULB_LifeCycleState>();
                 }
             }
 
             return contains;
-        }
-
-        /// <summary>
-        /// Unsafe means the caller must hold cacheSyncRoot.
-        /// </summary>
-        private bool ContainsVaultStatesUnsafe(string vaultId)
-        {
-            return vaultIds.Any(cachedVaultId => string.Equals(cachedVaultId, vaultId, StringComparison.OrdinalIgnoreCase));
         }
     }
 }
