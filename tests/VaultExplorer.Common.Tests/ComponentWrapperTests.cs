@@ -44,6 +44,8 @@ namespace VaultExplorer.Common.Tests
             Assert.Equal("4.7kΩ", revision.GetParameterByName("Resistance"));
             Assert.Null(revision.GetParameterByName("Part No."));
             Assert.Same(revision, component.GetRevision());
+            component.LifeCycleState = null;
+            Assert.Equal((null, Color.Empty), (component.State, component.StateColor));
         }
     }
 }

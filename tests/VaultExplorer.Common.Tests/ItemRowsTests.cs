@@ -54,7 +54,7 @@ namespace VaultExplorer.Common.Tests
 
             host.ResistorRevision.LifeCycleStateGUID = "NO-SUCH-STATE";
             row.Import(host.Vault, item, host.ResistorRevision, changes, guid => null);
-            Assert.Equal("Unknown", row.State);
+            Assert.Equal(new[] { "Unknown", null }, new[] { row.State, row.StateHtmlColor });
         }
 
         [Fact]

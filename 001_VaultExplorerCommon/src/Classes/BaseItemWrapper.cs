@@ -228,8 +228,8 @@ namespace VaultExplorer.Common.Classes
             }
             else
             {
-                // An unknown state leaves StateHtmlColor unchanged.
                 State = "Unknown";
+                StateHtmlColor = null;
             }
         }
 

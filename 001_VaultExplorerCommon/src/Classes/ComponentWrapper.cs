@@ -60,10 +60,11 @@ namespace VaultExplorer.Common.Classes
             {
                 this.lifeCycleState = value;
 
-                // A null state clears the field but leaves State and StateColor at their previous
-                // values.
+                // A null state clears State and StateColor with the field.
                 if (value == null)
                 {
+                    State = null;
+                    StateColor = System.Drawing.Color.Empty;
                     return;
                 }
 
