@@ -14,8 +14,7 @@ namespace VaultExplorer.Common.NotificationEntities
 
         public void OnError(Exception error)
         {
-            // Only the exception's Data dictionary is logged, not its message or stack trace.
-            Logger.Debug("Exception notification: {0}", error.Data);
+            Logger.Debug("Exception notification: {0}", error);
         }
 
         public void OnCompleted()
