@@ -35,6 +35,7 @@ namespace VaultExplorer.Common.Tests
         {
             var (h, resistorType, capacitorType) = TypedFolder();
             var agreed = Component(h, "CMP-0002", h.Resistors, capacitorType);
+            h.Vault.Revisions.Last().Comment = ""; // a component without a comment is named by its HRID
             var declined = Component(h, "CMP-0003", h.Resistors, capacitorType);
             TaskDialogs.Answer = r => r.Text.Contains("CMP-0002") ? TaskDialogResult.TaskResultYes : TaskDialogResult.TaskResultNo;
             string error = null;

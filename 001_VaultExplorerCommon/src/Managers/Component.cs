@@ -9,8 +9,8 @@ namespace VaultExplorer.Common.Managers
         public string ComponentType { get; set; }
 
         /// <summary>
-        /// Falls back to ItemHrid only when Comment is null. An empty Comment is kept as the name.
+        /// Falls back to ItemHrid when Comment is null or empty.
         /// </summary>
-        public string Name => Comment ?? ItemHrid;
+        public string Name => string.IsNullOrEmpty(Comment) ? ItemHrid : Comment;
     }
 }
