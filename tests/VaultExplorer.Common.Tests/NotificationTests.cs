@@ -36,6 +36,10 @@ namespace VaultExplorer.Common.Tests
             NotificationManager.Instance.SendNotification(sent);
             subscription.Dispose();
             NotificationManager.Instance.SendNotification(sent);
+            // Disposing the second of two subscriptions removes the observer too.
+            NotificationManager.Instance.Subscribe(observer);
+            NotificationManager.Instance.Subscribe(observer).Dispose();
+            NotificationManager.Instance.SendNotification(sent);
 
             Assert.Same(sent, Assert.Single(received));
             GC.KeepAlive(observer); // the manager holds observers weakly

@@ -105,9 +105,8 @@ public sealed class NotificationManager : IObservable<Notification>
     {
         lock (observerWeakRefs)
         {
-            // Subscribing the same observer twice stores only the first weak reference. Disposing
-            // the second Unsubscriber therefore removes nothing, because Remove compares
-            // references.
+            // Subscribing the same observer twice stores only the first weak reference. Remove
+            // matches by observer, so disposing either Unsubscriber removes it.
             if (!observerWeakRefs.Exists(wrapper.Equals))
             {
                 observerWeakRefs.Add(wrapper.ObserverRef);
@@ -115,11 +114,11 @@ public sealed class NotificationManager : IObservable<Notification>
         }
     }
 
-    private void Remove(WeakReference<IObserver<Notification>> wref)
+    private void Remove(WeakObserverEquatableWrapper wrapper)
     {
         lock (observerWeakRefs)
         {
-            observerWeakRefs.Remove(wref);
+            observerWeakRefs.RemoveAll(wrapper.Equals);
         }
     }
 
@@ -147,7 +146,7 @@ public sealed class NotificationManager : IObservable<Notification>
 
         public void Dispose()
         {
-            notificationManager.Remove(weakObserverWrapper.ObserverRef);
+            notificationManager.Remove(weakObserverWrapper);
         }
     }
 
