@@ -17,6 +17,24 @@ namespace VaultExplorer.Common.Tests
     {
         private const string ComponentLibraryType = "89B6B381-D64E-456E-BF2A-E08CBB186A84";
 
+        /// <summary>A BOM as a plug-in hands it over: one node per revision, without links or children.</summary>
+        private sealed class Bom : BasicResult, IULB_ItemRevisionNodesResult
+        {
+            public InterfaceList Nodes { get; } = new InterfaceList();
+            public IInterfaceList GetItemRevisionNodes() => Nodes;
+        }
+
+        private sealed class BomNode : IULB_ItemRevisionNode
+        {
+            public IULB_ItemRevision Revision;
+            public int GetItemRevisionLinkCount() => 0;
+            public IULB_ItemRevisionLink GetItemRevisionLink(int argIndex) => null;
+            public string GetItemRevisionVaultGUID() => "";
+            public IULB_ItemRevision GetItemRevision() => Revision;
+            public int GetNodeCount() => 0;
+            public IULB_ItemRevisionNode GetNode(int argIndex) => null;
+        }
+
         [Fact]
         public void FillsTreeListWithFoldersUnderTopAndTheirTypeIcons()
         {
@@ -78,6 +96,21 @@ namespace VaultExplorer.Common.Tests
 
             Assert.Equal(new object[] { true, 2 }, new[] { approvals.GetValue("IsVirtual"), approvals.GetValue("VirtualOrder") });
             Assert.Equal(new object[] { false, -1 }, new[] { plain.GetValue("IsVirtual"), plain.GetValue("VirtualOrder") });
+        }
+
+        [Fact]
+        public void BomRowsShowTheRevisionHridAsIdAndTheRevisionIdAsRevision()
+        {
+            var host = new TestHost();
+            var bom = new Bom();
+            bom.Nodes.Add(new BomNode { Revision = host.ResistorRevision });
+            using (var tree = new TreeList())
+            {
+                TreeDataManager.AppendBOM(tree, bom);
+
+                var row = Assert.Single(tree.Nodes);
+                Assert.Equal(new object[] { "CMP-0001-1", "1" }, new[] { row.GetValue("ID"), row.GetValue("Revision") });
+            }
         }
     }
 }

@@ -410,8 +410,7 @@ namespace VaultExplorer.Common.Managers
 
                             parentNode.SetValue("Comment", itemRevision.GetComment());
                             parentNode.SetValue("Description", itemRevision.GetDescription());
-                            // The Revision column holds the revision's HRID, the same value as ID.
-                            parentNode.SetValue("Revision", itemRevision.GetHRID());
+                            parentNode.SetValue("Revision", itemRevision.GetRevisionId());
                         }
                         else
                         {
