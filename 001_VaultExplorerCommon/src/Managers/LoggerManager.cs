@@ -84,11 +84,12 @@ namespace VaultExplorer.Common.Managers
                 return;
             }
 
-            // Error passes at every level but Off. Warning passes from Warning up and Information
-            // from Info up. Every other type, Critical included, passes only at Verbose. Warnings
-            // go to Info.
+            // Critical and Error pass at every level but Off. Warning passes from Warning up and
+            // Information from Info up. Every other type passes only at Verbose. Warnings go to
+            // Info.
             switch (eventType)
             {
+                case TraceEventType.Critical:
                 case TraceEventType.Error:
                     if (ActiveTraceLevel == TraceLevel.Error || ActiveTraceLevel == TraceLevel.Warning ||
                         ActiveTraceLevel == TraceLevel.Info || ActiveTraceLevel == TraceLevel.Verbose)
