@@ -1,14 +1,17 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using VaultExplorer.Common.Wpf.ViewModels;
 using DXP;
 using VaultExplorer.Common.Entities.SDK;
 using VaultExplorer.Common.EventArguments;
 using VaultExplorer.Common.Interfaces.Services;
 using VaultExplorer.Common.Managers;
+using VaultExplorer.Common.Threading;
 using VaultExplorer.Common.Utils;
 using Xunit;
 
@@ -83,6 +86,13 @@ namespace VaultExplorer.Common.Tests
             cancellation.Cancel();
 
             Assert.True(folders.IsCanceled);
+        }
+
+        [Fact]
+        public async Task AwaitingAFailedTaskOnASchedulerThrowsItsOwnException()
+        {
+            var failed = Task.FromException<int>(new InvalidOperationException("No answer"));
+            await Assert.ThrowsAsync<InvalidOperationException>(async () => await failed.ConfigureScheduler(TaskScheduler.Default));
         }
     }
 }
