@@ -228,9 +228,9 @@ namespace VaultExplorer.Common.Wpf.ViewModels
 
             result.Add(TEDMS_GetOption.ekGetFastOutdated);
 
-            // HiddenItems here means hidden items should be excluded, so the exclude option is
-            // added when it is set.
-            if (showInfo.HiddenItems)
+            // HiddenItems is the "Show Hidden Revisions" option, so the exclude option is added
+            // when it is not set.
+            if (!showInfo.HiddenItems)
             { result.Add(TEDMS_GetOption.ekGetExcludeHiddenItems); }
 
             return result;
@@ -419,9 +419,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels
 
         private bool CheckIfRevisionIsInInitialState(IULB_ItemRevision revision)
         {
-            // An unknown lifecycle state counts as initial, so the drag is refused when the state
-            // cannot be resolved.
-            return Vault.LifeCycleStateByGUID(revision.GetLifeCycleStateGUID())?.GetIsInitialState() ?? true;
+            return Vault.IsInInitialState(revision);
         }
 
         public void StartDrag()
@@ -529,9 +527,9 @@ namespace VaultExplorer.Common.Wpf.ViewModels
             }
 
             var popup = CreateNewPopup();
-            // A new FolderDetailsFrame is passed rather than this view's frame; nothing happens if
-            // no popup is created.
-            popup?.CreateAndEditItem(Vault, Folder, contentTypeGuid, new FolderDetailsFrame());
+            // This view's frame is passed, so it is told of the new item; nothing happens if no
+            // popup is created.
+            popup?.CreateAndEditItem(Vault, Folder, contentTypeGuid, FolderDetailsFrame);
         }
 
         protected virtual void DoImportLibraryCommand()

@@ -16,6 +16,7 @@ namespace VaultExplorer.Common.Tests.Wpf
         private sealed class Aspect : FolderAspectViewModelBase
         {
             public HashSet<TBrowseItemsOption> Options => GetBrowseItemsOptions();
+            public TEDMS_GetOptionSet ItemOptions => GetItemOptions();
             public override void Refresh() { }
             public override void ProcessDeleteItems(object argNotification) { }
             public override InterfaceListDxp GetNativeItems() => null;
@@ -38,6 +39,20 @@ namespace VaultExplorer.Common.Tests.Wpf
             var options = new[] { TBrowseItemsOption.ekDialog, TBrowseItemsOption.ekShowItemsOnly, TBrowseItemsOption.ekReadOnly };
             frame.BrowseItemsOptionSet = new TBrowseItemsOptionSet(options);
             Assert.Equal(new HashSet<TBrowseItemsOption>(options), aspect.Options);
+        }
+
+        [Fact]
+        public void HiddenItemsAreLeftOutUnlessShowHiddenRevisionsIsTicked()
+        {
+            var host = new TestHost();
+            var context = host.Vault.CreateAsyncContext();
+            var aspect = new Aspect { FolderDetailsFrame = new FolderDetailsFrame() };
+            aspect.SetState(host.Vault, host.Resistors, context);
+            Assert.Contains(TEDMS_GetOption.ekGetExcludeHiddenItems, aspect.ItemOptions);
+
+            // "Show Hidden Revisions" ticked, stored as the folder view stores it.
+            context.SetParameter("UserDefinedBrowseItemsOption_2", "-1");
+            Assert.DoesNotContain(TEDMS_GetOption.ekGetExcludeHiddenItems, aspect.ItemOptions);
         }
     }
 }
