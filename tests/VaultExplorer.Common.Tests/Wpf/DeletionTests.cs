@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using Altium.Sdk.DxpAppServer;
 using Altium.Sdk.DxpAppServer.ProjectsProxy;
 using Altium.Sdk.DxpAppServer.VaultServiceProxy;
@@ -61,11 +62,11 @@ namespace VaultExplorer.Common.Tests.Wpf
             public T Call<T>(string method, params object[] args) =>
                 (T)typeof(SoftDeletionService).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Service, args);
 
-            public List<ALU_EditResult> Delete(params string[] guids)
-            {
-                var client = new VaultClientSM(VaultServiceUrlHelper.GetVaultServiceUrl(Host.Vault)) { SessionID = Host.Vault.GetSessionHandle() };
-                return Call<List<ALU_EditResult>>("DeleteItems", client, guids.ToList(), Host.Vault, SoftDeleteMode.Manual);
-            }
+            public VaultClientSM Client() =>
+                new VaultClientSM(VaultServiceUrlHelper.GetVaultServiceUrl(Host.Vault)) { SessionID = Host.Vault.GetSessionHandle() };
+
+            public List<ALU_EditResult> Delete(params string[] guids) =>
+                Call<List<ALU_EditResult>>("DeleteItems", Client(), guids.ToList(), Host.Vault, SoftDeleteMode.Manual);
         }
 
         [Fact]
@@ -102,6 +103,33 @@ namespace VaultExplorer.Common.Tests.Wpf
             var summary = new SummaryDeletionResultViewModel(items, world.RevisionsOf(world.Used), results, new List<SoftDeleteItemRelation>());
             Assert.Equal("FP-0001 was successfully deleted.", summary.MessageText);
             Assert.Equal(new[] { "Item not found." }, summary.ItemsDeletionResults.Select(r => r.StatusMessage));
+
+            // Of two chosen folders the first fails; the summary names the one that went.
+            var folders = new List<IULB_Folder> { new Folder { HRID = "GONE" }, world.Host.Resistors };
+            var folderResults = world.Client().SoftDeleteFolders2(folders.Select(f => f.GetGUID()).ToList(), SoftDeleteMode.Manual, null);
+            Assert.Equal("Resistors folder was successfully deleted.", new SummaryDeletionResultViewModel(folderResults, folders).MessageText);
+        }
+
+        [Fact]
+        public async Task RelatedItemsGoOnceEachLeavingOutTheSelection_AndAPackageGoesOnce()
+        {
+            var world = new World();
+            var vault = world.Host.Vault;
+            // A third component uses the footprint too, and the used component that the user excludes.
+            var other = vault.AddItem("CMP-0003", world.Host.Resistors, TestHost.ComponentContentType, world.Host.LifeCycle);
+            var otherRevision = vault.AddRevision(other, "1");
+            vault.AddLink(otherRevision, vault.Revisions.Single(r => r.ItemGUID == world.Footprint.GUID), "footprint");
+            vault.AddLink(otherRevision, world.Host.ResistorRevision, "uses");
+            var data = new SoftDeletionData(vault, new List<IULB_Item> { world.Used, world.Free, other }, world.RevisionsOf(world.Used, world.Free, other));
+
+            var results = world.Call<List<ALU_EditResult>>("DeleteRelatedItems", await data.Usage.Value,
+                new List<string> { world.Free.GUID, other.GUID }, data.ItemsGuids, world.Client(), vault);
+            Assert.Equal(new[] { world.Footprint.GUID }, results.Where(r => r.Success).Select(r => r.GUID));
+            Assert.Single(results);
+            Assert.Contains(world.Used, vault.Items);
+
+            vault.AddRevision(world.Package, "2").SetParameter("Manufactures", world.Project.GUID);
+            Assert.True(world.Delete(world.Package.GUID).Single().Success);
         }
 
         [Fact]

@@ -260,11 +260,9 @@ namespace VaultExplorer.Common.Wpf.Services.Deletion
                 
                 if (isRemoveRelatedItems)
                 {
-                    var suggestions = DeleteRelatedItems(usage, itemsGuidsToDelete, vaultClient, vault);
+                    var suggestions = DeleteRelatedItems(usage, itemsGuidsToDelete, softDeletionData.ItemsGuids, vaultClient, vault);
 
-                    // Union removes duplicate results only when the result objects compare equal,
-                    // so an item that is both selected and related can appear twice in the
-                    // summary.
+                    // Related items leave out the selection, so no item appears in both lists.
                     deletionResult = manual.Union(suggestions).ToList();
                 }
                 else
@@ -317,12 +315,13 @@ namespace VaultExplorer.Common.Wpf.Services.Deletion
             return result;
         }
 
-        private List<ALU_EditResult> DeleteRelatedItems(SoftDeleteRelationsAndUsage usage, List<string> itemsGuidsToDelete, VaultClientSM vaultClient, IEDMS_Vault vault)
+        private List<ALU_EditResult> DeleteRelatedItems(SoftDeleteRelationsAndUsage usage, List<string> itemsGuidsToDelete, List<string> selectedItemsGuids, VaultClientSM vaultClient, IEDMS_Vault vault)
         {
             // Related items are gathered only for items actually being deleted, so when used items
-            // are excluded, their related items stay too.
+            // are excluded, their related items stay too. Each is taken once, and selected items
+            // (excluded ones too) are left out.
             var itemsToDeleteRelatedItems = usage.SoftDeleteItemRelations.Where(x => itemsGuidsToDelete.Contains(x.ItemGuid))
-                                                                         .SelectMany(x => x.RelatedItems).Select(x => x.GUID).ToList();
+                                                                         .SelectMany(x => x.RelatedItems).Select(x => x.GUID).Except(selectedItemsGuids).ToList();
 
             // Related items use Suggestion mode, which keeps them apart from the user's explicit
             // choices, which use Manual mode.
@@ -341,7 +340,7 @@ namespace VaultExplorer.Common.Wpf.Services.Deletion
         {
             return vaultClient.GetItemRevisionsByItemIds(itemsGuids, 
                                                          new VaultRequestOptions(VaultRequestOption.VRO_IncludeRevisionParameters))
-                                           .Where(IsManufacturingPackage).Select(x => x.ItemGUID).ToList();
+                                           .Where(IsManufacturingPackage).Select(x => x.ItemGUID).Distinct().ToList();
         }
 
         private bool IsManufacturingPackage(ALU_ItemRevision x)

@@ -58,7 +58,7 @@ public class SummaryDeletionResultViewModel
     public SummaryDeletionResultViewModel(ALU_EditResultList result, List<IULB_Folder> ulbFolders)
     {
         var successfulStatuses = result.Results.Where(x => x.Success).ToList();
-        MessageText = successfulStatuses.Count == 1 ? $"{ulbFolders.FirstOrDefault()?.GetHRID()} folder was successfully deleted." : $"{successfulStatuses.Count} folders were successfully deleted.";
+        MessageText = successfulStatuses.Count == 1 ? $"{ulbFolders.FirstOrDefault(x => x.GetGUID() == successfulStatuses[0].GUID)?.GetHRID()} folder was successfully deleted." : $"{successfulStatuses.Count} folders were successfully deleted.";
     }
 
     public List<ItemDeletionResultViewModel> ItemsDeletionResults { get; set; }
