@@ -31,7 +31,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels
             try
             {
                 this.exploreFolder = System.IO.Path.GetDirectoryName(documentsVersionFolder);
-                this.downloadedDocumentsLabel = string.Format(msgFormat, System.IO.Path.GetFileNameWithoutExtension(documentsVersionFolder));
+                this.downloadedDocumentsLabel = string.Format(msgFormat, System.IO.Path.GetFileName(documentsVersionFolder));
             }
             catch (System.IO.PathTooLongException ex)
             {

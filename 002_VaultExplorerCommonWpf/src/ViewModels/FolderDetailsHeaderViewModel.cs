@@ -235,14 +235,13 @@ namespace VaultExplorer.Common.Wpf.ViewModels
 
         private static int ComparePluginNames(FolderAspectViewInfo a, FolderAspectViewInfo b)
         {
-            // Null names sort first; ordinal comparison is case-sensitive, so "Zeta" sorts before
-            // "alpha".
+            // Null names sort first; case is ignored, so "alpha" sorts before "Zeta".
             if (a.PluginDescriptor.DisplayName == null && b.PluginDescriptor.DisplayName == null) return 0;
             if (a.PluginDescriptor.DisplayName == null) return -1;
             if (b.PluginDescriptor.DisplayName == null) return 1;
 
             return String.Compare(a.PluginDescriptor.DisplayName, b.PluginDescriptor.DisplayName,
-                StringComparison.Ordinal);
+                StringComparison.OrdinalIgnoreCase);
         }
 
         private void DoChangeView(FolderMenuRadioItemViewModel item)

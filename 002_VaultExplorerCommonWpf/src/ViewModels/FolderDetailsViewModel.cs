@@ -518,7 +518,10 @@ namespace VaultExplorer.Common.Wpf.ViewModels
                         var folderAspectView = selectedFolderAspect.FolderAspectView;
 
                         var wrapper = AddAspectWrapper(folderAspectView, descriptor);
-                        this.folderAspectWrappers.Add(wrapper);
+                        if (!this.folderAspectWrappers.Contains(wrapper))
+                        {
+                            this.folderAspectWrappers.Add(wrapper);
+                        }
 
                         wrapper.IsSelected = true;
 
@@ -599,8 +602,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels
 
         /// <summary>
         /// Reuses an existing wrapper with the same aspect name; the frame is attached only to
-        /// newly built wrappers. The caller must add the wrapper to the list, which may add a
-        /// duplicate entry when an existing wrapper is returned.
+        /// newly built wrappers. The caller adds the wrapper to the list only when it is new.
         /// </summary>
         private FolderAspectWrapper AddAspectWrapper(IFolderAspectView folderAspectView, IPluginDescriptor descriptor)
         {

@@ -125,10 +125,10 @@ public abstract class RevisionAspectViewModelBase : AspectViewModelBase
             if (stringBuilder.Length != 0)
             {
                 // The last entry is joined with " and ", others with ", "; e.g. counts 2, 1, 3
-                // give "2 A , 1 B  and 3 C ", each entry ending with a space.
+                // give "2 A, 1 B and 3 C".
                 stringBuilder.Append(i == dictionary.Count - 1 ? " and " : ", ");
             }
-            _ = stringBuilder.AppendFormat("{0} {1} ", keyValuePair.Value, ConvertContentTypeGUIDToFriendlyName(keyValuePair.Key));
+            _ = stringBuilder.AppendFormat("{0} {1}", keyValuePair.Value, ConvertContentTypeGUIDToFriendlyName(keyValuePair.Key));
         }
 
         // For empty input this returns defaultSummary, or an empty string when there is none.

@@ -9,8 +9,5 @@ public class CustomCellTemplateColumnViewModel : ColumnViewModel, ICellTemplateN
     /// </summary>
     public string CellTemplateName { get; set; }
 
-    /// <summary>
-    /// The label reads CellStyle, but the value printed is CellTemplateName.
-    /// </summary>
-    public override string ToString() => $"CustomCellTemplate({base.ToString()}, CellStyle:{CellTemplateName})";
+    public override string ToString() => $"CustomCellTemplate({base.ToString()}, CellTemplate:{CellTemplateName})";
 }
