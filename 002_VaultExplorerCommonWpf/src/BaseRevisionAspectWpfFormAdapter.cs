@@ -101,26 +101,22 @@ namespace VaultExplorer.Common.Wpf
             // No legacy code here. Not required.
         }
 
-        /// <summary>
-        /// The summary strings are always empty, so the host never gets an aspect summary from this
-        /// view.
-        /// </summary>
         [DispId(3350)]
         public string GetSummaryString()
         {
-            return string.Empty;
+            return this.ViewModel.GetSummaryString();
         }
 
         [DispId(3351)]
         public string GetRetrievingSummaryString()
         {
-            return string.Empty;
+            return this.ViewModel.GetRetrievingSummaryString();
         }
 
         [DispId(3352)]
         public string GetNoSummaryString()
         {
-            return string.Empty;
+            return this.ViewModel.GetNoSummaryString();
         }
 
         [DispId(3353)]

@@ -153,9 +153,8 @@ namespace VaultExplorer.Common.Wpf
         /// <param name="argHeight">The argument height.</param>
         protected virtual void GetBoundsImpl(ref int argLeft, ref int argTop, ref int argWidth, ref int argHeight)
         {
-            // ClientRectangle is in client coordinates, so Left and Top are always 0. Only the
-            // size says anything.
-            Rectangle rect = this.ContentHost.ClientRectangle;
+            // Bounds are in the parent's coordinates, as SetBounds sets them.
+            Rectangle rect = this.ContentHost.Bounds;
             argLeft = rect.Left;
             argTop = rect.Top;
             argWidth = rect.Width;

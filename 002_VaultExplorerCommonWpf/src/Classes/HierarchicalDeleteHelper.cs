@@ -85,6 +85,9 @@ namespace VaultExplorer.Common.Wpf.Classes
                 }
             }
 
+            // With no component items there is nothing to remove, so false before any prompt.
+            if (componentItems.Count == 0) { return false; }
+
             // Example: 350 characters of names become the first 300 plus "...", 303 in all.
             if (sb.Length > MaxLength)
             {
@@ -102,7 +105,6 @@ namespace VaultExplorer.Common.Wpf.Classes
             HierarchicDeleteViewModel viewModel = new HierarchicDeleteViewModel();
             HierarchicDeleteDialog dlg = new HierarchicDeleteDialog(viewModel);
             HierarchicalDeleteManager manager = new HierarchicalDeleteManager(Vault, viewModel, dlg);
-            // Runs even when no component items were collected, and the method still returns true.
             manager.RemoveComponents(componentItems);
 
             return true;
