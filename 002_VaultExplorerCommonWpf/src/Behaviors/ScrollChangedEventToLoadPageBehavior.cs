@@ -60,10 +60,10 @@ public class ScrollChangedEventToLoadPageBehavior : AbstractCommandBasedBehavior
             return;
         }
 
-        // Remaining distance is compared with extent divided by the property value, so 10 means
-        // within 10%: extent 1000, viewport 200, offset 750 leaves 50, under 100, and loads. A
-        // value of zero throws on this integer division.
-        if (e.ExtentHeight - e.ViewportHeight - e.VerticalOffset >= e.ExtentHeight / RunIfLessThenPercentsBeforeEnd)
+        // Remaining distance is compared with the property value's percentage of the extent, so 10
+        // means within 10%: extent 1000, viewport 200, offset 750 leaves 50, under 100, and loads. A
+        // value of zero never loads.
+        if (e.ExtentHeight - e.ViewportHeight - e.VerticalOffset >= e.ExtentHeight * RunIfLessThenPercentsBeforeEnd / 100)
         {
             return;
         }
