@@ -92,16 +92,11 @@ namespace VaultExplorer.Common.Wpf.Behaviors
             // This rudimentary solution will do.
             if (sender is GridViewBase gridView)
             {
-                // When every column is visible the event is ignored, so a change of order alone
-                // sends nothing.
-                if (gridView.VisibleColumns.Count != AssociatedObject.Columns.Count)
-                {
-                    // Grouped columns can be hidden, so they are added to the visible ones; a
-                    // column that is both can appear twice.
-                    HandleChangedColumns(gridView.VisibleColumns.Concat(gridView.GroupedColumns).Where(col => !string.IsNullOrWhiteSpace(col.FieldName) && (col.VisibleIndex >= 0 || col.GroupIndex >= 0)).Select(ConvertColumnToVisibilityModel));
-                }
+                // Grouped columns can be hidden, so they are added to the visible ones; a column
+                // that is both is sent once.
+                HandleChangedColumns(gridView.VisibleColumns.Union(gridView.GroupedColumns).Where(col => !string.IsNullOrWhiteSpace(col.FieldName) && (col.VisibleIndex >= 0 || col.GroupIndex >= 0)).Select(ConvertColumnToVisibilityModel));
             }
-            else if (sender is TreeListView treeListView && treeListView.VisibleColumns.Count != AssociatedObject.Columns.Count)
+            else if (sender is TreeListView treeListView)
             {
                 HandleChangedColumns(treeListView.VisibleColumns.Where(col => !string.IsNullOrWhiteSpace(col.FieldName) && col.VisibleIndex >= 0).Select(ConvertColumnToVisibilityModel));
             }
