@@ -42,19 +42,15 @@ public class NodeExpandingBehavior : Behavior<TreeListView>
 
         if (e.ChangeType == NodeChangeType.Expand || e.ChangeType == NodeChangeType.Collapse)
         {
-            // User expand changes are copied to the data and reported only for ITreeNode content
-            // when a handler is bound.
+            // User expand changes are copied to the data for ITreeNode content, and reported when a
+            // handler is bound.
             if (e.Node.Content is not ITreeNode node)
-            {
-                return;
-            }
-            if (CustomNodeExpandCollapseHandler is null)
             {
                 return;
             }
 
             node.Expanded = e.Node.IsExpanded;
-            CustomNodeExpandCollapseHandler.NodeStateChange(node);
+            CustomNodeExpandCollapseHandler?.NodeStateChange(node);
         }
     }
 
