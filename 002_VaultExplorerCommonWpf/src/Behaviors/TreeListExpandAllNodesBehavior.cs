@@ -35,12 +35,13 @@ public class TreeListExpandAllNodesBehavior : Behavior<TreeListView>
 
     private void AttachItemsCollectionChangedHandler(object itemsSource)
     {
-        // Sources that do not raise collection changes are expanded never, not even once.
+        // Every source is expanded once; only sources that raise collection changes are hooked.
         if (itemsSource is INotifyCollectionChanged incc)
         {
             incc.CollectionChanged += OnItemsCollectionChanged;
-            AssociatedObject.ExpandAllNodes();
         }
+
+        AssociatedObject.ExpandAllNodes();
     }
 
     private void DetachItemsCollectionChangedHandler(object itemsSource)
