@@ -111,11 +111,10 @@ public class GridViewShowDecimalInFilterPopupBehavior : Behavior<GridViewBase>
         {
             var displayValue = operand.Value;
 
-            // Stops at the first operand that does not parse as a double, so later operands in the
-            // same list stay unchanged.
+            // Operands that do not parse as a double are skipped; later operands are still handled.
             if (!double.TryParse(displayValue as string, out var editValue))
             {
-                return;
+                continue;
             }
 
             var editValueObj = (object)editValue;
