@@ -21,8 +21,8 @@ namespace VaultExplorer.Common.Wpf.Behaviors
                                                                                     OnInvalidateRequestedPropertyChanged));
 
         /// <summary>
-        /// IsAsync and AsyncInvokePriority are not read; the refresh is always queued at DataBind
-        /// priority.
+        /// When set, the refresh is queued on the dispatcher at AsyncInvokePriority; otherwise it
+        /// runs at once.
         /// </summary>
         public bool IsAsync { get; set; } = true;
 
@@ -89,8 +89,8 @@ namespace VaultExplorer.Common.Wpf.Behaviors
             grid.BeginDataUpdate();
             try
             {
-                // The cast throws if any visible row is not a NotifyPropertyChangedBase.
-                var visibleRows = Enumerable.Range(0, grid.VisibleRowCount).Select(grid.GetRowHandleByVisibleIndex).Select(grid.GetRow).Cast<NotifyPropertyChangedBase>();
+                // Visible rows that are not a NotifyPropertyChangedBase, such as group rows, are skipped.
+                var visibleRows = Enumerable.Range(0, grid.VisibleRowCount).Select(grid.GetRowHandleByVisibleIndex).Select(grid.GetRow).OfType<NotifyPropertyChangedBase>();
                 foreach (var item in visibleRows)
                 {
                     // Passing null signals that every property of the row changed.
@@ -108,8 +108,15 @@ namespace VaultExplorer.Common.Wpf.Behaviors
             // only handle events that produce legitimate changes that will be directed to the binding
             if (lastBoundSource != null && lastBoundSourcePropertyName != null && lastBoundSourcePropertyName == e.PropertyName)
             {
-                // Queued on the dispatcher so the refresh runs after the current change finishes.
-                AssociatedObject.Dispatcher.BeginInvoke(DispatcherPriority.DataBind, (Action<GridControl>)InvalidateVisibleRows, AssociatedObject);
+                // Queued on the dispatcher when async, so the refresh runs after the current change finishes.
+                if (IsAsync)
+                {
+                    AssociatedObject.Dispatcher.BeginInvoke(AsyncInvokePriority, (Action<GridControl>)InvalidateVisibleRows, AssociatedObject);
+                }
+                else
+                {
+                    InvalidateVisibleRows(AssociatedObject);
+                }
             }
         }
     }
