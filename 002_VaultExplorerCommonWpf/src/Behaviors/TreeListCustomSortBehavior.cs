@@ -59,13 +59,13 @@ public class TreeListCustomSortBehavior : Behavior<TreeListView>
     }
 
     /// <summary>
-    /// Re-sorting is forced when a new handler is set so existing rows follow it; clearing the
-    /// handler triggers no refresh.
+    /// Re-sorting is forced whenever the handler changes, cleared included, so existing rows follow
+    /// it.
     /// </summary>
     private static void CustomSortHandlerChanged(DependencyObject o, DependencyPropertyChangedEventArgs args)
     {
         var view = (o as TreeListCustomSortBehavior)?.AssociatedObject;
-        if (view != null && args.NewValue != null)
+        if (view != null)
         {
             view.DataControl.RefreshData();
         }
