@@ -37,10 +37,10 @@ namespace VaultExplorer.Common.Wpf.Converters
         }
 
         /// <summary>
-        /// Only star lengths map back to true; a visible fixed or Auto length reads as false.
+        /// Only the collapsed 0-pixel length maps back to false; any shown length reads as true.
         /// </summary>
         public override object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) =>
-            value is not null && value is GridLength length && length.IsStar;
+            value is not null && value is GridLength length && length != new GridLength(0, GridUnitType.Pixel);
 
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture) =>
             Convert(values.All(v => v is bool b && b), targetType, parameter, culture);
