@@ -45,9 +45,8 @@ internal sealed class ParametersGridViewSplitterAdorner : Adorner, IDisposable
         Brush? splitterBrush)
         : base(tableView)
     {
-        // The initial offset is clamped to at least 1, with NaN becoming 1, while OnScrollChanged
-        // maps NaN to 0 and applies no minimum.
-        this.scrollOffsetX = Math.Max(1, double.IsNaN(scrollOffsetX) ? 1 : scrollOffsetX);
+        // NaN maps to 0, as in OnScrollChanged.
+        this.scrollOffsetX = double.IsNaN(scrollOffsetX) ? 0 : scrollOffsetX;
         this.resizingColumnIndex = resizingColumnIndex;
         this.tableView = tableView;
         IsHitTestVisible = true;
@@ -159,9 +158,10 @@ internal sealed class ParametersGridViewSplitterAdorner : Adorner, IDisposable
     /// <returns>The rectangle in which the adorner content will be arranged</returns>
     private Rect GetAdornerdraggingViewRect(Size gridSize)
     {
-        // The splitter is centred on the column's right edge in viewport coordinates: width 120,
-        // offset 30, splitter 4 gives left 88; negative values clamp to 0.
-        var left = Math.Max(0, this.columnWidths[this.resizingColumnIndex] - this.scrollOffsetX - (this.splitterView.ActualWidth / 2));
+        // The splitter is centred on the column's right edge in viewport coordinates: widths 100
+        // and 120 with the second resized, offset 30, splitter 4 gives left 188; negative values
+        // clamp to 0.
+        var left = Math.Max(0, this.columnWidths.Take(this.resizingColumnIndex + 1).Sum() - this.scrollOffsetX - (this.splitterView.ActualWidth / 2));
         return new Rect(
             left,
             0,
