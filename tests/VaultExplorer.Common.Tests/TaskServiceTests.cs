@@ -78,6 +78,10 @@ namespace VaultExplorer.Common.Tests
             Assert.StartsWith($"{{\"Action\":\"RemindApprovalRequest\", \"TaskGuid\":\"{task.GUID}\", \"CreatedByGuid\":\"U2\", \"CreatedAt\":\"", posted.Data);
             Assert.EndsWith("\", \"Message\":\"please look\"}", posted.Data);
             Assert.Equal(TTaskStateType.TTaskStateType_EDMS_TASK_ACTIVE, task.State);
+
+            Environment.SetEnvironmentVariable("HOST_DIALOG_NOTE", "see \"C:\\Parts\"\nsoon");
+            Assert.True(service.ExecuteTaskAction(task, TaskActionType.Remind, out _));
+            Assert.EndsWith("\", \"Message\":\"see \\\"C:\\\\Parts\\\"\\nsoon\"}", Server.Events.Posted.Last().Data);
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Globalization;
 using System.Text;
+using System.Web;
 using DXP;
 using EDP;
 using VaultExplorer.Common.Classes;
@@ -143,7 +144,7 @@ namespace VaultExplorer.Common.Services
                     .Append("\", \"TaskGuid\":\"").Append(task.GetGUID())
                     .Append("\", \"CreatedByGuid\":\"").Append(task.GetCreatedByGUID())
                     .Append("\", \"CreatedAt\":\"").Append(createdAt)
-                    .Append("\", \"Message\":\"").Append(note)
+                    .Append("\", \"Message\":\"").Append(HttpUtility.JavaScriptStringEncode(note))
                     .Append("\"}")
                     .ToString();
 
